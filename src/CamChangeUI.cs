@@ -25,7 +25,7 @@ public class CamChangeUI : MonoBehaviour
         // Cycles camNum through 3, 4 and 5, wrapping to 3. The saved favorite is camNum - 3, from
         // 0 to 2.
         int camNum = (CamControl.Instance.CamNum + 3 > 5) ? 3 : CamControl.Instance.CamNum + 3;
-        CamControl.Instance.AnimTo(camNum);
+        CamControl.Instance.AnimTo(camNum, 0.5f);
         SettingData.Instance.camFavoritNum = camNum - 3;
         UpdateUI(CamControl.Instance.CamNum);
     }

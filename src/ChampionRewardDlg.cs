@@ -1,5 +1,4 @@
 using DCTools.Anim;
-using DCTools.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 

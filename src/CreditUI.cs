@@ -1,4 +1,3 @@
-using DCTools.Backend32.Firebase;
 using UnityEngine;
 using UnityEngine.UI;
 

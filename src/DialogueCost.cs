@@ -1,11 +1,8 @@
 using System;
 using DCTools.Anim;
-using DCTools.Sound;
-using DCTools.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DCTools.Manager;
 
 public class DialogueCost : DCAnimateClose {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using DCTools.Backend32.Firebase;
-using DCTools.Utility;
 
 public class FreeADBoostUI : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using HttpClasses;
 using UnityEngine.SceneManagement;
 /// <summary>
 /// Single scene-spanning controller. Only the first copy created after StartFlag.isStart is set is

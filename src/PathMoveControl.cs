@@ -161,6 +161,9 @@ public class PathMoveControl : MonoBehaviour
 		GameData.horAxis = 0f;
 		isRecord = false;
 
+		if (MapTrackerControl.Instance != null)
+			MapTrackerControl.Instance.SetSledObj(sledObj);
+
 		// Five lists: slots 0-3 hold VS opponents by index, slot 4 holds this sled.
 		recordDataList = new List<RecordEntity>[5];
 		for(int i = 0; i < 5; i++)

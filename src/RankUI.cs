@@ -29,7 +29,7 @@ public class RankUI : MonoBehaviour
 
     void Update()
     {
-        if (enableNoiseAnim) noiseMoveAnchor.localPosition = NoiseAnim.GetNoiseAnimScaled();
+        if (enableNoiseAnim) noiseMoveAnchor.localPosition = NoiseAnim.GetNoiseAnimScaled(0.75f, 0.75f, 0);
         if (VSControl.Instance == null) return;
 
         // Redraws and plays the pop animation only when the rank changes.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DCJsonUnity;
 using System;
 
 /// <summary>

@@ -1,10 +1,7 @@
 using DCTools.Anim;
-using DCTools.Sound;
-using DCTools.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DCTools.Manager;
 
 public class SimpleDlgUI : DCAnimateClose
 {

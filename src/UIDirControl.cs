@@ -1,5 +1,4 @@
 using DCTools.Anim;
-using DCTools.Sound;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -240,7 +240,6 @@ public class UserData
         if(purchasedItemList == null)
             purchasedItemList = new List<string>();
         // 게임 특화 여부에 따른 기본아이템 지급
-        int goldLicense = GetTotalMedalOf(3);
         foreach (ItemStatic item in ItemStatic.list)
         {
             // Grants every free item that needs no gold medal. Items that need gold medals are

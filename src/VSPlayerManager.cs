@@ -381,6 +381,9 @@ public class VSPlayerManager : MonoBehaviour
         percentage = TrackSpecControl.Instance.trackReadyPtg;
 
         vssManager.UpdateOutfit();
+
+        if (MapTrackerControl.Instance != null)
+            MapTrackerControl.Instance.SetSledObj(sledObj);
     }
 
     /// <summary>

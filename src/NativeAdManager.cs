@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The native ad page: shows the ad's texts and keeps its icon and image addresses.
+/// </summary>
+public class NativeAdManager : MonoBehaviour
+{
+    public Text titleText;
+    public Text subtitleText;
+
+    public string iconURL;
+    public string imageURL;
+
+    public void ShowNativeAD(string title, string subtitle, string icon, string image)
+    {
+        if (titleText != null)
+            titleText.text = title;
+        if (subtitleText != null)
+            subtitleText.text = subtitle;
+        iconURL = icon;
+        imageURL = image;
+    }
+}

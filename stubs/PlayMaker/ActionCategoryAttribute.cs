@@ -1,0 +1,16 @@
+// Stand-in for PlayMaker's HutongGames.PlayMaker.ActionCategoryAttribute (PlayMaker not available here): the editor's action menu group.
+using System;
+
+namespace HutongGames.PlayMaker
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ActionCategoryAttribute : Attribute
+	{
+		public string Category { get; private set; }
+
+		public ActionCategoryAttribute(string category)
+		{
+			Category = category;
+		}
+	}
+}

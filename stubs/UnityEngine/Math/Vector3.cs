@@ -1,0 +1,234 @@
+// Stand-in for UnityEngine's Vector3 (engine not available here).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector3 : IEquatable<Vector3>
+	{
+		public const float kEpsilon = 1E-05f;
+
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+			z = 0f;
+		}
+
+		public float this[int index]
+		{
+			get
+			{
+				switch (index)
+				{
+					case 0: return x;
+					case 1: return y;
+					case 2: return z;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
+			set
+			{
+				switch (index)
+				{
+					case 0: x = value; break;
+					case 1: y = value; break;
+					case 2: z = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
+		}
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public Vector3 normalized { get { return Normalize(this); } }
+
+		public void Set(float newX, float newY, float newZ)
+		{
+			x = newX;
+			y = newY;
+			z = newZ;
+		}
+
+		public void Normalize()
+		{
+			this = Normalize(this);
+		}
+
+		public void Scale(Vector3 scale)
+		{
+			x *= scale.x;
+			y *= scale.y;
+			z *= scale.z;
+		}
+
+		public static Vector3 Normalize(Vector3 value)
+		{
+			float mag = value.magnitude;
+			if (mag > kEpsilon) return value / mag;
+			return zero;
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		public static float Dot(Vector3 lhs, Vector3 rhs)
+		{
+			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
+		}
+
+		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
+		{
+			return new Vector3(
+				lhs.y * rhs.z - lhs.z * rhs.y,
+				lhs.z * rhs.x - lhs.x * rhs.z,
+				lhs.x * rhs.y - lhs.y * rhs.x);
+		}
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude;
+		}
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			return LerpUnclamped(a, b, Mathf.Clamp01(t));
+		}
+
+		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+		{
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		}
+
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 toVector = target - current;
+			float sqDist = toVector.sqrMagnitude;
+			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta))
+				return target;
+			float dist = (float)Math.Sqrt(sqDist);
+			return current + toVector / dist * maxDistanceDelta;
+		}
+
+		// Unsigned angle in degrees between two directions (0..180).
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+			if (denominator < 1E-15f) return 0f;
+			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
+			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
+		}
+
+		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
+		{
+			float angle = Angle(from, to);
+			Vector3 c = Cross(from, to);
+			return angle * Mathf.Sign(axis.x * c.x + axis.y * c.y + axis.z * c.z);
+		}
+
+		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+		{
+			float sqrMag = Dot(onNormal, onNormal);
+			if (sqrMag < Mathf.Epsilon) return zero;
+			return onNormal * (Dot(vector, onNormal) / sqrMag);
+		}
+
+		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
+		{
+			return vector - Project(vector, planeNormal);
+		}
+
+		// Spherical interpolation: the direction turns along the arc, the length is lerped.
+		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+		{
+			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
+		}
+
+		public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
+		{
+			float magA = a.magnitude;
+			float magB = b.magnitude;
+			if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
+			float mag = magA + (magB - magA) * t;
+			Vector3 dirA = a / magA;
+			Vector3 dirB = b / magB;
+			float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
+			if (dot > 1f - kEpsilon) return LerpUnclamped(dirA, dirB, t).normalized * mag;
+			Vector3 axis;
+			if (dot < -1f + kEpsilon)
+			{
+				// Opposite directions: turn about any axis at right angles to a.
+				axis = Cross(dirA, right);
+				if (axis.sqrMagnitude < kEpsilon) axis = Cross(dirA, up);
+				axis = axis.normalized;
+			}
+			else
+			{
+				axis = Cross(dirA, dirB).normalized;
+			}
+			float angle = (float)Math.Acos(dot) * t * Mathf.Rad2Deg;
+			return (Quaternion.AngleAxis(angle, axis) * dirA) * mag;
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+
+		// Unity compares positions approximately (squared distance below 1e-10).
+		public static bool operator ==(Vector3 lhs, Vector3 rhs)
+		{
+			float dx = lhs.x - rhs.x;
+			float dy = lhs.y - rhs.y;
+			float dz = lhs.z - rhs.z;
+			return dx * dx + dy * dy + dz * dz < kEpsilon * kEpsilon;
+		}
+
+		public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
+
+		public override bool Equals(object other)
+		{
+			return other is Vector3 && Equals((Vector3)other);
+		}
+
+		public bool Equals(Vector3 other)
+		{
+			return x == other.x && y == other.y && z == other.z;
+		}
+
+		public override int GetHashCode()
+		{
+			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
+	}
+}
