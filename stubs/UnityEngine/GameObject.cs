@@ -71,6 +71,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Object.FillSerializedDefaults(c);
 			Attach(c);
 			if (activeInHierarchy) c.Activate();
 			return c;

@@ -110,6 +110,28 @@ namespace UnityEngine
 			return fields;
 		}
 
+		/// <summary>As Unity's serializer does for a new component: null strings, arrays, lists and serializable classes get empty values.</summary>
+		internal static void FillSerializedDefaults(object target) { FillSerializedDefaults(target, 0); }
+		static void FillSerializedDefaults(object target, int depth)
+		{
+			if (depth > 6) return;
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
+			{
+				if (f.GetValue(target) != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(target, "");
+				else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType
+					&& t.GetConstructor(Type.EmptyTypes) != null && t != target.GetType())
+				{
+					object value = Activator.CreateInstance(t);
+					FillSerializedDefaults(value, depth + 1);
+					f.SetValue(target, value);
+				}
+			}
+		}
+
 		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in SerializedFields(from.GetType()))
