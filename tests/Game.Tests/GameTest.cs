@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a fresh engine and an empty save folder, as a first launch would.</summary>
+/// <summary>Each test starts the app afresh (Scenes.Restart) on an empty save folder, as a first launch would.</summary>
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
@@ -14,13 +14,13 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-		Engine.Reset();
-		StartFlag.isStart = false;
+		Scenes.Restart();
 	}
 
 	public void Dispose()
 	{
-		Engine.Reset();
+		Assert.Empty(Engine.Exceptions);
+		Scenes.Restart();
 		Directory.Delete(dataPath, true);
 	}
 
