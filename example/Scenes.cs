@@ -20,8 +20,18 @@ public static class Scenes
 			if (type.IsGenericTypeDefinition) continue;
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			if (type.TypeInitializer != null) RerunTypeInitializer(type);
 		}
+	}
+
+	/// <summary>Runs the type's static initializer again (reflection's Invoke runs it only the first time).</summary>
+	static void RerunTypeInitializer(Type type)
+	{
+		System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("rerun", typeof(void), Type.EmptyTypes, type.Module, true);
+		System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+		il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+		il.Emit(System.Reflection.Emit.OpCodes.Ret);
+		rerun.Invoke(null, null);
 	}
 
 	/// <summary>Adds T to the object and gives each empty inspector reference to an engine or DC* UI component an object of its own.</summary>
@@ -37,11 +47,12 @@ public static class Scenes
 				if (value != null && !(value is UnityEngine.Object && (UnityEngine.Object)value == null)) continue;
 				Type ft = f.FieldType;
 				GameObject child = null;
-				if (ft == typeof(GameObject) || Wirable(ft)) child = new GameObject(f.Name);
+				if (ft == typeof(RectTransform)) child = new GameObject(f.Name, typeof(RectTransform));
+				else if (ft == typeof(GameObject) || Wirable(ft)) child = new GameObject(f.Name);
 				if (child == null) continue;
 				child.transform.SetParent(c.transform, false);
 				if (ft == typeof(GameObject)) f.SetValue(c, child);
-				else if (ft == typeof(Transform)) f.SetValue(c, child.transform);
+				else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, child.transform);
 				else f.SetValue(c, depth < 2 && ft.Assembly != typeof(Component).Assembly ? Wire(child.AddComponent(ft), depth + 1) : child.AddComponent(ft));
 			}
 		return c;
@@ -50,7 +61,7 @@ public static class Scenes
 	static bool Wirable(Type t)
 	{
 		if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) return false;
-		return t.Assembly == typeof(Component).Assembly ? t.Namespace.StartsWith("UnityEngine") : t.Name.StartsWith("DC");
+		return t.Assembly == typeof(Component).Assembly ? t.Namespace != null && t.Namespace.StartsWith("UnityEngine") : t.Name.StartsWith("DC");
 	}
 
 	static Transform prefabShelf;
@@ -69,6 +80,15 @@ public static class Scenes
 		go.transform.SetParent(prefabShelf, false);
 		foreach (Type type in components) Wire(go.AddComponent(type), 0);
 		return go;
+	}
+
+	/// <summary>Moves a wired object into a box of its own, as a dialog's countdown sits in the panel it hides.</summary>
+	public static T InBox<T>(T part) where T : Component
+	{
+		GameObject box = new GameObject(part.name + "Box");
+		box.transform.SetParent(part.transform.parent, false);
+		part.transform.SetParent(box.transform, false);
+		return part;
 	}
 
 	static DCCost Cost(DCCostType type, int amount) { return new DCCost(type, amount); }
@@ -112,13 +132,15 @@ public static class Scenes
 
 		Catalogues();
 
+		GameObject dlg = Prefab<Dialogue>("dlg");
+		InBox(dlg.GetComponent<Dialogue>().autoText);
 		GameObject ui = new GameObject("UIAnchor", typeof(RectTransform));
 		ui.tag = "UIAnchor";
 		ui.AddComponent<PrefabProvider>().prefabs = new[]
 		{
 			Prefab<BucksRewardDlg>("bucksRewardDlg"),
 			Prefab<BucksRewardDlg>("attendanceRewardDlg"),
-			Prefab<Dialogue>("dlg"),
+			dlg,
 			Prefab<SimpleDlgUI>("simpleDlg"),
 		};
 	}

@@ -26,5 +26,7 @@ public class BobsleighOutfit : SledOutfit
 
         playerModel[0].GetComponent<Animator>().Play("b-ready-1", 0, 0f);
         playerModel[1].GetComponent<Animator>().Play("b-ready-2", 0, 0f);
+        GameData.currentPlayerModel = playerModel[0];
+        GameData.currentPlayerSubModel = playerModel[1];
     }
 }

@@ -77,7 +77,7 @@ public class CharacterData
     string[] GetStrngToArray(string list)
     {
         string[] temp = list.Split(',');
-        if (temp.Length != 5)
+        if (temp.Length != 5 && temp.Length != 6)
         {
             return equipData;
         }

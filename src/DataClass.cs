@@ -78,7 +78,7 @@ public class DataClass : MonoBehaviour
 						(choice)=>{
 					if (choice == 0) {
 						SettingData.Instance.IsReview = 2;
-						Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_PACKAGE_NAME");
+						Application.OpenURL(DCConst.reviewURL);
 					} else if(choice == 1) {
 						SettingData.Instance.IsReview++;
 						reviewCount = 0;
@@ -596,7 +596,7 @@ public class DataClass : MonoBehaviour
 				}
 
 				// exp
-				userData.Exp += GetSelectedSeasonStatic().GetChampionCupRewardExp(myRank);
+				userData.Exp += GameData.GetCurrentSeasonStatic().GetChampionCupRewardExp(myRank);
 
 
 				if (trackHeat.heatCount < 4) {

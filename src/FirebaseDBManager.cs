@@ -87,9 +87,10 @@ public class FirebaseDBManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks the newest server from serverInfo. Once it holds more than 900 profiles, the user goes
-    /// to the next number, which is also written back as the newest. A count of 0, whether from an
-    /// empty server, an error or a timeout, reports failure with server 0.
+    /// Picks the newest server from serverInfo (server 1 on a new database). Once it holds more than
+    /// 900 profiles, the user goes to the next number, which is also written back as the newest;
+    /// otherwise, empty or not, the profile goes into it. A server number of 0, from an error or a
+    /// timeout, reports failure with server 0.
     /// </summary>
     public void CreateUserData(string userID, Action<int, bool> callback = null)
     {
@@ -124,7 +125,7 @@ public class FirebaseDBManager : MonoBehaviour {
                             }
                         });
                     }
-                    else if (number > 0)
+                    else
                     {
                         this.SaveUserData(num, userID, (bool success) =>
                         {
@@ -138,13 +139,6 @@ public class FirebaseDBManager : MonoBehaviour {
                                 callback(num, success);
                             }
                         });
-                    }
-                    else
-                    {
-                        if (callback != null)
-                        {
-                            callback(0, false);
-                        }
                     }
                 });
             }
@@ -327,8 +321,8 @@ public class FirebaseDBManager : MonoBehaviour {
                 {
                     DataSnapshot snapshot = task.Result;
                     // The snapshot of a node with children comes back as a string-keyed
-                    // dictionary, one entry per user.
-                    Dictionary<string, object> records = snapshot.Value as Dictionary<string, object>;
+                    // dictionary, one entry per user; a server not there yet counts 0.
+                    Dictionary<string, object> records = snapshot.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
                     Debug.Log("count : " + records.Count);
                     callback(records.Count);
                 }
@@ -388,7 +382,7 @@ public class FirebaseDBManager : MonoBehaviour {
         coroutingLoadServerInfo = DelayLoadServerInfo(callback);
         StartCoroutine(coroutingLoadServerInfo);
         // A numeric value arrives from the database as long, hence the cast before narrowing to
-        // int.
+        // int. Without serverInfo yet (a new database) the newest server is 1.
         database.Child("serverInfo").GetValueAsync().ContinueWith((Task<DataSnapshot> task) =>
         {
             // Ignores a reply that arrives after the 5 s watchdog has already answered 0.
@@ -402,7 +396,7 @@ public class FirebaseDBManager : MonoBehaviour {
             {
                 DataSnapshot snapshot = task.Result;
                 Dictionary<string, object> records = snapshot.Value as Dictionary<string, object>;
-                long lastServerNumber = (long)(records["number"]);
+                long lastServerNumber = records == null ? 1 : (long)(records["number"]);
 
                 if (callback != null)
                 {
@@ -471,7 +465,7 @@ public class FirebaseDBManager : MonoBehaviour {
                 if (task.IsCompleted && !task.IsFaulted)
                 {
                     DataSnapshot snapshot = task.Result;
-                    Dictionary<string, object> records = snapshot.Value as Dictionary<string, object>;
+                    Dictionary<string, object> records = snapshot.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
 
                     // Earlier opponents are dropped only once a reply has arrived, so a failure or
                     // timeout leaves the previous list intact.

@@ -23,7 +23,7 @@ public class GlobalRankUI : MonoBehaviour
 
 		// Score type 0 uses the per-mode, per-season single leaderboard; any other type uses the
 		// VS leaderboard id.
-		leaderId = scoreType == 0 ? DCConst.GetSingleGameLeaderboardID(GameData.selectedGameMode, GameData.selectedSeasonNum) : "YOUR_VS_RANK_LEADERBOARD_ID";
+		leaderId = scoreType == 0 ? DCConst.GetSingleGameLeaderboardID(GameData.selectedGameMode, GameData.selectedSeasonNum) : "YOUR_LEADERBOARD_VERSUS_SCORE_ID";
 
 		contentsTab.TabSelect(0);
 		

@@ -58,9 +58,8 @@ public class LevelExpUI : MonoBehaviour
         }
         if (expNumText != null)
         {
-            // The shown requirement is for Level + 1, but the gauge below divides by the
-            // requirement for Level.
-            expNumText.text = string.Format("{0}/{1}", _userData.Exp, _appData.GetRequireExpForLevel(_userData.Level + 1));
+            // The requirement of the current Level, as the level-up and the gauge below use.
+            expNumText.text = string.Format("{0}/{1}", _userData.Exp, _appData.GetRequireExpForLevel(_userData.Level));
         }
         if (speedBonusText != null)
         {

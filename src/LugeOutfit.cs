@@ -26,6 +26,7 @@ public class LugeOutfit : SledOutfit
 		playerModel[0].transform.SetParent(playerPosition);
 		playerModel[0].transform.Reset();
 		playerModel[0].GetComponent<Animator>().Play("l-ready", 0, 0f);
+		GameData.currentPlayerModel = playerModel[0];
 
 	}
 	public void SetPlayerAndStandby(params GameObject[] playerModel)

@@ -96,7 +96,6 @@ public class PathMoveControl : MonoBehaviour
 	public float recordCount;
 	[HideInInspector]
 	public List<RecordEntity>[] recordDataList;
-	private float playTime;
 
 	private Vector3 indexVec;
 
@@ -209,7 +208,8 @@ public class PathMoveControl : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		// Skips paused frames, so replay time still advances by Time.time while paused.
+		// Skips paused frames, so the replay clock (recordCount, in seconds) stands still while
+		// paused and the replay controls may move it.
 		if (Time.timeScale == 0f)
 			return;
 		
@@ -220,7 +220,7 @@ public class PathMoveControl : MonoBehaviour
 				if (recordDataList[4] == null)
 					return;
 
-				recordCount = Time.time - playTime;
+				recordCount += Time.deltaTime;
 				// Records are added in FixedUpdate, so this assumes 50 entries per second (the
 				// default fixed step); 1.23 s gives entries 61 and 62, blended at 0.5.
 				index2 = recordCount * 50;
@@ -568,7 +568,6 @@ public class PathMoveControl : MonoBehaviour
 			recordDataList[4] = DataClass.Instance.LoadPlayData(GameData.selectedRecordOrder, 4);
 
 			recordCount = 0f;                        
-			playTime = Time.time;
 			isRecord = true;			
 		}
 		else

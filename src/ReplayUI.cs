@@ -38,8 +38,7 @@ public class ReplayUI : MonoBehaviour
     
     private void SetTime()
     {
-        // recordCount is shown as seconds and clamped to the total, while the skip buttons clamp
-        // it to maxCount, a frame count.
+        // recordCount is the playback position in seconds, clamped to the total.
         timeText.text = string.Format ("{0:0.00}<size=48> / {1:0.00}sec</size>", 
                                        Mathf.Clamp(PathMoveControl.Instance.recordCount, 0, totalTime),
                                                totalTime);
@@ -47,15 +46,15 @@ public class ReplayUI : MonoBehaviour
 
     public void ButtonAct_rewind()
     {
-        // Moves by 500 units of recordCount, clamped to the recorded range.
-        int count = 500;
-        PathMoveControl.Instance.recordCount = Mathf.Clamp(PathMoveControl.Instance.recordCount - count, 0f, maxCount);
+        // Moves the playback by 500 recorded frames (10 s), clamped to the recorded range.
+        float count = 500 * 0.02f;
+        PathMoveControl.Instance.recordCount = Mathf.Clamp(PathMoveControl.Instance.recordCount - count, 0f, totalTime);
     }
 
     public void ButtonAct_fast()
     {
-        int count = 500;
-        PathMoveControl.Instance.recordCount = Mathf.Clamp(PathMoveControl.Instance.recordCount + count, 0f, maxCount);
+        float count = 500 * 0.02f;
+        PathMoveControl.Instance.recordCount = Mathf.Clamp(PathMoveControl.Instance.recordCount + count, 0f, totalTime);
     }
     
     public void ButtonAct_play()

@@ -125,10 +125,9 @@ public class ResultChampUI : MonoBehaviour
             heatNumText.text = string.Format("{0} {1}", Localization.Get("heat").ToUpper(), GameData.currentTrackHeatData.heatCount);
         }
 
-		// Splits seconds into whole and hundredths, e.g. 61.237 gives 61 and 24; a rounded 100
-		// hundredths prints as ".100".
+		// Splits seconds into whole and hundredths, e.g. 61.237 gives 61 and 23.
 		int m = (int)GameData.GetGameRecord();
-		int s = Mathf.RoundToInt((GameData.GetGameRecord() - m) * 100f); 
+		int s = (int)((GameData.GetGameRecord() - m) * 100f); 
 		currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", m, s);
         
         currentLevelText.text = (userData.Level + 1).ToString();
@@ -145,7 +144,7 @@ public class ResultChampUI : MonoBehaviour
         }
         else
         {
-			int reward = DataClass.Instance.GetSelectedSeasonStatic().GetChampionCupRewardExp(rank);
+			int reward = GameData.GetCurrentSeasonStatic().GetChampionCupRewardExp(rank);
 			currentExpText.text = string.Format("{3} : {0}<size=26>/{1}<color=yellow>(+{2})</color></size>", userData.Exp, AppData.Instance.GetRequireExpForLevel(userData.Level), reward, Localization.Get("exp"));
 			expGaugeImage.fillAmount = (float)userData.Exp / (float)AppData.Instance.GetRequireExpForLevel(userData.Level);
         }

@@ -137,10 +137,10 @@ public class ResultUI : MonoBehaviour
         trackNameText.text = Localization.Get(seasonStatic.fieldName);
         stageNumText.text = (GameData.selectedStageNum + 1).ToString();
 
-        int recordSec = (int)GameData.GetGameRecord();
-        // Hundredths of a second, not milliseconds: 12.345 gives recordSec 12 and 35. A remainder
-        // of .995 or more rounds to 100 and prints as ".100".
-        int recordMsec = Mathf.RoundToInt((GameData.GetGameRecord() - recordSec)*100);
+        int recordSec = Mathf.RoundToInt(GameData.GetGameRecord()*100) / 100;
+        // Hundredths of a second, not milliseconds: the record is rounded to hundredths first, so
+        // 12.345 gives 12 and 35, and 12.996 gives 13 and 00.
+        int recordMsec = Mathf.RoundToInt(GameData.GetGameRecord()*100) % 100;
 
         currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", recordSec, recordMsec);
 

@@ -81,7 +81,7 @@ public class ShopUI : MonoBehaviour
 
         UserData userData = DataClass.Instance.userData;
         fullGoldMedal = userData.GetTotalMedalOf(3);
-        // Adds six entries, one per tab, in the order bobsleigh, luge, skeleton, player, uniform,
+        // Sets six entries, one per tab, in the order bobsleigh, luge, skeleton, player, uniform,
         // helmet; ButtonAct_BtnTab indexes this list by tab number.
         SetEquippedPage();
 
@@ -131,13 +131,7 @@ public class ShopUI : MonoBehaviour
     {
         UserData userData = DataClass.Instance.userData;
 
-        // An existing non-empty list is kept and six more entries are appended, so after a second
-        // enable the list holds twelve and only the first six, from the first open, are read by
-        // tab index.
-        if (currentPageList == null || currentPageList.Count == 0)
-        {
-            currentPageList = new List<int>();
-        }
+        currentPageList = new List<int>();
 
         // IndexOf gives -1 when the equipped item is missing from its list, which would make
         // itemList[currentPage] throw in ButtonAct_BtnTab.

@@ -22,5 +22,6 @@ public class SkeletonOutfit : SledOutfit
 		playerModel[0].transform.SetParent(playerPosition);
 		playerModel[0].transform.Reset();
 		playerModel[0].GetComponent<Animator>().Play("s-ready", 0, 0f);
+		GameData.currentPlayerModel = playerModel[0];
 	}
 }

@@ -10,7 +10,8 @@ public class SledGodModAnimation : MonoBehaviour {
 	GameObject figureAnchor;
 
 	void Awake () {
-		// This replaces whatever was set in the inspector. Slot 2 is used only in Skeleton mode.
+		// This replaces whatever was set in the inspector. Slot 2, the second rider, is used only in
+		// Bobsleigh mode.
 		hideMeshModel = new HideMeshModel[3];
 		for (int i = 0; i < hideMeshModel.Length; i++) {
 			hideMeshModel[i] = null;
@@ -23,7 +24,7 @@ public class SledGodModAnimation : MonoBehaviour {
 		figureAnchor = PathMoveControl.Instance.sledObj.transform.Find("Anchor/figureAnchor").gameObject;
 		hideMeshModel[0] = PathMoveControl.Instance.sledObj.transform.Find("Anchor/figureAnchor").GetChild(0).GetComponent<HideMeshModel>();
 		hideMeshModel[1] = GameData.currentPlayerModel.GetComponent<HideMeshModel>();
-		if (GameData.selectedGameMode == DCGameMode.Skeleton) {
+		if (GameData.selectedGameMode == DCGameMode.Bobsleigh) {
 			hideMeshModel[2] = GameData.currentPlayerSubModel.GetComponent<HideMeshModel>();
 		}
 

@@ -213,6 +213,7 @@ public class TrackSpecControl : MonoBehaviour
     void SetCullingDistance(int num)
     {
         Camera camera = camTab.GetTabObject(num).transform.Find("camAnchor/cam").GetComponent<Camera>();
+        camera.layerCullDistances = distances;
     }
 
     // 카메라 연출:타이틀

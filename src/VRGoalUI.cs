@@ -13,8 +13,8 @@ public class VRGoalUI : MonoBehaviour {
     void UpdateUI () {
 		trackNameText.text = Localization.Get(GameData.GetCurrentSeasonStatic().fieldName);
 		var timeScore = GameData.GetGameRecord();
-		// Hundredths are rounded, so 12.996 gives 100 and prints as "12.100".
-		int milScond = Mathf.RoundToInt((timeScore - (int)timeScore) * 100);
-		timeNumText.text = string.Format("{0}<size=60>.{1:00}sec</size>", (int)timeScore, milScond);
+		// Rounded to hundredths as a whole, so 12.996 prints as "13.00".
+		int milScond = Mathf.RoundToInt(timeScore * 100);
+		timeNumText.text = string.Format("{0}<size=60>.{1:00}sec</size>", milScond / 100, milScond % 100);
 	}
 }

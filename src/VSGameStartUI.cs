@@ -26,7 +26,7 @@ public class VSGameStartUI : MonoBehaviour
 		var seasonStatic = DataClass.Instance.GetSelectedVSSeasonStatic();
 
 		playerSlot.SetVSPlayerNLevel(SocialService.GetPlayerName(),
-									 userData.Level + 1,
+									 userData.Level,
 			                         GameServiceManager.Instance.playerInfo.avatarURL, SettingData.Instance.nationFlagCode, false);
 		trackNameText.text = Localization.Get( seasonStatic.fieldName );
 

@@ -50,12 +50,11 @@ public class VSSlotInfo : MonoBehaviour
 	{
 		this.isBot = isBot;
 		int second = (int)time;
-		// The fraction is shown as a plain number without zero padding, so 12.05 shows as "12.5".
 		int milisecond = (int)((time*100f) % 100);
 
 		playerRank.text = rank.ToString();
 		playerName.text = name;
-		playerValue.text = string.Format("{0}<size=24>.{1}</size>", second, milisecond);
+		playerValue.text = string.Format("{0}<size=24>.{1:00}</size>", second, milisecond);
 		iconUrl = url;
 
 		if (string.IsNullOrEmpty(flagCode) || flagCode == "undefined")

@@ -55,7 +55,7 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return SceneManager.loading; } }
 
 		// Set by Quit; the host decides what to do with it.
-		public static bool quitRequested { get; private set; }
+		public static bool quitRequested { get; internal set; }
 		public static void Quit() { quitRequested = true; }
 
 		// The last address OpenURL was asked to open.

@@ -165,6 +165,7 @@ namespace UnityEngine
 			sceneNames.Clear();
 			Exceptions.Clear();
 			Time.Reset();
+			Application.quitRequested = false;
 			Input.EndFrame();
 			SceneManager.Reset();
 		}

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Replays: recorded during a race, saved, listed, kept, deleted, played back.</summary>
+public class ReplayTests : RaceTest
+{
+	[Fact]
+	public void ARaceIsRecordedAndPlaysBackWithPauseRewindForwardAndCameraSwitch()
+	{
+		Race();
+		List<ReplayMetaData> list = DataClass.Instance.replayMetaData;
+		Assert.Single(list);
+		Assert.True(File.Exists(Path.Combine(dataPath, list[0].replayDataRef)));
+		List<RecordEntity> recording = DataClass.Instance.LoadPlayData(0, 4);
+		Assert.Equal(recording.Count * 0.02f, list[0].length, 3);
+		Assert.InRange(list[0].length, GameData.GetGameRecord() + 0.9f, GameData.GetGameRecord() + 1.1f);
+
+		// The replay scene: the race scene again, driven by the recording.
+		GameData.selectedRecordOrder = 0;
+		DataClass.Instance.ReplayStart();
+		Assert.True(GameData.isReplayMode);
+		fsm.sentEvents.Clear();
+		sled.playType = PathMoveControl.PlayType.replay;
+		sled.InitSetting();
+		SubGameControl.Instance.GameGo();
+		sled.GameGo();
+		ReplayUI ui = UI<ReplayUI>("replay");
+		Engine.RunFrames(300);
+		Assert.True(Sent("RUN"));
+		Assert.Equal(6f, sled.recordCount, 2);
+		Assert.Equal(recording[300].position, sled.percentage, 3);
+
+		ui.ButtonAct_pause();
+		Engine.RunFrames(10);
+		Assert.Equal(recording[300].position, sled.percentage, 3);
+		ui.ButtonAct_rewind();
+		ui.ButtonAct_play();
+		Engine.RunFrame();
+		Assert.Equal(recording[1].position, sled.percentage, 3);
+		ui.ButtonAct_fast();
+		Engine.RunFrame();
+		Assert.Equal(recording[502].position, sled.percentage, 3);
+		Assert.Equal(string.Format("{0:0.00}<size=48> / {1:0.00}sec</size>", 10.02f, (recording.Count - 1) * 0.02f), ui.timeText.text);
+
+		ReplayCamChangeUI cams = UI<ReplayCamChangeUI>("replayCam");
+		cams.ButtonAct_CamChange();
+		Assert.Equal(4, CamControl.Instance.currentCamNum);
+		Assert.Equal(1, SettingData.Instance.camReplayFavoritNum);
+		Assert.Equal("2", cams.camNumText.text);
+
+		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 2000));
+		sled.GameGoal();
+		sled.GameEnd();
+		DataClass.Instance.ReturnFromReplay();
+		Assert.Single(DataClass.Instance.replayMetaData);
+		Assert.False(GameData.isReplayMode);
+	}
+
+	/// <summary>What the race scene does with a run: InitSetting and GameGo start the recording, GameEnd saves it.</summary>
+	void Record()
+	{
+		sled.InitSetting();
+		sled.GameGo();
+		Engine.RunFrames(5);
+		sled.GameEnd();
+	}
+
+	[Fact]
+	public void ANewReplayReplacesTheLastUnlessKeptAndCheckedReplaysAreDeleted()
+	{
+		Ready();
+		GameData.selectedRecordOrder = -1;
+		Record();
+		List<ReplayMetaData> list = DataClass.Instance.replayMetaData;
+		string kept = list[0].replayDataRef;
+
+		ReplaySelectUI select = UI<ReplaySelectUI>("replaySelect", r =>
+		{
+			r.replaySlotPrefab = Scenes.Prefab<ReplaySlotUI>("replaySlot");
+			r.removeBtnAnchor.AddComponent<UnityEngine.UI.Button>();
+		});
+		Assert.Equal(1, select.gridAnchor.childCount);
+		GameObject toaster = new GameObject("toaster");
+		toaster.SetActive(false);
+		Scenes.Wire<ToasterMessage>(toaster).simpleMsgObj = Scenes.Prefab<MsgSimpleText>("msgSimple");
+		toaster.SetActive(true);
+		select.gridAnchor.GetChild(0).GetComponent<ReplaySlotUI>().ButtonAct_Save();
+		Assert.True(DataClass.Instance.LoadMetaData()[0].isPersist);
+
+		// File names are stamped to the second.
+		Thread.Sleep(1100);
+		Record();
+		string replaced = list[0].replayDataRef;
+		Thread.Sleep(1100);
+		Record();
+		Assert.Equal(2, list.Count);
+		Assert.Equal(kept, list[1].replayDataRef);
+		Assert.False(File.Exists(Path.Combine(dataPath, replaced)));
+
+		select.gameObject.SetActive(false);
+		select.gameObject.SetActive(true);
+		select.ButtonAct_CheckList();
+		select.gridAnchor.GetChild(1).GetComponent<ReplaySlotUI>().ButtonAct_Select();
+		// The dialog's countdown text sits in its own box, which Init hides (Wire puts it on the dialog itself).
+		Dialogue dialog = PrefabProvider.Instance.GetPrefabObject("dlg").GetComponent<Dialogue>();
+		Transform box = new GameObject("autoBox").transform;
+		box.SetParent(dialog.transform, false);
+		dialog.autoText.transform.SetParent(box, false);
+		select.ButtonAct_RemoveSlot();
+		Object.FindObjectOfType<Dialogue>().ButtonActSelect(0);
+		Engine.RunFrames(2);
+		Assert.Single(list);
+		Assert.NotEqual(kept, list[0].replayDataRef);
+		Assert.False(File.Exists(Path.Combine(dataPath, kept)));
+		Assert.Single(DataClass.Instance.LoadMetaData());
+		Assert.Equal(1, select.gridAnchor.childCount);
+	}
+}

@@ -1,0 +1,344 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Firebase.Database;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The started game with the screen parts the services answer through: the object provider with its cover, the toaster and the toast prefabs; signed out, as the platform is one per process.</summary>
+public abstract class ServiceTest : GameTest
+{
+	protected GameObjectProvider provider;
+	protected ToasterMessage toaster;
+
+	protected ServiceTest()
+	{
+		Scenes.StartGame();
+		PlayGamesPlatform.Instance.SignOut();
+		GameObject cover = new GameObject("cover-trans");
+		cover.SetActive(false);
+		provider = Make<GameObjectProvider>("GameObjectProvider");
+		provider.objects = new[] { cover };
+		toaster = Scenes.Wire<ToasterMessage>(new GameObject("toaster"));
+		toaster.simpleMsgObj = Scenes.Prefab<MsgSimpleText>("simpleMsg");
+		// The dialog's count-down text sits in a panel of its own, which Init shows or hides.
+		Dialogue dialog = PrefabProvider.Instance.GetPrefabObject("dlg").GetComponent<Dialogue>();
+		GameObject autoPanel = new GameObject("autoPanel");
+		autoPanel.transform.SetParent(dialog.transform, false);
+		dialog.autoText.transform.SetParent(autoPanel.transform, false);
+		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[]
+		{
+			Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"),
+			Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText"),
+			Scenes.Prefab<NativeAdManager>("adPage"),
+		}).ToArray();
+	}
+
+	protected UserData User { get { return DataClass.Instance.userData; } }
+
+	protected GameObject Cover { get { return provider.GetObject("cover-trans"); } }
+
+	protected string[] Toasts() { return toaster.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray(); }
+
+	/// <summary>A screen object built inactive, so its OnEnable runs only once the test has given it its parts.</summary>
+	protected static T Inactive<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return Scenes.Wire<T>(go);
+	}
+
+	protected static void Tabs(DCTab tab, int count)
+	{
+		tab.tabs = Enumerable.Range(0, count).Select(i => { GameObject t = new GameObject("tab" + i); t.SetActive(false); t.transform.SetParent(tab.transform, false); return t; }).ToArray();
+	}
+
+	protected static int Shown(DCTab tab) { return Array.FindIndex(tab.tabs, t => t.activeSelf); }
+
+	/// <summary>The dialog the last call opened, answered with the choice; it is gone once its close has played.</summary>
+	protected static void Answer(int choice)
+	{
+		GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>().ButtonActSelect(choice);
+		Engine.RunFrames(15);
+	}
+}
+
+public class ServiceJobTests : ServiceTest
+{
+	[Fact]
+	public void CreditShopListsStorePricesAndABucksPurchaseIsRefusedUntilPaid()
+	{
+		CreditShopUI shop = Inactive<CreditShopUI>("creditShop");
+		shop.priceText = Enumerable.Range(0, 6).Select(i => new GameObject("price" + i).AddComponent<Text>()).ToArray();
+		shop.btnTab = new DCTab[0];
+		Tabs(shop.shopTab, 2);
+		CreditSampleUI buy = shop.gameObject.AddComponent<CreditSampleUI>();
+
+		provider.StartupObject(shop.gameObject, "bucks");
+		Assert.Equal(1, Shown(shop.shopTab));
+		Assert.All(shop.priceText, t => Assert.Equal(StandardPurchasingModule.PriceString, t.text));
+		Assert.True(shop.freeAdBucks.activeSelf);
+
+		int bucks = User.Bucks;
+		buy.ButtonAct_GetBucks(1);
+		Assert.Equal(bucks, User.Bucks);
+		Assert.False(Cover.activeSelf);
+
+		StandardPurchasingModule.TestPurchaseSucceeds = true;
+		try { buy.ButtonAct_GetBucks(1); }
+		finally { StandardPurchasingModule.TestPurchaseSucceeds = false; }
+		Assert.Equal(bucks + 600, User.Bucks);
+
+		// During a race the shop opens without the free-bucks ad.
+		GameControl.Instance.fsm.ActiveStateName = "singlePlay";
+		provider.StartupObject(shop.gameObject, "coin");
+		Assert.Equal(0, Shown(shop.shopTab));
+		Assert.False(shop.freeAdBucks.activeSelf);
+	}
+
+	[Fact]
+	public void BucksExchangeForCoinsOnlyWhenTheBucksAreThere()
+	{
+		CreditSampleUI exchange = Make<CreditSampleUI>("creditSample");
+		User.Bucks = 15;
+		int coins = User.Coin;
+
+		exchange.ButtonAct_GetCoins(1);
+		Assert.Equal(5, User.Bucks);
+		Assert.Equal(coins + 1000, User.Coin);
+
+		exchange.ButtonAct_GetCoins(1);
+		Assert.Equal(5, User.Bucks);
+		Assert.Equal(coins + 1000, User.Coin);
+		Assert.Contains(Localization.Get("notEnoughBucks"), Toasts());
+	}
+
+	[Fact]
+	public void FreeBucksAdPaysFourThenWaitsTenMinutes()
+	{
+		FreeADBuckUI free = Inactive<FreeADBuckUI>("freeAdBucks");
+		Tabs(free.timerTab, 2);
+		free.gameObject.SetActive(true);
+		Assert.Equal(1, Shown(free.timerTab));
+
+		int bucks = User.Bucks;
+		free.ButtonAct_GetFreeBucks();
+		Assert.Equal(bucks + 4, User.Bucks);
+		Assert.Equal(0, Shown(free.timerTab));
+		Assert.InRange(free.GetRemainTime(), 599f, 600f);
+		Assert.Equal(GameData.LastFreeBucksGetTime.ToString(), SettingData.Instance.lastFreeBucksVideoAd);
+
+		free.ButtonAct_GetFreeBucks();
+		Assert.Equal(bucks + 4, User.Bucks);
+
+		// One second before the ten minutes are up, the timer opens the offer again by itself.
+		GameData.LastFreeBucksGetTime = DateTime.Now.AddSeconds(-599).ToOADate();
+		Assert.Equal(0, Shown(free.timerTab));
+		Engine.RunFrames(75);
+		Assert.Equal(1, Shown(free.timerTab));
+		free.ButtonAct_GetFreeBucks();
+		Assert.Equal(bucks + 8, User.Bucks);
+	}
+
+	[Fact]
+	public void FreeBoostAdAddsFiveAutoPushesAndTheOfferHidesAboveFive()
+	{
+		FreeADBoostCheckUI check = Inactive<FreeADBoostCheckUI>("freeBoostCheck");
+		check.gameObject.SetActive(true);
+		FreeADBoostUI boost = Make<FreeADBoostUI>("freeBoost");
+		Assert.True(check.autoBoostAnchor.activeSelf);
+
+		boost.ButtonAct_FreeAdBoosts();
+		Assert.Equal(5, User.AutoPushUseCount);
+		Assert.True(check.autoBoostAnchor.activeSelf);
+
+		boost.ButtonAct_FreeAdBoosts();
+		Assert.Equal(10, User.AutoPushUseCount);
+		Assert.False(check.autoBoostAnchor.activeSelf);
+		Engine.RunFrames(20);
+		Assert.Contains("+5", Toasts());
+	}
+
+	AutoPushUI AutoPushOffer()
+	{
+		AutoPushUI offer = Inactive<AutoPushUI>("autoPush");
+		GameObject active = new GameObject("autoPushActive");
+		active.SetActive(false);
+		provider.objects = provider.objects.Concat(new[] { active }).ToArray();
+		offer.iconTab = new DCTab[0];
+		return offer;
+	}
+
+	[Fact]
+	public void AutoPushAdOfferGivesOneUseAndTheEndOfRoundAdFourMore()
+	{
+		AutoPushUI offer = AutoPushOffer();
+		offer.gameObject.SetActive(true);
+		Assert.True(offer.adsButton.activeSelf);
+
+		offer.ButtonAct_AutoPush();
+		Assert.True(GameData.IsAutoPushMode);
+		Assert.Equal(1, User.AutoPushUseCount);
+		Assert.True(provider.GetObject("autoPushActive").activeSelf);
+		Assert.False(offer.gameObject.activeSelf);
+
+		GameControl.Instance.EndGameShowAds();
+		Assert.False(GameData.isWactingVideo);
+		Assert.Equal(5, User.AutoPushUseCount);
+	}
+
+	[Fact]
+	public void AutoPushOfferChargesItsBucksAndTakesBackAnAdLeftUnwatched()
+	{
+		AutoPushUI offer = AutoPushOffer();
+		offer.gameObject.SetActive(true);
+		User.Bucks = 0;
+		offer.ButtonAct_AutoPushCost();
+		Assert.False(GameData.IsAutoPushMode);
+		Assert.Contains(Localization.Get("notEnoughBucks"), Toasts());
+
+		User.Bucks = 1;
+		offer.ButtonAct_AutoPushCost();
+		Assert.Equal(0, User.Bucks);
+		Assert.Equal(5, User.AutoPushUseCount);
+
+		// Back on the offer while the ad of the free path was still running: 4 uses go, never below 0.
+		GameData.IsAutoPushMode = false;
+		GameData.isWactingVideo = true;
+		User.AutoPushUseCount = 2;
+		offer.gameObject.SetActive(true);
+		Assert.Equal(0, User.AutoPushUseCount);
+		Assert.False(GameData.isWactingVideo);
+	}
+
+	[Fact]
+	public void CaulyNativeAdShowsOnItsPageOnceLoaded()
+	{
+		CaulyHandler cauly = Make<CaulyHandler>("CaulyHandler");
+		cauly.ShowBanner();
+		cauly.ShowNativeAd();
+		Assert.False(cauly.isNativeAd);
+
+		cauly.LoadNativeAd();
+		Assert.Equal(2, cauly.nativeInterLevel);
+		cauly.ShowNativeAd();
+		NativeAdManager page = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>();
+		Assert.Equal("Native ad", page.subtitleText.text);
+		Assert.Equal("https://ads.example/image.png", page.imageURL);
+		Assert.True(cauly.isNativeAd);
+		Assert.Equal(0, cauly.nativeInterLevel);
+
+		cauly.CloseNativeAd();
+		Assert.False(cauly.isNativeAd);
+
+		cauly.LoadNativeAd();
+		cauly.NativeInterstitialAdLoaded("{\"ads\":[]}");
+		Assert.Equal(0, cauly.nativeInterLevel);
+	}
+
+	[Fact]
+	public void CloudSaveThenLoadBringsTheProfileBack()
+	{
+		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
+		social.ButtonAct_CloudSave();
+		Assert.Contains(Localization.Get("pleaseLogin"), Toasts());
+
+		GameServiceManager.Instance.SignIn();
+		User.Bucks = 321;
+		social.ButtonAct_CloudSave();
+		Answer(0);
+		Assert.Contains(Localization.Get("cloudSaveOK"), Toasts());
+
+		User.Bucks = 7;
+		social.ButtonAct_CloudLoad();
+		Answer(0);
+		Assert.Equal(321, User.Bucks);
+		Assert.Contains(Localization.Get("cloudLoadOK"), Toasts());
+		Assert.Contains("GLOBAL_INIT", GameControl.Instance.fsm.sentEvents);
+		Assert.False(Cover.activeSelf);
+	}
+
+	static DatabaseReference Root { get { return FirebaseDatabase.DefaultInstance.RootReference; } }
+
+	static void ClearDatabase() { Root.UpdateChildrenAsync(new Dictionary<string, object> { { "/", null } }); }
+
+	static object Read(string path)
+	{
+		object value = null;
+		Root.Child(path).GetValueAsync().ContinueWith(t => value = t.Result.Value);
+		return value;
+	}
+
+	[Fact]
+	public void NewDatabaseTakesThePlayersProfileAndOthersBecomeVsOpponents()
+	{
+		ClearDatabase();
+		CharacterHandler handler = Make<CharacterHandler>("CharacterHandler");
+		handler.vsPlayer = new CharacterData[4];
+		GameServiceManager.Instance.SignIn();
+		string me = GameServiceManager.Instance.playerInfo.id;
+
+		List<string> created = new List<string>();
+		FirebaseDBManager.Instance.CreateUserData(me, (server, ok) => created.Add(server + ":" + ok));
+		Assert.Equal(new[] { "1:True" }, created);
+		Assert.Equal(1, User.serverID);
+		Assert.Equal("b-Item01,l-Item01,s-Item01,u-Item01,p-Item01,h-Item01", ((Dictionary<string, object>)Read("server/1/" + me))["equippedItemList"]);
+
+		Root.UpdateChildrenAsync(new Dictionary<string, object> { { "/server/1/rival", new VSInfo("Rival", "", 7, "b-Item02,l-Item02,s-Item02,p-Item02,u-Item02,h-Item03", "undefined").ToDictionary() } });
+		int loaded = -1;
+		FirebaseDBManager.Instance.RandomLoadUserData(n => loaded = n);
+		Assert.Equal(2, loaded);
+
+		bool found = false;
+		handler.ReceiveVSPlayer(0, 1, (slot, ok) => found = ok);
+		Engine.RunFrames(80);
+		Assert.True(found);
+		Assert.Equal("Rival", handler.vsPlayer[0].name);
+		Assert.Equal(7, handler.vsPlayer[0].level);
+		Assert.Equal("h-Item03", handler.GetEquippedItemStaticOf(0, DCItemType.Helmet).itemName);
+		Assert.Equal("b-Item02", handler.GetEquippedItemStaticOf(0, DCItemType.Bobsleigh).itemName);
+
+		// The watchdogs were stopped by the answers: nothing more comes after their 5 s.
+		Engine.RunFrames(260);
+		Assert.Single(created);
+	}
+
+	[Fact]
+	public void AFullServerSendsTheNewProfileToTheNextServer()
+	{
+		ClearDatabase();
+		Dictionary<string, object> fill = new Dictionary<string, object> { { "/serverInfo/number", 1 } };
+		for (int i = 0; i < 901; i++)
+			fill["/server/1/user_" + i] = new VSInfo("u" + i, "", 1, "b-Item01", "undefined").ToDictionary();
+		Root.UpdateChildrenAsync(fill);
+		GameServiceManager.Instance.SignIn();
+
+		string result = null;
+		FirebaseDBManager.Instance.CreateUserData("newcomer", (server, ok) => result = server + ":" + ok);
+		Assert.Equal("2:True", result);
+		Assert.Equal(2, User.serverID);
+		Assert.Equal(2L, Read("serverInfo/number"));
+		Assert.NotNull(Read("server/2/newcomer"));
+	}
+
+	[Fact]
+	public void AServerNotThereYetLoadsNoOpponentsAndBotsStandIn()
+	{
+		ClearDatabase();
+		FirebaseDBManager.Instance.virtualPlayers.Add(new CharacterData("old", "Old", 3, "", "undefined", "b-Item01"));
+		Make<CharacterHandler>("CharacterHandler").vsPlayer = new CharacterData[4];
+
+		int loaded = -1;
+		FirebaseDBManager.Instance.LoadUserData(4, n => loaded = n);
+		Assert.Equal(0, loaded);
+		Assert.Empty(FirebaseDBManager.Instance.virtualPlayers);
+		int count = -1;
+		FirebaseDBManager.Instance.CountUserData(4, n => count = n);
+		Assert.Equal(0, count);
+
+		Assert.True(CharacterHandler.Instance.SearchVirtualPlayers(2).All(p => p.isBot));
+	}
+}

@@ -1,0 +1,100 @@
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+public class SocialTests : ServiceTest
+{
+	[Fact]
+	public void SignInAndOutFromTheSocialPanelAndAchievementsNeedIt()
+	{
+		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
+		Tabs(social.loginSelect, 2);
+		Engine.RunFrame();
+		Assert.Equal(1, Shown(social.loginSelect));
+		Assert.Equal("Player", SocialService.GetPlayerName());
+
+		bool? unlocked = null;
+		GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_FIRST_VS_WIN_ID", ok => unlocked = ok);
+		Assert.False(unlocked);
+		social.ButtonAct_ShowAchievementsUI();
+		Assert.Contains(Localization.Get("pleaseLogin"), Toasts());
+
+		social.ButtonAct_LogIn();
+		Assert.Equal(0, Shown(social.loginSelect));
+		Assert.True(SocialService.IsAuthenticated());
+		Assert.Equal(PlayGamesPlatform.Instance.localUser.id, GameServiceManager.Instance.playerInfo.id);
+		GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_FIRST_VS_WIN_ID", ok => unlocked = ok);
+		Assert.True(unlocked);
+
+		social.ButtonAct_Logout();
+		Assert.Equal(1, Shown(social.loginSelect));
+		Assert.False(SocialService.IsAuthenticated());
+	}
+
+	GlobalRankUI RankPanel(int scoreType)
+	{
+		GameObject go = new GameObject("globalRank");
+		go.SetActive(false);
+		GlobalRankUI panel = Scenes.Wire<GlobalRankUI>(go);
+		panel.scoreType = scoreType;
+		Tabs(panel.contentsTab, 3);
+		panel.rankSlot = new[] { Scenes.Wire<GlobalRankSlot>(new GameObject("slot0")), Scenes.Wire<GlobalRankSlot>(new GameObject("slot1")) };
+		return panel;
+	}
+
+	[Fact]
+	public void VsWinningsReportedAndLoadedShowThePlayerFirstOnTheRankPanel()
+	{
+		GameServiceManager.Instance.SignIn();
+		DataClass.Instance.userData.totalVsReward = 1500;
+		GameServiceManager.Instance.ReportScore(1500, "YOUR_LEADERBOARD_VERSUS_SCORE_ID");
+		GameData.selectedGameType = DCGameType.VS;
+		DataClass.Instance.PreloadLeaderboard();
+		GameData.leaderboardPlayerRank = -1;
+
+		GlobalRankUI panel = RankPanel(1);
+		panel.gameObject.SetActive(true);
+		Assert.True(Engine.RunUntil(() => Shown(panel.contentsTab) != 0, 600));
+
+		Assert.Equal(1, Shown(panel.contentsTab));
+		Assert.Equal(1, GameData.leaderboardPlayerRank);
+		Assert.Equal("1st", panel.rankSlot[0].rankText.text);
+		Assert.Equal("Player", panel.rankSlot[0].nameText.text);
+		Assert.Equal("1500", panel.rankSlot[0].scoreText.text);
+		Assert.False(panel.rankSlot[1].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void RankPanelStaysAsItWasSignedOutAndGivesUpAfterTenSecondsWithoutABoard()
+	{
+		GlobalRankUI panel = RankPanel(0);
+		panel.gameObject.SetActive(true);
+		Engine.RunFrames(10);
+		Assert.Equal(-1, Shown(panel.contentsTab));
+		panel.gameObject.SetActive(false);
+
+		GameServiceManager.Instance.SignIn();
+		panel.gameObject.SetActive(true);
+		Engine.RunFrames(480);
+		Assert.Equal(0, Shown(panel.contentsTab));
+		Engine.RunFrames(40);
+		Assert.Equal(2, Shown(panel.contentsTab));
+	}
+
+	[Fact]
+	public void LeaderboardButtonSignedOutAsksToSignInAndYesSignsIn()
+	{
+		LeaderboardBtn button = Make<LeaderboardBtn>("leaderboardBtn");
+		SpriteProvider sprites = Inactive<SpriteProvider>("sprites");
+		sprites.preparedSprite = new Sprite[0];
+		sprites.gameObject.SetActive(true);
+		button.ButtonAct_Leaderboard();
+		Dialogue dialog = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>();
+		Assert.Equal(Localization.Get("pleaseLogin"), dialog.messageText.text);
+
+		Answer(0);
+		Assert.True(SocialService.IsAuthenticated());
+		button.ButtonAct_Leaderboard();
+		Assert.Null(GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>());
+	}
+}

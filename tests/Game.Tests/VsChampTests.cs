@@ -1,0 +1,351 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The race as the VS and champion cup scenes' FSM drives it, from "BG_LOADED" to "GOAL".</summary>
+public abstract class RaceFlowTest : GameTest
+{
+	protected PathMoveControl sled;
+	protected PlayMakerFSM fsm;
+
+	protected static UserData User { get { return DataClass.Instance.userData; } }
+
+	protected static void Select(DCGameType type, int track)
+	{
+		Scenes.StartGame();
+		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
+		GameData.selectedGameType = type;
+		GameData.selectedVSTrack = GameData.selectedSeasonNum = track;
+		GameData.selectedStageNum = 0;
+	}
+
+	/// <summary>The track loads, the ready line, GO, a full push to "RUN", then frames to "GOAL" and PathMoveControl.GameGoal.</summary>
+	protected void Race(bool vs, float length = 400f)
+	{
+		sled = vs ? VsScene.Race(length) : RaceScene.Build(length);
+		fsm = SubGameControl.Instance.fsm;
+		Engine.RunFrame();
+		SubGameControl.Instance.BGTrackLoaded();
+		sled.InitSetting();
+		sled.SetPercentage(TrackSpecControl.Instance.trackReadyPtg);
+		if (vs)
+		{
+			VSControl.Instance.SettingVSPlayer();
+			VSControl.Instance.GameIntro();
+			VSControl.Instance.GameReady();
+		}
+		SubGameControl.Instance.GameGo();
+		sled.GameGo();
+		if (vs) VSControl.Instance.GameGo();
+		Assert.True(Engine.RunUntil(() => { SubGameControl.Instance.PushHotSetAcc(1f); return fsm.sentEvents.Contains("RUN"); }, 1000));
+		fsm.ActiveStateName = "run";
+		sled.GameIsPlay();
+		Assert.True(Engine.RunUntil(() => fsm.sentEvents.Contains("GOAL"), 10000));
+		sled.GameGoal();
+	}
+
+	/// <summary>A screen object wired by Scenes.Wire and then shown.</summary>
+	protected static T Show<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		T ui = Scenes.Wire<T>(go);
+		go.SetActive(true);
+		return ui;
+	}
+
+	protected void End()
+	{
+		sled.GameEnd();
+		DataClass.Instance.GameEnd();
+	}
+}
+
+/// <summary>Job 8: the VS lobby, the race against rivals, ranking, reward and stake.</summary>
+public class VsTests : RaceFlowTest
+{
+	static VSRivalSlotUI.VSSlotState[] States(VSSelectUI lobby) { return lobby.rivalSlotUI.Select(s => s.slotState).ToArray(); }
+
+	/// <summary>The lobby with the rivals the player's VS level allows, waited on until they come online.</summary>
+	static VSSelectUI Lobby(int vsLevel, int coin)
+	{
+		User.VSLevel = vsLevel;
+		User.currentVSPlayerCount = vsLevel + 1;
+		User.Coin = coin;
+		VSSelectUI lobby = VsScene.Lobby();
+		Engine.RunFrames(100);
+		return lobby;
+	}
+
+	static void Start(VSSelectUI lobby)
+	{
+		lobby.ButtonAct_Play();
+		Assert.Contains("VS_START", GameControl.Instance.fsm.sentEvents);
+		lobby.gameObject.SetActive(false);
+		DataClass.Instance.GameInit();
+		DataClass.Instance.GameVSStart();
+	}
+
+	[Fact]
+	public void VsRaceAgainstDirectoryRivalsChargesTheStakeRanksAndPaysTheWinner()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
+		VSSelectUI lobby = Lobby(1, 1000);
+		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
+		CharacterData[] rivals = CharacterHandler.Instance.vsPlayer.Take(2).ToArray();
+		Assert.All(rivals, r => Assert.StartsWith("Rival", r.name));
+		Assert.NotEqual(rivals[0].id, rivals[1].id);
+		Assert.Equal(300, GameData.currentVSRewardCoin);
+
+		Start(lobby);
+		Assert.Equal(900, User.Coin);
+		VSGameStartUI panel = VsScene.StartPanel();
+		Assert.Equal("Level 1", panel.playerSlot.playerValue.text);
+		Assert.Equal("Level " + (rivals[0].level + 1), panel.vsPlayers[0].playerValue.text);
+
+		Race(vs: true);
+		DataClass.Instance.GameVSGoal();
+		End();
+
+		Assert.Equal(1, VSControl.Instance.playerRank);
+		Assert.Equal(4, VSControl.Instance.rankID[0]);
+		Assert.Equal(1200, User.Coin);
+		Assert.Equal(300, User.totalVsReward);
+		ResultVSUI result = VsScene.Result();
+		Engine.RunFrame();
+		Assert.True(result.rewardAnchor.activeSelf);
+		Assert.Equal(new[] { true, true, true, false, false }, result.vsPlayers.Select(r => r.gameObject.activeSelf));
+		Assert.Equal(SocialService.GetPlayerName(), result.vsPlayers[0].playerName.text);
+		Assert.Equal(rivals.Select(r => r.name).OrderBy(n => n), result.vsPlayers.Skip(1).Take(2).Select(r => r.playerName.text).OrderBy(n => n));
+		Assert.Matches(@"^\d+<size=24>\.\d\d</size>$", result.vsPlayers[1].playerValue.text);
+	}
+
+	[Fact]
+	public void RivalsFasterOverALongTrackWinAndThePlayerKeepsOnlyTheLostStake()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
+		Start(Lobby(1, 1000));
+
+		Race(vs: true, length: 2000f);
+		DataClass.Instance.GameVSGoal();
+		End();
+
+		Assert.Equal(3, VSControl.Instance.playerRank);
+		Assert.Equal(4, VSControl.Instance.rankID[2]);
+		Assert.Equal(900, User.Coin);
+		Assert.Equal(0, User.totalVsReward);
+		ResultVSUI result = VsScene.Result();
+		Assert.False(result.rewardAnchor.activeSelf);
+		Assert.Equal(SocialService.GetPlayerName(), result.vsPlayers[2].playerName.text);
+	}
+
+	[Fact]
+	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalf()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(0);
+		VSSelectUI lobby = Lobby(2, 1000);
+
+		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
+		Assert.All(CharacterHandler.Instance.vsPlayer.Take(3), r => Assert.True(r.isBot));
+		Assert.Equal(100 * 4 - 3 * 50, GameData.currentVSRewardCoin);
+	}
+
+	[Fact]
+	public void PlayWaitsForTheRivalsAndForTheStake()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
+		User.VSLevel = 1;
+		User.currentVSPlayerCount = 2;
+		User.Coin = 50;
+		VSSelectUI lobby = VsScene.Lobby();
+		lobby.ButtonAct_Play();
+		Engine.RunFrames(100);
+		Assert.Empty(GameControl.Instance.fsm.sentEvents);
+		Assert.Equal(Localization.Get("waitingOtherPlayer"), ToasterMessage.Instance.GetComponentsInChildren<MsgSimpleText>(true).Single().msgText.text);
+
+		lobby.ButtonAct_Play();
+		Assert.Empty(GameControl.Instance.fsm.sentEvents);
+		Assert.Equal(Localization.Get("notEnoughCoin"), GameObject.FindObjectsOfType<Dialogue>().Single().messageText.text);
+	}
+
+	[Fact]
+	public void TheNextRivalSlotUnlocksInOrderForItsCost()
+	{
+		Select(DCGameType.VS, 0);
+		VSSelectUI lobby = Lobby(1, 400);
+		VSRivalSlotUI slot2 = lobby.rivalSlotUI[2], slot3 = lobby.rivalSlotUI[3];
+		Assert.False(slot3.gameObject.activeSelf);
+
+		slot3.ButtonAct_UnlockPlayer();
+		Assert.Null(GameObject.FindObjectOfType<DialogueCost>());
+
+		slot2.ButtonAct_UnlockPlayer();
+		GameObject.FindObjectOfType<DialogueCost>().ButtonActSelect(0);
+		Assert.Equal(1, User.VSLevel);
+		Assert.Equal(400, User.Coin);
+		Assert.Equal(Localization.Get("notEnoughCoin"), GameObject.FindObjectsOfType<Dialogue>().Single().messageText.text);
+
+		User.Coin = 600;
+		slot2.ButtonAct_UnlockPlayer();
+		GameObject.FindObjectsOfType<DialogueCost>().Last().ButtonActSelect(0);
+		Assert.Equal(2, User.VSLevel);
+		Assert.Equal(100, User.Coin);
+		Assert.Equal(VSRivalSlotUI.VSSlotState.Offline, slot2.slotState);
+		Assert.True(slot3.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ResultTimesKeepTwoDigitHundredths()
+	{
+		Select(DCGameType.ChampionCup, 0);
+		VSSlotInfo row = Scenes.Wire<VSSlotInfo>(new GameObject("row"));
+		row.SetVSPlayerNTime(1, "a", 12.05f, string.Empty, "undefined", false);
+		Assert.Equal("12<size=24>.05</size>", row.playerValue.text);
+
+		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
+		GameData.currentTrackHeatData.heatCount = 1;
+		GameData.startTime = 1f;
+		GameData.endTime = 13.996f;
+		Assert.Equal("<color=white>12</color><size=56>.99 sec</size>", Show<ResultChampUI>("resultChamp").currentRecordText.text);
+	}
+}
+
+/// <summary>Job 9: the champion cup's heats, ranks, elimination, retry, points, rewards and the next track.</summary>
+public class ChampTests : RaceFlowTest
+{
+	static TrackHeatData Heats { get { return GameData.currentTrackHeatData; } }
+
+	/// <summary>The cup screen with a track picked: the heat panel of that track.</summary>
+	static ChampSeasonSelectUI Pick(int track)
+	{
+		ChampSeasonSelectUI cup = VsScene.Cup();
+		cup.seasonSlot[track].ButtonAct_Selected();
+		Engine.RunFrames(30);
+		return cup;
+	}
+
+	/// <summary>The player's earlier heats on the picked track, at the given time each.</summary>
+	static void Played(int heats, float time)
+	{
+		for (int i = 0; i < heats; i++) Heats.GetPlayerRecord().record[i] = time;
+		Heats.heatCount = heats;
+	}
+
+	/// <summary>A heat as the FSM runs it, the race giving the time.</summary>
+	static void Heat(float time)
+	{
+		DataClass.Instance.GameInit();
+		DataClass.Instance.GameChampStart();
+		GameData.startTime = Time.time;
+		GameData.endTime = Time.time + time;
+		DataClass.Instance.GameChampGoal();
+	}
+
+	static ChampionCupReadyStandbyUI Ready(ChampSeasonSelectUI cup, int heat) { return cup.heatReadyStandby[heat].GetComponent<ChampionCupReadyStandbyUI>(); }
+
+	[Fact]
+	public void AHeatRacesTheFieldRanksThePlayerAndPaysTheHeatReward()
+	{
+		Select(DCGameType.ChampionCup, 0);
+		int coin = User.Coin, exp = User.Exp;
+		ChampSeasonSelectUI cup = Pick(0);
+		Assert.True(cup.heatSelectObj.activeSelf);
+		Assert.Equal(new[] { true, false, false, false }, Enumerable.Range(0, 4).Select(i => Ready(cup, i).startBtnObj.activeSelf));
+		Ready(cup, 0).ButtonAct_Play();
+		Assert.Contains("START", GameControl.Instance.fsm.sentEvents);
+		cup.gameObject.SetActive(false);
+
+		DataClass.Instance.GameInit();
+		DataClass.Instance.GameChampStart();
+		Assert.Equal(Localization.Get("heat").ToUpper() + " 1", Show<ChampGameStartUI>("champGameStart").heatNumText.text);
+		Race(vs: false);
+		DataClass.Instance.GameChampGoal();
+		End();
+
+		Assert.Equal(1, Heats.heatCount);
+		Assert.Equal(GameData.GetGameRecord(), Heats.GetPlayerRecord().record[0]);
+		Assert.Equal(1, Heats.GetRankOfPlayer());
+		Assert.Equal(coin + 100, User.Coin);
+		Assert.Equal(exp + 200, User.Exp);
+		ResultChampUI result = Show<ResultChampUI>("resultChamp");
+		Assert.Equal("+100", result.rewardCoinText.text);
+		Assert.False(result.rewardScoreObj.activeSelf);
+
+		cup.gameObject.SetActive(true);
+		Assert.True(cup.heatSimpleRank[0].activeSelf);
+		Assert.True(Ready(cup, 1).startBtnObj.activeSelf);
+		// The second heat starts the twenty fastest in reverse order, so the leader starts last of them.
+		DataClass.Instance.GameChampStart();
+		Assert.Equal(19, Heats.GetPlayerIndex());
+	}
+
+	[Fact]
+	public void TheLastHeatAddsCupPointsAndClearingTheTrackUnlocksTheNext()
+	{
+		Select(DCGameType.ChampionCup, 1);
+		User.GetPlayData(DCGameMode.Bobsleigh).seasonData[1].playableStageMaxNum = 0;
+		// The cup's exp is its own track's, whichever track the last single race was on.
+		SeasonStatic.GetSeasonStatic(DCGameMode.Bobsleigh)[1].expPerMedal = new[] { 70, 140, 280 };
+		Pick(1);
+		Heats.championCupPoint = 10;
+		Played(3, 30f);
+		int coin = User.Coin, exp = User.Exp;
+
+		Heat(30f);
+
+		Assert.Equal(4, Heats.heatCount);
+		Assert.Equal(1, Heats.GetRankOfPlayer());
+		Assert.Equal(20, (int)Heats.championCupPoint);
+		Assert.Equal(coin + 100 + 500, User.Coin);
+		Assert.Equal(exp + 280, User.Exp);
+		Assert.Equal(0, User.GetPlayData(DCGameMode.Bobsleigh).seasonData[2].playableStageMaxNum);
+		Assert.Equal(1, Heats.retryLastHeatCount);
+	}
+
+	[Fact]
+	public void APlayerOutsideTheTopTwentyAfterThreeHeatsCannotRunTheFourth()
+	{
+		Select(DCGameType.ChampionCup, 0);
+		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
+		Played(3, 60f);
+		ChampSeasonSelectUI cup = Pick(0);
+
+		Assert.True(Heats.IsEliminatedPlayer());
+		Assert.False(Ready(cup, 3).startBtnObj.activeSelf);
+		Assert.True(Ready(cup, 3).eliminatedObj.activeSelf);
+		Assert.True(cup.renewGameBtnTab.tabs[1].activeSelf);
+	}
+
+	[Fact]
+	public void AHeatRetryCostsBucksOnceAndItsRunReplacesTheHeat()
+	{
+		Select(DCGameType.ChampionCup, 0);
+		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
+		Played(1, 60f);
+		ChampSeasonSelectUI cup = Pick(0);
+		ChampionCupSimpleRankListUI firstHeat = cup.heatSimpleRank[0].GetComponent<ChampionCupSimpleRankListUI>();
+		Assert.True(firstHeat.retryButton.activeSelf);
+		int bucks = User.Bucks;
+
+		firstHeat.ButtonAct_Retry();
+		GameObject.FindObjectOfType<DialogueCost>().ButtonActSelect(0);
+		Assert.Equal(bucks - 2, User.Bucks);
+		Assert.Equal(0, Heats.heatCount);
+		Assert.Contains("START", GameControl.Instance.fsm.sentEvents);
+
+		Heat(30f);
+		Assert.Equal(1, Heats.heatCount);
+		Assert.Equal(30f, Heats.GetPlayerRecord().record[0]);
+		Assert.Equal(1, Heats.GetRankOfPlayer());
+
+		Engine.RunFrames(30);
+		int dialogs = GameObject.FindObjectsOfType<DialogueCost>().Length;
+		firstHeat.ButtonAct_Retry();
+		Assert.Equal(dialogs, GameObject.FindObjectsOfType<DialogueCost>().Length);
+		Assert.Equal(bucks - 2, User.Bucks);
+	}
+}
