@@ -115,7 +115,7 @@ public static class Scenes
 		app.startPushAutoMaxSpeed = 8f;
 		app.autoPushCost = Cost(DCCostType.bucks, 1);
 		app.championCupWinPoint = new[] { 10, 8, 6, 5, 4, 3, 2, 1 };
-		app.championCupHeatRetryCost = new[] { Cost(DCCostType.bucks, 2), Cost(DCCostType.bucks, 4), Cost(DCCostType.bucks, 6) };
+		app.championCupHeatRetryCost = new[] { Cost(DCCostType.bucks, 2), Cost(DCCostType.bucks, 4), Cost(DCCostType.bucks, 6), Cost(DCCostType.bucks, 8) };
 		app.championCupNormalHeatReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 50), Cost(DCCostType.coin, 20) };
 		app.championCupLastHeatReward = new[] { Cost(DCCostType.coin, 500), Cost(DCCostType.coin, 300), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 50) };
 		app.trackCullDisatance = 300f;
@@ -134,6 +134,8 @@ public static class Scenes
 
 		GameObject dlg = Prefab<Dialogue>("dlg");
 		InBox(dlg.GetComponent<Dialogue>().autoText);
+		GameObject dlgCost = Prefab<DialogueCost>("dlgCost");
+		InBox(dlgCost.GetComponent<DialogueCost>().autoText);
 		GameObject ui = new GameObject("UIAnchor", typeof(RectTransform));
 		ui.tag = "UIAnchor";
 		ui.AddComponent<PrefabProvider>().prefabs = new[]
@@ -141,6 +143,8 @@ public static class Scenes
 			Prefab<BucksRewardDlg>("bucksRewardDlg"),
 			Prefab<BucksRewardDlg>("attendanceRewardDlg"),
 			dlg,
+			dlgCost,
+			Prefab<SimpleDlgUI>("unlockVSDlg"),
 			Prefab<SimpleDlgUI>("simpleDlg"),
 		};
 	}

@@ -211,15 +211,6 @@ public static class VsScene
 	/// <summary>The dialogs and sprite and message providers the lobby screens pop, added to the first scene's ones.</summary>
 	public static void Dialogs()
 	{
-		if (PrefabProvider.Instance.GetPrefabObject("dlgCost") == null)
-			PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[] { Scenes.Prefab<DialogueCost>("dlgCost"), Scenes.Prefab<SimpleDlgUI>("unlockVSDlg") }).ToArray();
-		// The countdown text sits in its own panel, which a dialog shows only when it closes by itself.
-		foreach (string name in new[] { "dlg", "dlgCost" })
-		{
-			GameObject dlg = PrefabProvider.Instance.GetPrefabObject(name);
-			Transform autoText = name == "dlg" ? dlg.GetComponent<Dialogue>().autoText.transform : dlg.GetComponent<DialogueCost>().autoText.transform;
-			if (autoText.parent == dlg.transform) autoText.SetParent(Child(dlg, "autoPanel").transform, false);
-		}
 		if (SpriteProvider.Instance == null)
 		{
 			GameObject sprites = new GameObject("SpriteProvider");

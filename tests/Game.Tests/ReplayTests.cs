@@ -104,11 +104,6 @@ public class ReplayTests : RaceTest
 		select.gameObject.SetActive(true);
 		select.ButtonAct_CheckList();
 		select.gridAnchor.GetChild(1).GetComponent<ReplaySlotUI>().ButtonAct_Select();
-		// The dialog's countdown text sits in its own box, which Init hides (Wire puts it on the dialog itself).
-		Dialogue dialog = PrefabProvider.Instance.GetPrefabObject("dlg").GetComponent<Dialogue>();
-		Transform box = new GameObject("autoBox").transform;
-		box.SetParent(dialog.transform, false);
-		dialog.autoText.transform.SetParent(box, false);
 		select.ButtonAct_RemoveSlot();
 		Object.FindObjectOfType<Dialogue>().ButtonActSelect(0);
 		Engine.RunFrames(2);

@@ -24,11 +24,6 @@ public abstract class ServiceTest : GameTest
 		provider.objects = new[] { cover };
 		toaster = Scenes.Wire<ToasterMessage>(new GameObject("toaster"));
 		toaster.simpleMsgObj = Scenes.Prefab<MsgSimpleText>("simpleMsg");
-		// The dialog's count-down text sits in a panel of its own, which Init shows or hides.
-		Dialogue dialog = PrefabProvider.Instance.GetPrefabObject("dlg").GetComponent<Dialogue>();
-		GameObject autoPanel = new GameObject("autoPanel");
-		autoPanel.transform.SetParent(dialog.transform, false);
-		dialog.autoText.transform.SetParent(autoPanel.transform, false);
 		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[]
 		{
 			Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"),

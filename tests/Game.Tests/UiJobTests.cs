@@ -46,21 +46,6 @@ public abstract class UiTest : GameTest
 	protected static int Shown(DCTab tab) { return Array.FindIndex(tab.tabs, t => t.activeSelf); }
 
 	/// <summary>The countdown text sits in a panel of its own (Init hides the panel), not straight under the dialog.</summary>
-	protected static T InPanel<T>(T dlg, Text autoText) where T : Component
-	{
-		GameObject panel = new GameObject("autoPanel");
-		panel.transform.SetParent(dlg.transform, false);
-		autoText.transform.SetParent(panel.transform, false);
-		return dlg;
-	}
-
-	protected static GameObject DlgCostPrefab()
-	{
-		GameObject prefab = Scenes.Prefab<DialogueCost>("dlgCost");
-		InPanel(prefab.GetComponent<DialogueCost>(), prefab.GetComponent<DialogueCost>().autoText);
-		return prefab;
-	}
-
 	protected static void AddPrefabs(params GameObject[] prefabs)
 	{
 		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(prefabs).ToArray();
@@ -71,8 +56,6 @@ public abstract class UiTest : GameTest
 	{
 		SpriteProvider sprites = new GameObject("sprites").AddComponent<SpriteProvider>();
 		sprites.preparedSprite = new Sprite[0];
-		Dialogue dlg = PrefabProvider.Instance.GetPrefabObject("dlg").GetComponent<Dialogue>();
-		InPanel(dlg, dlg.autoText);
 		Make<GameObjectProvider>("provider").objects = named;
 		return Build<ToasterMessage>("toaster", t => t.simpleMsgObj = Scenes.Prefab<MsgSimpleText>("simpleMsg"));
 	}
@@ -169,7 +152,6 @@ public class UiJobTests : UiTest
 	{
 		Scenes.StartGame();
 		Ui();
-		AddPrefabs(DlgCostPrefab(), Scenes.Prefab<SimpleDlgUI>("unlockVSDlg"));
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		GameControl.Instance.FlagGameModeSelected(true);
 		SeasonSelectUI screen = SeasonScreen();
@@ -351,7 +333,7 @@ public class UiJobTests : UiTest
 		pauseBtn.transform.SetParent(UIAnchor, false);
 		GameObject over = new GameObject("over");
 		over.tag = "UIAnchorOver";
-		Dialogue popup = Build<Dialogue>("popup", d => InPanel(d, d.autoText));
+		Dialogue popup = Build<Dialogue>("popup", d => Scenes.InBox(d.autoText));
 		popup.tag = "UIOverlap";
 		popup.transform.SetParent(over.transform, false);
 		List<int> chosen = new List<int>();
