@@ -58,13 +58,6 @@ public static class RaceScene
 
 		GameObjectProvider provider = new GameObject("GameObjectProvider").AddComponent<GameObjectProvider>();
 		provider.objects = new[] { Hidden("collisionEffect"), Hidden("cover"), Hidden("inGamePause") };
-		if (SpriteProvider.Instance == null)
-		{
-			GameObject sprites = new GameObject("SpriteProvider");
-			sprites.SetActive(false);
-			sprites.AddComponent<SpriteProvider>().preparedSprite = new Sprite[0];
-			sprites.SetActive(true);
-		}
 
 		PrefabProvider prefabs = PrefabProvider.Instance != null ? PrefabProvider.Instance : new GameObject("PrefabProvider").AddComponent<PrefabProvider>();
 		GameObject[] old = prefabs.prefabs ?? new GameObject[0];

@@ -138,6 +138,8 @@ public static class Scenes
 		InBox(dlgCost.GetComponent<DialogueCost>().autoText);
 		GameObject ui = new GameObject("UIAnchor", typeof(RectTransform));
 		ui.tag = "UIAnchor";
+		new GameObject("SpriteProvider").AddComponent<SpriteProvider>();
+		Wire<ToasterMessage>(new GameObject("toaster")).simpleMsgObj = Prefab<MsgSimpleText>("simpleMsg");
 		ui.AddComponent<PrefabProvider>().prefabs = new[]
 		{
 			Prefab<BucksRewardDlg>("bucksRewardDlg"),

@@ -29,7 +29,6 @@ public static class VsScene
 	/// <summary>The VS lobby: the opponent handler, the stake panel and four rival slots, shown at once.</summary>
 	public static VSSelectUI Lobby()
 	{
-		Dialogs();
 		if (CharacterHandler.Instance == null)
 		{
 			CharacterHandler handler = new GameObject("CharacterHandler").AddComponent<CharacterHandler>();
@@ -85,7 +84,6 @@ public static class VsScene
 	/// heat rank lists), shown at once on the track list.</summary>
 	public static ChampSeasonSelectUI Cup()
 	{
-		Dialogs();
 		if (TipManager.Instance == null) new GameObject("TipManager").AddComponent<TipManager>().tipEntry = new TipManager.TipEntry[0];
 		GameObject go = new GameObject("champSelect");
 		go.SetActive(false);
@@ -206,24 +204,5 @@ public static class VsScene
 		control.coinGroup = new[] { group.transform };
 		control.coinScaleCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		return control;
-	}
-
-	/// <summary>The dialogs and sprite and message providers the lobby screens pop, added to the first scene's ones.</summary>
-	public static void Dialogs()
-	{
-		if (SpriteProvider.Instance == null)
-		{
-			GameObject sprites = new GameObject("SpriteProvider");
-			sprites.SetActive(false);
-			sprites.AddComponent<SpriteProvider>().preparedSprite = new Sprite[0];
-			sprites.SetActive(true);
-		}
-		if (ToasterMessage.Instance == null)
-		{
-			GameObject toaster = new GameObject("toaster");
-			toaster.SetActive(false);
-			Scenes.Wire<ToasterMessage>(toaster).simpleMsgObj = Scenes.Prefab<MsgSimpleText>("msgSimple");
-			toaster.SetActive(true);
-		}
 	}
 }

@@ -22,8 +22,7 @@ public abstract class ServiceTest : GameTest
 		cover.SetActive(false);
 		provider = Make<GameObjectProvider>("GameObjectProvider");
 		provider.objects = new[] { cover };
-		toaster = Scenes.Wire<ToasterMessage>(new GameObject("toaster"));
-		toaster.simpleMsgObj = Scenes.Prefab<MsgSimpleText>("simpleMsg");
+		toaster = ToasterMessage.Instance;
 		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[]
 		{
 			Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"),

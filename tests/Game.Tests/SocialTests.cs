@@ -85,9 +85,6 @@ public class SocialTests : ServiceTest
 	public void LeaderboardButtonSignedOutAsksToSignInAndYesSignsIn()
 	{
 		LeaderboardBtn button = Make<LeaderboardBtn>("leaderboardBtn");
-		SpriteProvider sprites = Inactive<SpriteProvider>("sprites");
-		sprites.preparedSprite = new Sprite[0];
-		sprites.gameObject.SetActive(true);
 		button.ButtonAct_Leaderboard();
 		Dialogue dialog = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>();
 		Assert.Equal(Localization.Get("pleaseLogin"), dialog.messageText.text);

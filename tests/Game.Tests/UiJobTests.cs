@@ -51,13 +51,11 @@ public abstract class UiTest : GameTest
 		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(prefabs).ToArray();
 	}
 
-	/// <summary>The sprite provider, the named-object provider over the given objects, and the toaster.</summary>
+	/// <summary>The named-object provider over the given objects, and the toaster.</summary>
 	protected static ToasterMessage Ui(params GameObject[] named)
 	{
-		SpriteProvider sprites = new GameObject("sprites").AddComponent<SpriteProvider>();
-		sprites.preparedSprite = new Sprite[0];
 		Make<GameObjectProvider>("provider").objects = named;
-		return Build<ToasterMessage>("toaster", t => t.simpleMsgObj = Scenes.Prefab<MsgSimpleText>("simpleMsg"));
+		return ToasterMessage.Instance;
 	}
 
 	protected static string ShownToast(ToasterMessage toaster)
