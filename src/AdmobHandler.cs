@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// AdMob reward video and interstitial. The AdMob SDK is not part of this build: a requested ad is
-/// loaded at once, and a shown ad is watched to the end. Each ad is requested again after it is
-/// shown. Created on first use on its own object that survives scene loads.
+/// AdMob reward video and interstitial. The AdMob SDK is not part of this build, so this stands in
+/// for it: an ad is always loaded, and a shown ad is watched to the end. Created on first use on its
+/// own object that survives scene loads.
 /// </summary>
 public class AdmobHandler : MonoBehaviour
 {
@@ -23,9 +23,6 @@ public class AdmobHandler : MonoBehaviour
         }
     }
 
-    private bool isRewardVideoLoaded;
-    private bool isInterstitialLoaded;
-
     void Awake()
     {
         if (_instance != null && _instance != this)
@@ -34,59 +31,39 @@ public class AdmobHandler : MonoBehaviour
             return;
         }
         _instance = this;
-        RequestRewardVideo();
-        RequestInterstitial();
     }
 
     /// <summary>
-    /// Whether a reward video is loaded.
+    /// A reward video is always loaded.
     /// </summary>
     public bool IsReady()
     {
-        return isRewardVideoLoaded;
+        return true;
     }
 
     public void RequestRewardVideo()
     {
-        isRewardVideoLoaded = true;
     }
 
     public void RequestInterstitial()
     {
-        isInterstitialLoaded = true;
     }
 
     /// <summary>
-    /// The callback gets true when the video was watched to the end, false when none was loaded.
+    /// The callback gets true: the video is watched to the end.
     /// </summary>
     public void ShowRewardVideo(Action<bool> callback)
     {
-        if (!isRewardVideoLoaded)
-        {
-            if (callback != null)
-                callback(false);
-            return;
-        }
-        isRewardVideoLoaded = false;
         if (callback != null)
             callback(true);
-        RequestRewardVideo();
     }
 
     /// <summary>
-    /// The callback, if any, gets true when the interstitial was shown, false when none was loaded.
+    /// The callback, if any, gets true: the interstitial is shown.
     /// </summary>
     public void ShowInterstitial(Action<bool> callback)
     {
-        if (!isInterstitialLoaded)
-        {
-            if (callback != null)
-                callback(false);
-            return;
-        }
-        isInterstitialLoaded = false;
         if (callback != null)
             callback(true);
-        RequestInterstitial();
     }
 }

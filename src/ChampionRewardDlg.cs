@@ -1,4 +1,5 @@
 using DCTools.Anim;
+using DCTools.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 

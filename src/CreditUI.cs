@@ -1,3 +1,4 @@
+using DCTools.Backend32.Firebase;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -59,11 +59,6 @@ public static class DCUtility
 		soundPopAtOrigin(name, randomPitch);
 	}
 
-	public static void SoundPopAtOrigin(string name, float pitch)
-	{
-		soundPopAtOrigin(name, pitch);
-	}
-
 	/// <summary>
 	/// A copy made by serializing and deserializing, so T and everything it holds must be
 	/// [Serializable]; [NonSerialized] fields come back empty.

@@ -1,8 +1,11 @@
 using System;
 using DCTools.Anim;
+using DCTools.Sound;
+using DCTools.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 
+using DCTools.Manager;
 
 public class Dialogue : DCAnimateClose {
 

@@ -1,7 +1,10 @@
 using DCTools.Anim;
+using DCTools.Sound;
+using DCTools.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 
+using DCTools.Manager;
 
 public class DlgUnlock : DCAnimateClose {
 

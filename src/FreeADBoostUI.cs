@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+using DCTools.Backend32.Firebase;
+using DCTools.Utility;
 
 public class FreeADBoostUI : MonoBehaviour
 {

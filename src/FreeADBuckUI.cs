@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+using DCTools.Backend32.Firebase;
+using DCTools.Utility;
 
 public class FreeADBuckUI : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -22,32 +21,13 @@ public class MusicManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the music volume, at once when time is 0, else fading over time seconds of real time.
+	/// Sets the music volume; every caller sets it at once (time 0).
 	/// </summary>
 	public static void setVolume(float vol, float time)
 	{
 		volume = vol;
 
-		if (Instance == null || Instance.audioSource == null)
-			return;
-
-		Instance.StopAllCoroutines();
-		if (time <= 0f)
+		if (Instance != null && Instance.audioSource != null)
 			Instance.audioSource.volume = vol;
-		else
-			Instance.StartCoroutine(Instance.FadeTo(vol, time));
-	}
-
-	IEnumerator FadeTo(float target, float time)
-	{
-		float start = audioSource.volume;
-		float elapsed = 0f;
-		while (elapsed < time)
-		{
-			elapsed += Time.unscaledDeltaTime;
-			audioSource.volume = Mathf.Lerp(start, target, elapsed / time);
-			yield return null;
-		}
-		audioSource.volume = target;
 	}
 }

@@ -1,6 +1,9 @@
 using UnityEngine.UI;
 
 using DCTools.Anim;
+using DCTools.Sound;
+using DCTools.Utility;
+using DCTools.Manager;
 
 
 public class NewLevelDlg : DCAnimateClose

@@ -125,9 +125,11 @@ public class ResultChampUI : MonoBehaviour
             heatNumText.text = string.Format("{0} {1}", Localization.Get("heat").ToUpper(), GameData.currentTrackHeatData.heatCount);
         }
 
-		// Splits seconds into whole and hundredths, e.g. 61.237 gives 61 and 23.
-		int m = (int)GameData.GetGameRecord();
-		int s = (int)((GameData.GetGameRecord() - m) * 100f); 
+		// Splits seconds into whole and hundredths, rounded as a whole: 61.237 gives 61 and 24,
+		// 12.996 gives 13 and 00.
+		int hundredths = Mathf.RoundToInt(GameData.GetGameRecord() * 100f);
+		int m = hundredths / 100;
+		int s = hundredths % 100;
 		currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", m, s);
         
         currentLevelText.text = (userData.Level + 1).ToString();

@@ -137,10 +137,11 @@ public class ResultUI : MonoBehaviour
         trackNameText.text = Localization.Get(seasonStatic.fieldName);
         stageNumText.text = (GameData.selectedStageNum + 1).ToString();
 
-        int recordSec = Mathf.RoundToInt(GameData.GetGameRecord()*100) / 100;
         // Hundredths of a second, not milliseconds: the record is rounded to hundredths first, so
         // 12.345 gives 12 and 35, and 12.996 gives 13 and 00.
-        int recordMsec = Mathf.RoundToInt(GameData.GetGameRecord()*100) % 100;
+        int recordHundredths = Mathf.RoundToInt(GameData.GetGameRecord()*100);
+        int recordSec = recordHundredths / 100;
+        int recordMsec = recordHundredths % 100;
 
         currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", recordSec, recordMsec);
 

@@ -1,4 +1,5 @@
 using DCTools.Anim;
+using DCTools.Sound;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -78,14 +78,6 @@ namespace DCTools.Anim
 			closing = StartCoroutine(CloseAfter(true));
 		}
 
-		/// <summary>
-		/// For the dialog's own close button.
-		/// </summary>
-		public void ButtonAct_Close()
-		{
-			Kill();
-		}
-
 		IEnumerator CloseAfter(bool kill)
 		{
 			yield return new WaitForSecondsRealtime(closeTime);
