@@ -4,7 +4,7 @@ using UnityEngine;
 public static class CaulyPlugin
 {
 	// What LoadNativeAd delivers: the payload shape the native side sends, one ad under "ads".
-	public const string NativeAdJson = "{\"ads\":[{\"title\":\"Cauly\",\"subtitle\":\"Native ad\",\"icon\":\"https://ads.example/icon.png\",\"image\":\"https://ads.example/image.png\"}]}";
+	private const string NativeAdJson = "{\"ads\":[{\"title\":\"Cauly\",\"subtitle\":\"Native ad\",\"icon\":\"https://ads.example/icon.png\",\"image\":\"https://ads.example/image.png\"}]}";
 
 	private static string handlerName;
 

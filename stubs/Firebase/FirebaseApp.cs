@@ -1,4 +1,4 @@
-// Stand-in for the Firebase SDK's app object and its editor database-URL setting (Firebase, Firebase.Unity.Editor); the URL is kept, never contacted.
+// Stand-in for the Firebase SDK's app object and its editor database-URL setting (Firebase, Firebase.Unity.Editor); the URL is never contacted.
 namespace Firebase
 {
 	public class FirebaseApp
@@ -14,8 +14,6 @@ namespace Firebase
 				return defaultInstance;
 			}
 		}
-
-		internal string databaseUrl;
 	}
 }
 
@@ -25,7 +23,6 @@ namespace Firebase.Unity.Editor
 	{
 		public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl)
 		{
-			app.databaseUrl = databaseUrl;
 		}
 	}
 }

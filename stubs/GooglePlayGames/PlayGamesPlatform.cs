@@ -144,7 +144,6 @@ namespace GooglePlayGames
 			{
 				public byte[] data = new byte[0];
 				public TimeSpan playedTime;
-				public string description;
 				public long order;
 			}
 
@@ -232,8 +231,6 @@ namespace GooglePlayGames
 				entry.data = (byte[])updatedBinaryData.Clone();
 				if (updateForMetadata.playedTime.HasValue)
 					entry.playedTime = updateForMetadata.playedTime.Value;
-				if (updateForMetadata.description != null)
-					entry.description = updateForMetadata.description;
 				entry.order = ++writes;
 				((Metadata)metadata).isOpen = false;
 				callback(SavedGameRequestStatus.Success, new Metadata { Filename = metadata.Filename, TotalTimePlayed = entry.playedTime });

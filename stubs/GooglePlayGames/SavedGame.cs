@@ -19,10 +19,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 	public enum ConflictResolutionStrategy
 	{
-		UseLongestPlaytime,
-		UseOriginal,
-		UseUnmerged,
-		UseMostRecentlySaved
+		UseLongestPlaytime
 	}
 
 	public interface ISavedGameMetadata
@@ -34,14 +31,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
 	public class SavedGameMetadataUpdate
 	{
 		internal TimeSpan? playedTime;
-		internal string description;
 
 		private SavedGameMetadataUpdate() { }
 
 		public class Builder
 		{
 			private TimeSpan? playedTime;
-			private string description;
 
 			public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
 			{
@@ -51,7 +46,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 			public Builder WithUpdatedDescription(string newDescription)
 			{
-				description = newDescription;
 				return this;
 			}
 
@@ -59,7 +53,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 			{
 				SavedGameMetadataUpdate update = new SavedGameMetadataUpdate();
 				update.playedTime = playedTime;
-				update.description = description;
 				return update;
 			}
 		}

@@ -6,11 +6,8 @@ namespace HutongGames.PlayMaker
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute
 	{
-		public string Category { get; private set; }
-
 		public ActionCategoryAttribute(string category)
 		{
-			Category = category;
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace HutongGames.PlayMaker
 		private bool finishedSent;
 
 		public string ActiveStateName { get; private set; }
-		public string PreviousActiveStateName { get; private set; }
+		private string PreviousActiveStateName { get; set; }
 
 		/// <summary>
 		/// Enters a state: the previous state's actions stop, the given ones get OnEnter, then

@@ -6,9 +6,7 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable,
-		Subscription
+		Consumable
 	}
 
 	// Store-specific identifiers of one product: Add(id, store, ...) names the id a store knows it by.

@@ -1,32 +1,20 @@
-// Stand-in for UnityEngine's Animator, AvatarIKGoal, Animation and AnimationState (engine not available here): the state last played is kept, nothing moves.
+// Stand-in for UnityEngine's Animator, AvatarIKGoal, Animation and AnimationState (engine not available here): nothing moves.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum AvatarIKGoal
 	{
-		LeftFoot = 0,
-		RightFoot = 1,
 		LeftHand = 2,
 		RightHand = 3
 	}
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<int, string> playing = new Dictionary<int, string>();
-
 		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
-		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-		public void Play(string stateName, int layer, float normalizedTime) { playing[layer < 0 ? 0 : layer] = stateName; }
-
-		// The state last played on a layer, or null.
-		public string GetPlayingState(int layer)
-		{
-			string name;
-			return playing.TryGetValue(layer, out name) ? name : null;
-		}
+		public void Play(string stateName) { }
+		public void Play(string stateName, int layer, float normalizedTime) { }
 
 		public void SetFloat(int id, float value) { }
 		public void SetLayerWeight(int layerIndex, float weight) { }
@@ -48,8 +36,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-		public bool isPlaying { get; private set; }
-
 		public AnimationState this[string name]
 		{
 			get
@@ -60,8 +46,8 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Play() { isPlaying = true; return true; }
-		public bool Play(string animation) { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
+		public bool Play() { return true; }
+		public bool Play(string animation) { return true; }
+		public void Stop() { }
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
@@ -58,9 +57,7 @@ namespace UnityEngine
 		public static bool quitRequested { get; internal set; }
 		public static void Quit() { quitRequested = true; }
 
-		// The last address OpenURL was asked to open.
-		public static string lastOpenedURL { get; private set; }
-		public static void OpenURL(string url) { lastOpenedURL = url; }
+		public static void OpenURL(string url) { }
 
 		public static void LoadLevel(string name) { SceneManager.LoadScene(name, LoadSceneMode.Single); }
 		public static void LoadLevel(int index) { SceneManager.LoadScene(index, LoadSceneMode.Single); }

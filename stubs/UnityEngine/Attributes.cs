@@ -14,8 +14,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public AddComponentMenu(string menuName) { componentMenu = menuName; }
-		public string componentMenu { get; private set; }
+		public AddComponentMenu(string menuName) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -23,9 +22,6 @@ namespace UnityEngine
 
 	public sealed class TextAreaAttribute : PropertyAttribute
 	{
-		public readonly int minLines;
-		public readonly int maxLines;
-		public TextAreaAttribute() : this(3, 3) { }
-		public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
+		public TextAreaAttribute(int minLines, int maxLines) { }
 	}
 }

@@ -6,29 +6,25 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 5f;
 		public float[] layerCullDistances = new float[32];
 
-		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
+		float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
-		// Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
-		float HalfHeight { get { return orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+		// Half the view's height at distance 1.
+		float HalfHeight { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
 		// x and y from 0 to 1 across the view, z the distance in front of the camera.
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float scale = orthographic ? 1f : local.z;
-			float h = HalfHeight * scale;
+			float h = HalfHeight * local.z;
 			float w = h * aspect;
 			return new Vector3(0.5f + 0.5f * local.x / w, 0.5f + 0.5f * local.y / h, local.z);
 		}
 
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			float scale = orthographic ? 1f : position.z;
-			float h = HalfHeight * scale;
+			float h = HalfHeight * position.z;
 			float w = h * aspect;
 			Vector3 local = new Vector3((position.x - 0.5f) * 2f * w, (position.y - 0.5f) * 2f * h, position.z);
 			return transform.position + transform.rotation * local;

@@ -12,26 +12,14 @@ namespace UnityEngine
 		public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
 		public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
 
-		public bool CompareTag(string tag) { return gameObjectValue.tag == tag; }
 		public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObjectValue.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return gameObjectValue.GetComponentsInParent<T>(); }
 
-		public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObjectValue.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { gameObjectValue.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, parameter, options); }
 
 		internal virtual void Activate() { }
 		internal virtual void Deactivate() { }
@@ -65,8 +53,6 @@ namespace UnityEngine
 				if (value) Activate(); else DisableBehaviour();
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledState; } }
 
 		internal virtual void DisableBehaviour() { enabledState = false; }
 		internal override void Activate() { if (enabledValue) enabledState = true; }

@@ -11,17 +11,7 @@ namespace UnityEngine
 	{
 		public const float FrameStep = 0.02f;
 
-		internal class Timer
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public Action action;
-			public float due;
-			public float repeat;
-		}
-
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		static readonly List<Timer> timers = new List<Timer>();
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<Action> endOfFrame = new List<Action>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -45,7 +35,6 @@ namespace UnityEngine
 			Console.Error.WriteLine(e);
 		}
 
-		internal static void Schedule(float due, Action action) { timers.Add(new Timer { action = action, due = due }); }
 		internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
 		internal static void AtEndOfFrame(Action action)
 		{
@@ -65,7 +54,7 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>One frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end of frame, destroys.</summary>
+		/// <summary>One frame: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
 		public static void RunFrame()
 		{
 			InFrame = true;
@@ -75,7 +64,6 @@ namespace UnityEngine
 				RunStarts();
 				if (Time.timeScale > 0f) Call("FixedUpdate");
 				Call("Update");
-				RunTimers();
 				RunCoroutines(false);
 				Call("LateUpdate");
 				RunCoroutines(true);
@@ -106,22 +94,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in behaviours.ToList())
 				if (b.started && Live(b)) b.CallMessage(message);
-		}
-
-		static void RunTimers()
-		{
-			foreach (Timer t in timers.Where(t => t.due <= Time.time).ToList())
-			{
-				timers.Remove(t);
-				try { t.action(); } catch (Exception e) { Report(e); }
-			}
-			foreach (MonoBehaviour b in behaviours.ToList())
-				foreach (Timer t in b.invokes.ToList())
-				{
-					if (b.destroyed || t.due > Time.time || !b.invokes.Contains(t)) continue;
-					if (t.repeat > 0f) t.due += t.repeat; else b.invokes.Remove(t);
-					b.CallMessage(t.method);
-				}
 		}
 
 		static void RunCoroutines(bool endOfFrameOnly)
@@ -158,7 +130,6 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.all.ToList()) if (go.transform.parent == null) go.DestroyNow();
 			GameObject.all.Clear();
 			behaviours.Clear();
-			timers.Clear();
 			destroyQueue.Clear();
 			endOfFrame.Clear();
 			scenes.Clear();
@@ -181,11 +152,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
-		public static float fixedTime { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static int frameCount { get; private set; }
-		internal static float levelLoadTime;
 
 		public static float timeScale
 		{
@@ -204,7 +171,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
 			frameCount = 0;
 			scale = 1f;
 		}

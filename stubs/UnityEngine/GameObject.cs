@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -13,20 +12,16 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keptOnLoad;
 		internal bool destroying;
-		internal int sceneHandle;
 		bool activeSelfValue = true;
 		Transform transformValue;
 
 		public string tag = "Untagged";
-		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
-			sceneHandle = SceneManager.activeHandle;
 			all.Add(this);
 			Transform t = components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
 			Attach(t);
@@ -47,9 +42,6 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public Scene scene { get { return new Scene(sceneHandle); } }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -79,13 +71,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -100,14 +90,6 @@ namespace UnityEngine
 			found.AddRange(GetComponents(type));
 			foreach (Transform child in transformValue.children.ToList()) child.gameObject.CollectInChildren(type, includeInactive, found);
 		}
-		public T GetComponentInParent<T>() { return GetComponentsInParent<T>().FirstOrDefault(); }
-		public T[] GetComponentsInParent<T>()
-		{
-			List<T> found = new List<T>();
-			for (Transform t = transformValue; t != null; t = t.parent) found.AddRange(t.gameObject.GetComponents<T>());
-			return found.ToArray();
-		}
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
@@ -120,7 +102,6 @@ namespace UnityEngine
 			}
 			return all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 
@@ -132,21 +113,12 @@ namespace UnityEngine
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			if (!BroadcastTree(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = transformValue; t != null; t = t.parent) any |= t.gameObject.Deliver(methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
 		bool BroadcastTree(string methodName, object parameter)
 		{
 			if (!activeInHierarchy) return false;
@@ -174,7 +146,6 @@ namespace UnityEngine
 		{
 			GameObject clone = new GameObject(name);
 			clone.tag = tag;
-			clone.layer = layer;
 			clone.activeSelfValue = activeSelfValue;
 			map[this] = clone;
 			Transform src = transformValue;
@@ -232,15 +203,14 @@ namespace UnityEngine
 
 	static class Messages
 	{
-		static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> cache = new Dictionary<(Type, string, Type), MethodInfo>();
 
 		internal static MethodInfo Find(Type type, string name, object value)
 		{
-			int arity = value == null ? -1 : 1;
-			var key = (type, name, arity);
+			var key = (type, name, value == null ? null : value.GetType());
 			MethodInfo found;
 			if (cache.TryGetValue(key, out found)) return found;
-			for (Type t = type; t != null && found == null; t = t.BaseType)
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (m.Name != name || m.IsGenericMethodDefinition) continue;

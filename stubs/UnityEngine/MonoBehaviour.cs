@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour (engine not available here): Unity messages, coroutines, Invoke.
+// Stand-in for UnityEngine.MonoBehaviour (engine not available here): Unity messages and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,11 +12,6 @@ namespace UnityEngine
 		internal bool awoken;
 		internal bool started;
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal readonly List<Engine.Timer> invokes = new List<Engine.Timer>();
-
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message) { Debug.Log(message); }
 
 		internal void CallMessage(string method)
 		{
@@ -57,7 +52,6 @@ namespace UnityEngine
 
 		internal override void OnDestroyed()
 		{
-			invokes.Clear();
 			if (awoken) CallMessage("OnDestroy");
 			Engine.behaviours.Remove(this);
 		}
@@ -65,18 +59,12 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new ArgumentNullException("routine");
-			Coroutine co = new Coroutine(this, routine, null);
-			coroutines.Add(co);
-			co.Step();
-			return co;
-		}
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.Find(GetType(), methodName, value);
-			IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			Coroutine co = new Coroutine(this, routine, methodName);
+			if (!gameObjectValue.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				return null;
+			}
+			Coroutine co = new Coroutine(this, routine);
 			coroutines.Add(co);
 			co.Step();
 			return co;
@@ -84,24 +72,12 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.root == routine).ToList()) c.Stop(); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
-
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			invokes.Add(new Engine.Timer { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
-		}
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(t => t.method == methodName); }
-		public bool IsInvoking() { return invokes.Count > 0; }
-		public bool IsInvoking(string methodName) { return invokes.Any(t => t.method == methodName); }
 	}
 
 	public class YieldInstruction { }
 
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public class WaitForSeconds : YieldInstruction
 	{
@@ -124,26 +100,11 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
 	/// <summary>A running coroutine: a stack of nested enumerators and what the top one waits for.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator root;
-		internal readonly string methodName;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal bool atEndOfFrame;
@@ -151,11 +112,10 @@ namespace UnityEngine
 		int resumeFrame;
 		Coroutine waitFor;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
 			root = routine;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 

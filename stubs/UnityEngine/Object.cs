@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
 		public override int GetHashCode() { return instanceId; }
@@ -32,16 +30,14 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
-			if (IsNull(obj)) return;
-			if (t > 0f) Engine.Schedule(Time.time + t, () => Destroy(obj));
-			else if (!obj.destroyPending) { obj.destroyPending = true; Engine.QueueDestroy(obj); }
+			if (IsNull(obj) || obj.destroyPending) return;
+			obj.destroyPending = true;
+			Engine.QueueDestroy(obj);
 		}
 
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj)) return;
 			obj.DestroyNow();
@@ -55,12 +51,10 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keptOnLoad = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null, false); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, null, null, false); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null, true); }
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, null, null, worldPositionStays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, position, rotation, true); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, position, rotation, true); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, rotation, true); }
 
 		static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays)
 		{
@@ -79,10 +73,15 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				CopyFields(pair.Key, pair.Value, map);
 			Transform t = clone.transform;
+			if (worldPositionStays)
+			{
+				t.localPosition = srcGo.transform.position;
+				t.localRotation = srcGo.transform.rotation;
+				t.localScale = srcGo.transform.lossyScale;
+			}
 			if (parent != null) t.SetParent(parent, worldPositionStays);
 			if (position.HasValue) t.position = position.Value;
 			if (rotation.HasValue) t.rotation = rotation.Value;
-			if (parent == null && !position.HasValue) { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }
 			clone.AwakeTree();
 			if (original is Component) return map[original];
 			return clone;
@@ -101,13 +100,22 @@ namespace UnityEngine
 				bool engineType = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsInitOnly || f.IsNotSerialized || !UnitySerializable(f.FieldType)) continue;
 					if (engineType || f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) list.Add(f);
 				}
 			}
 			fields = list.ToArray();
 			fieldCache[type] = fields;
 			return fields;
+		}
+
+		/// <summary>What Unity's serializer keeps: plain values, engine objects, serializable classes and structs, and arrays or lists of those.</summary>
+		static bool UnitySerializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && UnitySerializable(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && UnitySerializable(t.GetGenericArguments()[0]);
+			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
 		/// <summary>As Unity's serializer does for a new component: null strings, arrays, lists and serializable classes get empty values.</summary>
@@ -122,8 +130,7 @@ namespace UnityEngine
 				if (t == typeof(string)) f.SetValue(target, "");
 				else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
-				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType
-					&& t.GetConstructor(Type.EmptyTypes) != null && t != target.GetType())
+				else if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && t != target.GetType())
 				{
 					object value = Activator.CreateInstance(t);
 					FillSerializedDefaults(value, depth + 1);
@@ -163,11 +170,10 @@ namespace UnityEngine
 				foreach (object item in src) dst.Add(CopyValue(item, map, depth + 1));
 				return dst;
 			}
-			if (type.IsSerializable && !type.IsValueType && type.GetConstructor(Type.EmptyTypes) != null && !(value is IEnumerable))
+			if (!type.IsValueType && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object copy = Activator.CreateInstance(type);
-				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(copy, CopyValue(f.GetValue(value), map, depth + 1));
+				foreach (FieldInfo f in SerializedFields(type)) f.SetValue(copy, CopyValue(f.GetValue(value), map, depth + 1));
 				return copy;
 			}
 			return value;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem (engine not available here): settings and the playing state are kept, no particles exist.
+// Stand-in for UnityEngine.ParticleSystem (engine not available here): settings are kept, no particles exist.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
@@ -24,16 +24,14 @@ namespace UnityEngine
 		}
 
 		MinMaxCurve emissionRate = 10f;
-		bool playing = true;
 
 		public Color startColor = Color.white;
 		public float startSize = 1f;
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
-		public bool isPlaying { get { return playing; } }
 
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Clear() { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}

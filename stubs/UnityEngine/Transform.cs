@@ -58,7 +58,6 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
@@ -75,7 +74,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -108,11 +106,7 @@ namespace UnityEngine
 		{
 			if (parentValue != null) parentValue.children.Remove(this);
 			parentValue = parent;
-			if (parent != null)
-			{
-				parent.children.Add(this);
-				gameObject.sceneHandle = parent.gameObject.sceneHandle;
-			}
+			if (parent != null) parent.children.Add(this);
 		}
 
 		public Transform Find(string name)
@@ -126,12 +120,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.parentValue) if (t == parent) return true;
-			return false;
-		}
-
 		public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
@@ -140,9 +128,7 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null, true); }
 	}
 
 	public class RectTransform : Transform
@@ -157,7 +143,5 @@ namespace UnityEngine
 			get { return new Vector2(localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
-
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (engine not available here): the address is not contacted; the request is done at once with an error and a blank 8x8 texture, as Unity gives for a failed image.
+// Stand-in for UnityEngine.WWW (engine not available here): the address is not contacted; the request is done at once with a blank 8x8 texture, as Unity gives for a failed image.
 using System;
 using System.Collections;
 
@@ -6,11 +6,8 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable, IEnumerator
 	{
-		public WWW(string url) { this.url = url; }
+		public WWW(string url) { }
 
-		public string url { get; private set; }
-		public bool isDone { get { return true; } }
-		public string error { get { return "offline: " + url + " is not contacted"; } }
 		public Texture2D texture { get { return new Texture2D(8, 8); } }
 
 		public void Dispose() { }

@@ -187,15 +187,7 @@ public class iTween : MonoBehaviour
 
 		string message = args["oncomplete"] as string;
 		if (!string.IsNullOrEmpty(message))
-		{
-			GameObject receiver = args["oncompletetarget"] as GameObject;
-			if (receiver == null) receiver = gameObject;
-
-			if (args["oncompleteparams"] != null)
-				receiver.SendMessage(message, args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
-			else
-				receiver.SendMessage(message, SendMessageOptions.DontRequireReceiver);
-		}
+			gameObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 
 		Destroy(this);
 	}

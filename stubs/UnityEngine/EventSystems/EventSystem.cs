@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current { get; set; }
 
 		public int pixelDragThreshold = 10;
-		public GameObject currentSelectedGameObject { get; private set; }
 
 		void OnEnable()
 		{
@@ -20,7 +19,7 @@ namespace UnityEngine.EventSystems
 			if (current == this) current = null;
 		}
 
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		public void SetSelectedGameObject(GameObject selected) { }
 
 		// There are no graphics to hit, so the list stays empty.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
@@ -37,6 +36,5 @@ namespace UnityEngine.EventSystems
 
 	public struct RaycastResult
 	{
-		public GameObject gameObject { get; set; }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) { listeners += call; }
 		public void RemoveListener(UnityAction call) { listeners -= call; }
-		public void RemoveAllListeners() { listeners = null; }
 
 		public void Invoke()
 		{

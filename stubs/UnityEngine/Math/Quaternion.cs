@@ -32,16 +32,6 @@ namespace UnityEngine
 			set { this = Euler(value); }
 		}
 
-		public Quaternion normalized { get { return Normalize(this); } }
-
-		public void Set(float newX, float newY, float newZ, float newW)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-			w = newW;
-		}
-
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			double hx = x * Math.PI / 360.0;
@@ -207,23 +197,11 @@ namespace UnityEngine
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
 
-		// Angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion Normalize(Quaternion q)
 		{
 			float mag = (float)Math.Sqrt(Dot(q, q));
 			if (mag < Mathf.Epsilon) return identity;
 			return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
-		}
-
-		public void Normalize()
-		{
-			this = Normalize(this);
 		}
 
 		// Normalised linear interpolation along the shorter way, t clamped to 0..1.
@@ -241,39 +219,6 @@ namespace UnityEngine
 				a.z + (b.z - a.z) * t,
 				a.w + (b.w - a.w) * t);
 			return Normalize(r);
-		}
-
-		// Spherical interpolation along the shorter way, t clamped to 0..1.
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			double dot = Dot(a, b);
-			if (dot < 0.0)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				dot = -dot;
-			}
-			if (dot > 0.9995) return LerpUnclamped(a, b, t);
-			double theta = Math.Acos(Math.Min(dot, 1.0));
-			double sinTheta = Math.Sin(theta);
-			double wa = Math.Sin((1.0 - t) * theta) / sinTheta;
-			double wb = Math.Sin(t * theta) / sinTheta;
-			return Normalize(new Quaternion(
-				(float)(a.x * wa + b.x * wb),
-				(float)(a.y * wa + b.y * wb),
-				(float)(a.z * wa + b.z * wb),
-				(float)(a.w * wa + b.w * wb)));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

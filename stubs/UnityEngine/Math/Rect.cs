@@ -20,68 +20,10 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set { m_XMin = value.x; m_YMin = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_Width, m_Height); }
-			set { m_Width = value.x; m_Height = value.y; }
-		}
-
-		public Vector2 center { get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); } }
-
-		// Setting a min or max edge moves that edge only; the opposite edge stays.
-		public float xMin
-		{
-			get { return m_XMin; }
-			set { float old = xMax; m_XMin = value; m_Width = old - m_XMin; }
-		}
-
-		public float yMin
-		{
-			get { return m_YMin; }
-			set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; }
-		}
-
-		public float xMax
-		{
-			get { return m_Width + m_XMin; }
-			set { m_Width = value - m_XMin; }
-		}
-
-		public float yMax
-		{
-			get { return m_Height + m_YMin; }
-			set { m_Height = value - m_YMin; }
-		}
-
-		// Inside when min <= p < max on both axes.
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)
 		{

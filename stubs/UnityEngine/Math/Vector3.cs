@@ -58,30 +58,10 @@ namespace UnityEngine
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-		}
-
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
-		public void Scale(Vector3 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-			z *= scale.z;
-		}
 
 		public static Vector3 Normalize(Vector3 value)
 		{
@@ -123,16 +103,6 @@ namespace UnityEngine
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 toVector = target - current;
-			float sqDist = toVector.sqrMagnitude;
-			if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta))
-				return target;
-			float dist = (float)Math.Sqrt(sqDist);
-			return current + toVector / dist * maxDistanceDelta;
-		}
-
 		// Unsigned angle in degrees between two directions (0..180).
 		public static float Angle(Vector3 from, Vector3 to)
 		{
@@ -140,57 +110,6 @@ namespace UnityEngine
 			if (denominator < 1E-15f) return 0f;
 			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
 			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-		{
-			float angle = Angle(from, to);
-			Vector3 c = Cross(from, to);
-			return angle * Mathf.Sign(axis.x * c.x + axis.y * c.y + axis.z * c.z);
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqrMag = Dot(onNormal, onNormal);
-			if (sqrMag < Mathf.Epsilon) return zero;
-			return onNormal * (Dot(vector, onNormal) / sqrMag);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		// Spherical interpolation: the direction turns along the arc, the length is lerped.
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
-		public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			float magA = a.magnitude;
-			float magB = b.magnitude;
-			if (magA < kEpsilon || magB < kEpsilon) return LerpUnclamped(a, b, t);
-			float mag = magA + (magB - magA) * t;
-			Vector3 dirA = a / magA;
-			Vector3 dirB = b / magB;
-			float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
-			if (dot > 1f - kEpsilon) return LerpUnclamped(dirA, dirB, t).normalized * mag;
-			Vector3 axis;
-			if (dot < -1f + kEpsilon)
-			{
-				// Opposite directions: turn about any axis at right angles to a.
-				axis = Cross(dirA, right);
-				if (axis.sqrMagnitude < kEpsilon) axis = Cross(dirA, up);
-				axis = axis.normalized;
-			}
-			else
-			{
-				axis = Cross(dirA, dirB).normalized;
-			}
-			float angle = (float)Math.Acos(dot) * t * Mathf.Rad2Deg;
-			return (Quaternion.AngleAxis(angle, axis) * dirA) * mag;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }

@@ -49,8 +49,7 @@ namespace UnityEngine.SocialPlatforms
 		int rank { get; }
 	}
 
-	// The default platform: sign-in always succeeds for one local player; scores and achievement
-	// progress are kept in memory.
+	// The default platform: sign-in always succeeds for one local player.
 	public class Local : ISocialPlatform
 	{
 		class LocalUser : ILocalUser
@@ -65,29 +64,18 @@ namespace UnityEngine.SocialPlatforms
 			}
 		}
 
-		class Score : IScore
-		{
-			public string userID { get; set; }
-			public long value { get; set; }
-			public int rank { get; set; }
-		}
-
 		readonly LocalUser user = new LocalUser();
-		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-		readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 
 		public ILocalUser localUser { get { return user; } }
 
 		// Reports fail until the local player has signed in.
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			if (user.authenticated) scores[board] = score;
 			if (callback != null) callback(user.authenticated);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			if (user.authenticated) this.progress[achievementID] = progress;
 			if (callback != null) callback(user.authenticated);
 		}
 
@@ -100,20 +88,6 @@ namespace UnityEngine.SocialPlatforms
 			callback(found.ToArray());
 		}
 
-		// Reads back what was reported: the local player's score on that board, ranked first.
-		public void LoadScores(string board, Action<IScore[]> callback)
-		{
-			long value;
-			callback(scores.TryGetValue(board, out value) ? new IScore[] { new Score { userID = user.id, value = value, rank = 1 } } : new IScore[0]);
-		}
-
-		// The progress last reported for an achievement, 0 when none was.
-		public double GetProgress(string achievementID)
-		{
-			double value;
-			return progress.TryGetValue(achievementID, out value) ? value : 0.0;
-		}
-
 		public void ShowLeaderboardUI() { }
 		public void ShowAchievementsUI() { }
 	}
@@ -121,8 +95,7 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-	// Game Center is the same in-memory platform here.
-	public class GameCenterPlatform : Local
+	public class GameCenterPlatform
 	{
 	}
 }
