@@ -11,8 +11,7 @@ public static class Program
 		for (int run = 0; run < 2; run++)
 		{
 			bool existing = File.Exists(Path.Combine(Application.persistentDataPath, "userData"));
-			Scenes.Restart();
-			Scenes.StartGame();
+			Scenes.Relaunch();
 			Engine.RunFrames(50);
 			UserData user = DataClass.Instance.userData;
 			Console.WriteLine("profile: " + (existing ? "loaded" : "created"));

@@ -16,8 +16,7 @@ public static class RaceScene
 	/// <summary>The "track002" path, a gentle S of the given length, and its TrackSpecControl with one camera tab set per mode.</summary>
 	public static TrackSpecControl Track(float length = 400f)
 	{
-		GameObject go = new GameObject("track002");
-		go.SetActive(false);
+		GameObject go = Scenes.Hidden("track002");
 		iTweenPath path = go.AddComponent<iTweenPath>();
 		path.pathName = "track002";
 		path.nodes.Clear();
@@ -33,12 +32,12 @@ public static class RaceScene
 		spec.camTabArray = new DCTab[3];
 		for (int m = 0; m < 3; m++)
 		{
-			DCTab tab = Child(go, "cams" + m).AddComponent<DCTab>();
+			DCTab tab = Scenes.Child(go, "cams" + m).AddComponent<DCTab>();
 			tab.tabs = new GameObject[4];
 			for (int t = 0; t < 4; t++)
 			{
-				tab.tabs[t] = Child(tab.gameObject, "cam" + t);
-				Child(Child(tab.tabs[t], "camAnchor"), "cam").AddComponent<Camera>();
+				tab.tabs[t] = Scenes.Child(tab.gameObject, "cam" + t);
+				Scenes.Child(Scenes.Child(tab.tabs[t], "camAnchor"), "cam").AddComponent<Camera>();
 				tab.tabs[t].SetActive(false);
 			}
 			spec.camTabArray[m] = tab;
@@ -50,21 +49,14 @@ public static class RaceScene
 	/// <summary>The race controller and its FSM, the objects it shows (collision effect, cover, pause), the sprites and the split prefabs.</summary>
 	public static SubGameControl Control()
 	{
-		GameObject go = new GameObject("SubGameControl");
-		go.SetActive(false);
+		GameObject go = Scenes.Hidden("SubGameControl");
 		SubGameControl control = go.AddComponent<SubGameControl>();
 		control.fsm = go.AddComponent<PlayMakerFSM>();
 		go.SetActive(true);
 
 		GameObjectProvider provider = new GameObject("GameObjectProvider").AddComponent<GameObjectProvider>();
-		provider.objects = new[] { Hidden("collisionEffect"), Hidden("cover"), Hidden("inGamePause") };
-
-		PrefabProvider prefabs = PrefabProvider.Instance != null ? PrefabProvider.Instance : new GameObject("PrefabProvider").AddComponent<PrefabProvider>();
-		GameObject[] old = prefabs.prefabs ?? new GameObject[0];
-		prefabs.prefabs = new GameObject[old.Length + 2];
-		old.CopyTo(prefabs.prefabs, 0);
-		prefabs.prefabs[old.Length] = Scenes.Prefab<PhaseTimeUI>("phaseTime");
-		prefabs.prefabs[old.Length + 1] = Scenes.Prefab<PhaseTimeVSUI>("phaseTimeVS");
+		provider.objects = new[] { Scenes.Hidden("collisionEffect"), Scenes.Hidden("cover"), Scenes.Hidden("inGamePause") };
+		Scenes.AddPrefabs(Scenes.Prefab<PhaseTimeUI>("phaseTime"), Scenes.Prefab<PhaseTimeVSUI>("phaseTimeVS"));
 		return control;
 	}
 
@@ -72,21 +64,20 @@ public static class RaceScene
 	/// (Anchor/figureAnchor/model), the four wall probes FL FR RL RR and the ground probes.</summary>
 	public static PathMoveControl Sled()
 	{
-		GameObject go = new GameObject("playerSled");
-		go.SetActive(false);
+		GameObject go = Scenes.Hidden("playerSled");
 		go.tag = "Player";
 		go.AddComponent<Collider>();
-		Child(go, "bodyAnchor");
+		Scenes.Child(go, "bodyAnchor");
 		PathMoveControl move = go.AddComponent<PathMoveControl>();
 		move.bobsleighControl = Body(go, "bobsleigh");
 		move.lugeControl = Body(go, "luge");
 		move.skeletonControl = Body(go, "skeleton");
 		move.exp = Scenes.Prefab("fx-collision");
 		move.dirTarget = new LoockAtTarget[4];
-		for (int i = 0; i < 4; i++) move.dirTarget[i] = Child(go, "probe" + i).AddComponent<LoockAtTarget>();
+		for (int i = 0; i < 4; i++) move.dirTarget[i] = Scenes.Child(go, "probe" + i).AddComponent<LoockAtTarget>();
 		foreach (string name in new[] { "FL", "FR", "RL", "RR" })
 		{
-			GameObject probe = Child(go, name);
+			GameObject probe = Scenes.Child(go, name);
 			probe.AddComponent<Collider>();
 			probe.AddComponent<CheckStuckObject>();
 		}
@@ -94,7 +85,7 @@ public static class RaceScene
 		move.drag = 0.9f;
 		move.stuckPow = 1f;
 
-		GameObject gather = Child(go, "gather");
+		GameObject gather = Scenes.Child(go, "gather");
 		gather.AddComponent<Collider>();
 		gather.AddComponent<SledCoinGather>();
 		gather.AddComponent<SledBlockGather>();
@@ -108,21 +99,20 @@ public static class RaceScene
 	/// <summary>The race camera: eight camera points, the move and rotation anchors, the camera itself and the replay's orbit.</summary>
 	public static CamControl Camera()
 	{
-		GameObject go = new GameObject("CamControl");
-		go.SetActive(false);
+		GameObject go = Scenes.Hidden("CamControl");
 		CamControl cam = go.AddComponent<CamControl>();
 		cam.gameMode = GameData.selectedGameMode;
 		cam.camPos = new Transform[8];
 		cam.camParentAnchor = new Transform[8];
-		for (int i = 0; i < 8; i++) cam.camPos[i] = cam.camParentAnchor[i] = Child(go, "camPos" + i).transform;
-		cam.camMoveAnchor = Child(go, "camMoveAnchor").transform;
-		cam.camRotAnchor = Child(cam.camMoveAnchor.gameObject, "camRotAnchor").transform;
-		cam.cam = Child(cam.camRotAnchor.gameObject, "cam").AddComponent<UnityEngine.Camera>();
+		for (int i = 0; i < 8; i++) cam.camPos[i] = cam.camParentAnchor[i] = Scenes.Child(go, "camPos" + i).transform;
+		cam.camMoveAnchor = Scenes.Child(go, "camMoveAnchor").transform;
+		cam.camRotAnchor = Scenes.Child(cam.camMoveAnchor.gameObject, "camRotAnchor").transform;
+		cam.cam = Scenes.Child(cam.camRotAnchor.gameObject, "cam").AddComponent<UnityEngine.Camera>();
 		cam.camAnimator = cam.camRotAnchor.gameObject.AddComponent<Animator>();
 		cam.accToFov = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(5f, 20f));
 		cam.extraCamPoint = new int[0];
 		cam.camNoiseMoveScale = Vector3.one;
-		Child(cam.camRotAnchor.gameObject, "orbitAnchor");
+		Scenes.Child(cam.camRotAnchor.gameObject, "orbitAnchor");
 		go.SetActive(true);
 		go.AddComponent<OrbitCam>();
 		return cam;
@@ -156,24 +146,10 @@ public static class RaceScene
 
 	static Transform Body(GameObject sled, string name)
 	{
-		GameObject body = Child(sled, name);
-		GameObject figure = Child(Child(body, "Anchor"), "figureAnchor");
-		HideMeshModel model = Child(figure, "model").AddComponent<HideMeshModel>();
+		GameObject body = Scenes.Child(sled, name);
+		GameObject figure = Scenes.Child(Scenes.Child(body, "Anchor"), "figureAnchor");
+		HideMeshModel model = Scenes.Child(figure, "model").AddComponent<HideMeshModel>();
 		model.meshs = new MeshRenderer[0];
 		return body.transform;
-	}
-
-	static GameObject Hidden(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 }

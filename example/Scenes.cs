@@ -226,4 +226,40 @@ public static class Scenes
 		GameControl.Instance.CheckAndPopAttendanceReward();
 		Engine.RunFrames(2);
 	}
+
+	/// <summary>Quits and launches the app again on the same save.</summary>
+	public static void Relaunch()
+	{
+		Restart();
+		StartGame();
+	}
+
+	/// <summary>A scene object as the scene holds it: built hidden, T added and wired, given its inspector values, then shown (unless show is false), so OnEnable sees its parts.</summary>
+	public static T Open<T>(string name, Action<T> setUp = null, bool show = true) where T : Component
+	{
+		T c = Wire<T>(Hidden(name));
+		if (setUp != null) setUp(c);
+		c.gameObject.SetActive(show);
+		return c;
+	}
+
+	/// <summary>More prefabs on the first scene's PrefabProvider.</summary>
+	public static void AddPrefabs(params GameObject[] prefabs)
+	{
+		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(prefabs).ToArray();
+	}
+
+	public static GameObject Hidden(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
 }

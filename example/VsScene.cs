@@ -13,7 +13,7 @@ public static class VsScene
 	/// <summary>The opponent directory on the database: only these profiles, under server 1, as other players' games upload them.</summary>
 	public static void Directory(int count)
 	{
-		Dictionary<string, object> update = new Dictionary<string, object> { { "/server", null }, { "/serverInfo", null } };
+		Dictionary<string, object> update = new Dictionary<string, object>();
 		for (int i = 0; i < count; i++)
 			update["/server/1/rival" + i] = new Dictionary<string, object>
 			{
@@ -34,18 +34,16 @@ public static class VsScene
 			CharacterHandler handler = new GameObject("CharacterHandler").AddComponent<CharacterHandler>();
 			handler.vsPlayer = new[] { new CharacterData(), new CharacterData(), new CharacterData(), new CharacterData() };
 		}
-		GameObject go = new GameObject("vsSelect");
-		go.SetActive(false);
-		VSSelectUI ui = Scenes.Wire<VSSelectUI>(go);
-		ui.rewardCoinControl = CoinPile(go);
-		ui.rivalSlotUI = new VSRivalSlotUI[4];
-		for (int i = 0; i < 4; i++)
+		return Scenes.Open<VSSelectUI>("vsSelect", ui =>
 		{
-			ui.rivalSlotUI[i] = Scenes.Wire<VSRivalSlotUI>(Child(go, "rivalSlot" + i));
-			ui.rivalSlotUI[i].number = i;
-		}
-		go.SetActive(true);
-		return ui;
+			ui.rewardCoinControl = CoinPile(ui.gameObject);
+			ui.rivalSlotUI = new VSRivalSlotUI[4];
+			for (int i = 0; i < 4; i++)
+			{
+				ui.rivalSlotUI[i] = Scenes.Wire<VSRivalSlotUI>(Scenes.Child(ui.gameObject, "rivalSlot" + i));
+				ui.rivalSlotUI[i].number = i;
+			}
+		});
 	}
 
 	/// <summary>The VS race scene on a started game with the VS track and rivals selected: RaceScene's track,
@@ -54,26 +52,20 @@ public static class VsScene
 	{
 		PathMoveControl sled = RaceScene.Build(length);
 		Outfits();
-		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[]
-		{
-			RivalSled("bobsleighControl-vs", DCItemType.Bobsleigh),
-			RivalSled("lugeControl-vs", DCItemType.Luge),
-			RivalSled("skeletonControl-vs", DCItemType.Skeleton),
-		}).ToArray();
-		GameObject go = new GameObject("VSControl");
-		go.SetActive(false);
+		Scenes.AddPrefabs(RivalSled("bobsleighControl-vs", DCItemType.Bobsleigh), RivalSled("lugeControl-vs", DCItemType.Luge), RivalSled("skeletonControl-vs", DCItemType.Skeleton));
+		GameObject go = Scenes.Hidden("VSControl");
 		VSControl vs = go.AddComponent<VSControl>();
 		vs.vsPlayerGoalTime = new float[5];
 		vs.vsPlayer = new VSPlayerManager[4];
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject rival = Child(go, "vsPlayer" + i);
-			Child(rival, "bodyAnchor");
+			GameObject rival = Scenes.Child(go, "vsPlayer" + i);
+			Scenes.Child(rival, "bodyAnchor");
 			VSPlayerManager manager = rival.AddComponent<VSPlayerManager>();
 			manager.vsPlayerID = i;
 			manager.playType = VSPlayerManager.PlayType.npc;
 			manager.dirTarget = new LoockAtTarget[4];
-			for (int p = 0; p < 4; p++) manager.dirTarget[p] = Child(rival, "probe" + p).AddComponent<LoockAtTarget>();
+			for (int p = 0; p < 4; p++) manager.dirTarget[p] = Scenes.Child(rival, "probe" + p).AddComponent<LoockAtTarget>();
 			vs.vsPlayer[i] = manager;
 		}
 		go.SetActive(true);
@@ -85,71 +77,67 @@ public static class VsScene
 	public static ChampSeasonSelectUI Cup()
 	{
 		if (TipManager.Instance == null) new GameObject("TipManager").AddComponent<TipManager>().tipEntry = new TipManager.TipEntry[0];
-		GameObject go = new GameObject("champSelect");
-		go.SetActive(false);
-		ChampSeasonSelectUI ui = Scenes.Wire<ChampSeasonSelectUI>(go);
-		ui.seasonSlot = new SeasonSelectChampSlotUI[3];
-		for (int i = 0; i < 3; i++) ui.seasonSlot[i] = Scenes.Wire<SeasonSelectChampSlotUI>(Child(go, "trackSlot" + i));
-		GameObject heats = ui.heatSelectObj;
-		heats.SetActive(false);
-		heats.AddComponent<HeatSelectUI>();
-		ui.heatReadyStandby = new GameObject[4];
-		ui.heatSimpleRank = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		return Scenes.Open<ChampSeasonSelectUI>("champSelect", ui =>
 		{
-			ChampionCupReadyStandbyUI ready = Scenes.Wire<ChampionCupReadyStandbyUI>(Child(heats, "heatReady" + i));
-			ready.heatNum = i;
-			ui.heatReadyStandby[i] = ready.gameObject;
-			ChampionCupSimpleRankListUI rank = Scenes.Wire<ChampionCupSimpleRankListUI>(Child(heats, "heatRank" + i));
-			rank.heatNum = i;
-			rank.recordUI = new ChampionCupRecordUI[4];
-			for (int r = 0; r < 4; r++) rank.recordUI[r] = Scenes.Wire<ChampionCupRecordUI>(Child(rank.gameObject, "row" + r));
-			ui.heatSimpleRank[i] = rank.gameObject;
-			rank.gameObject.SetActive(false);
-		}
-		ui.renewGameBtnTab.tabs = new[] { Child(ui.renewGameBtnTab.gameObject, "next"), Child(ui.renewGameBtnTab.gameObject, "eliminated"), Child(ui.renewGameBtnTab.gameObject, "newGame"), Child(ui.renewGameBtnTab.gameObject, "retried") };
-		ui.animTime = 0.3f;
-		go.SetActive(true);
-		return ui;
+			ui.seasonSlot = Enumerable.Range(0, 3).Select(i => Scenes.Wire<SeasonSelectChampSlotUI>(Scenes.Child(ui.gameObject, "trackSlot" + i))).ToArray();
+			GameObject heats = ui.heatSelectObj;
+			heats.SetActive(false);
+			heats.AddComponent<HeatSelectUI>();
+			ui.heatReadyStandby = new GameObject[4];
+			ui.heatSimpleRank = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				ChampionCupReadyStandbyUI ready = Scenes.Wire<ChampionCupReadyStandbyUI>(Scenes.Child(heats, "heatReady" + i));
+				ready.heatNum = i;
+				ui.heatReadyStandby[i] = ready.gameObject;
+				ChampionCupSimpleRankListUI rank = Scenes.Wire<ChampionCupSimpleRankListUI>(Scenes.Child(heats, "heatRank" + i));
+				rank.heatNum = i;
+				rank.recordUI = new ChampionCupRecordUI[4];
+				for (int r = 0; r < 4; r++) rank.recordUI[r] = Scenes.Wire<ChampionCupRecordUI>(Scenes.Child(rank.gameObject, "row" + r));
+				ui.heatSimpleRank[i] = rank.gameObject;
+				rank.gameObject.SetActive(false);
+			}
+			ui.renewGameBtnTab.tabs = new[] { "next", "eliminated", "newGame", "retried" }.Select(n => Scenes.Child(ui.renewGameBtnTab.gameObject, n)).ToArray();
+			ui.animTime = 0.3f;
+		});
 	}
 
 	/// <summary>The VS result screen: five result rows, the reward block and its coin pile, shown at once.</summary>
 	public static ResultVSUI Result()
 	{
-		GameObject go = new GameObject("resultVS");
-		go.SetActive(false);
-		ResultVSUI ui = Scenes.Wire<ResultVSUI>(go);
-		ui.rewardCoinControl = CoinPile(go);
-		ui.playerRank = new[] { Child(go, "rank").AddComponent<UnityEngine.UI.Text>() };
-		ui.vsPlayers = new VSSlotInfo[5];
-		for (int i = 0; i < 5; i++) ui.vsPlayers[i] = Scenes.Wire<VSSlotInfo>(Child(go, "row" + i));
-		go.SetActive(true);
-		return ui;
+		return Scenes.Open<ResultVSUI>("resultVS", ui =>
+		{
+			ui.rewardCoinControl = CoinPile(ui.gameObject);
+			ui.playerRank = new[] { Scenes.Child(ui.gameObject, "rank").AddComponent<UnityEngine.UI.Text>() };
+			ui.vsPlayers = Rows(ui.gameObject, "row", 5);
+		});
 	}
 
 	/// <summary>The VS pre-race panel: the player's row and four rival rows, shown at once.</summary>
 	public static VSGameStartUI StartPanel()
 	{
-		GameObject go = new GameObject("vsGameStart");
-		go.SetActive(false);
-		VSGameStartUI ui = Scenes.Wire<VSGameStartUI>(go);
-		ui.playerSlot = Scenes.Wire<VSSlotInfo>(Child(go, "player"));
-		ui.vsPlayers = new VSSlotInfo[4];
-		for (int i = 0; i < 4; i++) ui.vsPlayers[i] = Scenes.Wire<VSSlotInfo>(Child(go, "rival" + i));
-		go.SetActive(true);
-		return ui;
+		return Scenes.Open<VSGameStartUI>("vsGameStart", ui =>
+		{
+			ui.playerSlot = Scenes.Wire<VSSlotInfo>(Scenes.Child(ui.gameObject, "player"));
+			ui.vsPlayers = Rows(ui.gameObject, "rival", 4);
+		});
+	}
+
+	static VSSlotInfo[] Rows(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i => Scenes.Wire<VSSlotInfo>(Scenes.Child(parent, name + i))).ToArray();
 	}
 
 	// A rival's sled body: the Anchor, the model anchor, the head-only view and two seats.
 	static GameObject RivalSled(string name, DCItemType type)
 	{
 		GameObject go = Scenes.Prefab(name);
-		Child(go, "Anchor");
+		Scenes.Child(go, "Anchor");
 		VSSleighManager manager = go.AddComponent<VSSleighManager>();
 		manager.itemType = type;
-		manager.modelAnchorObj = Child(go, "modelAnchor");
-		manager.headObj = Child(go, "head");
-		manager.playerPosition = new[] { Child(go, "seat0").transform, Child(go, "seat1").transform };
+		manager.modelAnchorObj = Scenes.Child(go, "modelAnchor");
+		manager.headObj = Scenes.Child(go, "head");
+		manager.playerPosition = new[] { Scenes.Child(go, "seat0").transform, Scenes.Child(go, "seat1").transform };
 		return go;
 	}
 
@@ -165,41 +153,27 @@ public static class VsScene
 			if (item.itemType == DCItemType.Player)
 			{
 				CharOutfit outfit = model.AddComponent<CharOutfit>();
-				outfit.uniformRenderer = Child(model, "body").AddComponent<MeshRenderer>();
-				outfit.headAttachTab = Child(model, "headAttach").AddComponent<DCTab>();
+				outfit.uniformRenderer = Scenes.Child(model, "body").AddComponent<MeshRenderer>();
+				outfit.headAttachTab = Scenes.Child(model, "headAttach").AddComponent<DCTab>();
 				outfit.headAttachTab.tabs = new GameObject[5];
-				for (int t = 0; t < 5; t++) outfit.headAttachTab.tabs[t] = Child(outfit.headAttachTab.gameObject, "head" + t);
+				for (int t = 0; t < 5; t++) outfit.headAttachTab.tabs[t] = Scenes.Child(outfit.headAttachTab.gameObject, "head" + t);
 			}
 			if (item is ItemHelmetStatic helmet)
 			{
 				model.AddComponent<MeshRenderer>();
-				Child(model, "flag").AddComponent<MeshRenderer>();
+				Scenes.Child(model, "flag").AddComponent<MeshRenderer>();
 				helmet.playableLugePrefab = helmet.playableSkeletonPrefab = model;
 			}
 			item.playablePrefab = model;
 		}
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	/// <summary>A coin pile for the reward animation: one group of 50 coins.</summary>
 	public static RewardCoinControl CoinPile(GameObject parent)
 	{
-		GameObject go = new GameObject("rewardCoin");
-		go.transform.SetParent(parent.transform, false);
-		GameObject group = new GameObject("coins");
-		group.transform.SetParent(go.transform, false);
-		for (int i = 0; i < 50; i++)
-		{
-			GameObject coin = new GameObject("coin");
-			coin.transform.SetParent(group.transform, false);
-			coin.AddComponent<RewardCoinAnim>();
-		}
+		GameObject go = Scenes.Child(parent, "rewardCoin");
+		GameObject group = Scenes.Child(go, "coins");
+		for (int i = 0; i < 50; i++) Scenes.Child(group, "coin").AddComponent<RewardCoinAnim>();
 		RewardCoinControl control = go.AddComponent<RewardCoinControl>();
 		control.coinGroup = new[] { group.transform };
 		control.coinScaleCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));

@@ -8,18 +8,15 @@ public class OptionsTests : GameTest
 {
 	static readonly string[] tipIds = { "tapScreen", "turnAccel", "autoPush", "wallIndicator", "boost", "bonusGame", "vsGame", "champ4heat", "champStartOrder", "champRetry", "champEliminated", "champPoint" };
 
-	static UserData User { get { return DataClass.Instance.userData; } }
-
 	static OptionUI OpenOptions()
 	{
-		return Panel.Open<OptionUI>("option", o =>
+		return Scenes.Open<OptionUI>("option", o =>
 		{
-			foreach (DCTab tab in new[] { o.musicTab, o.soundTab, o.tipTab })
-				tab.tabs = new[] { new GameObject("off"), new GameObject("on") };
+			foreach (DCTab tab in new[] { o.musicTab, o.soundTab, o.tipTab }) Tabs(2, tab);
 		});
 	}
 
-	static bool IsOn(DCTab tab) { return tab.tabs[1].activeSelf && !tab.tabs[0].activeSelf; }
+	static bool IsOn(DCTab tab) { return Shown(tab) == 1; }
 
 	static AudioSource Music() { return new GameObject("bgm", typeof(AudioSource)).AddComponent<MusicManager>().GetComponent<AudioSource>(); }
 
@@ -51,8 +48,7 @@ public class OptionsTests : GameTest
 		Assert.All(tipIds, id => Assert.Equal(1, User.GetFlag(id)));
 
 		option.gameObject.SetActive(false);
-		Scenes.Restart();
-		Scenes.StartGame();
+		Scenes.Relaunch();
 
 		Assert.Equal(0f, Music().volume);
 		Assert.Equal("korean", Localization.language);
@@ -90,7 +86,7 @@ public class OptionsTests : GameTest
 		hidden.gameObject.AddComponent<DCLocalizeOnAppStart>().key = "firstLogin";
 		Engine.RunFrame();
 		hidden.gameObject.SetActive(false);
-		LanSelectUI lan = Panel.Open<LanSelectUI>("lanSelect", l => l.lanEntity = new[] { "english", "korean" }
+		LanSelectUI lan = Scenes.Open<LanSelectUI>("lanSelect", l => l.lanEntity = new[] { "english", "korean" }
 			.Select(id => new LanSelectUI.LanEntity { id = id, bgImage = new GameObject(id, typeof(Image)).GetComponent<Image>() }).ToArray());
 
 		lan.ButtonAct_Select("korean");
@@ -99,16 +95,11 @@ public class OptionsTests : GameTest
 		Assert.Equal(new[] { 0.3f, 1f }, lan.lanEntity.Select(e => e.bgImage.color.a));
 		hidden.gameObject.SetActive(true);
 		Assert.Equal("환영합니다! 첫 접속 보상입니다.", hidden.text);
-
-		lan.gameObject.SetActive(false);
-		Scenes.Restart();
-		Scenes.StartGame();
-		Assert.Equal("korean", Localization.language);
 	}
 
 	static FlagSelectUI OpenFlags()
 	{
-		return Panel.Open<FlagSelectUI>("flagSelect", f => f.flagSelect = Enumerable.Range(0, 92)
+		return Scenes.Open<FlagSelectUI>("flagSelect", f => f.flagSelect = Enumerable.Range(0, 92)
 			.Select(i => Scenes.Wire<FlagSelectSlot>(new GameObject("flag" + i))).ToArray());
 	}
 
@@ -137,8 +128,7 @@ public class OptionsTests : GameTest
 		Assert.Null(changed);
 
 		flags.gameObject.SetActive(false);
-		Scenes.Restart();
-		Scenes.StartGame();
+		Scenes.Relaunch();
 		flags = OpenFlags();
 		Assert.True(flags.flagSelect[(int)FlagCodeEnum.kr].selectBg.activeSelf);
 		Assert.Equal(46 / 4 * 104f, flags.scrollAnchor.localPosition.y);

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,69 +10,91 @@ public abstract class RaceTest : GameTest
 	protected PathMoveControl sled;
 	protected PlayMakerFSM fsm;
 
-	protected void Ready(int stage = 0, float length = 400f)
+	/// <summary>On a started game: bobsleigh, and the type, track and stage picked as the selection screens do.</summary>
+	protected static void Select(DCGameType type, int track = 0, int stage = 0)
 	{
 		Scenes.StartGame();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
-		GameData.selectedGameType = DCGameType.Single;
-		GameData.selectedSeasonNum = 0;
+		GameData.selectedGameType = type;
+		GameData.selectedVSTrack = GameData.selectedSeasonNum = track;
 		GameData.selectedStageNum = stage;
-		SeasonData season = GameData.GetCurrentSeasonData();
-		season.playableStageMaxNum = Mathf.Max(season.playableStageMaxNum, stage);
-		while (season.stageData.Count <= stage) season.stageData.Add(new StageData());
-		DataClass.Instance.GameInit();
-		DataClass.Instance.GameStart();
-		sled = RaceScene.Build(length);
+	}
+
+	/// <summary>The race scene loaded ("BG_LOADED") with the sled, and a VS race's rivals, on the ready line. Unless the
+	/// lobby has already picked and started the round (VS, cup), a single race's stage is picked, opened and started first.</summary>
+	protected void Ready(int stage = 0, float length = 400f, bool lobby = false)
+	{
+		if (!lobby)
+		{
+			Select(DCGameType.Single, 0, stage);
+			SeasonData season = GameData.GetCurrentSeasonData();
+			season.playableStageMaxNum = Mathf.Max(season.playableStageMaxNum, stage);
+			while (season.stageData.Count <= stage) season.stageData.Add(new StageData());
+			DataClass.Instance.GameInit();
+			DataClass.Instance.GameStart();
+		}
+		bool vs = GameData.selectedGameType == DCGameType.VS;
+		sled = vs ? VsScene.Race(length) : RaceScene.Build(length);
 		fsm = SubGameControl.Instance.fsm;
 		Engine.RunFrame();
 		SubGameControl.Instance.BGTrackLoaded();
 		fsm.ActiveStateName = "start";
 		sled.InitSetting();
 		sled.SetPercentage(TrackSpecControl.Instance.trackReadyPtg);
+		if (vs)
+		{
+			VSControl.Instance.SettingVSPlayer();
+			VSControl.Instance.GameIntro();
+			VSControl.Instance.GameReady();
+		}
 	}
 
-	/// <summary>"GO": the clock and the recording start; the push UI feeds the push until "RUN".</summary>
-	protected void PushToRun(MonoBehaviour pushUI)
+	/// <summary>"GO": the clock and the recording start; the push UI (or a full push each frame) feeds the push until "RUN".</summary>
+	protected void PushToRun(MonoBehaviour pushUI = null)
 	{
 		SubGameControl.Instance.GameGo();
 		sled.GameGo();
-		Assert.True(Engine.RunUntil(() => Sent("RUN"), 1500));
-		pushUI.gameObject.SetActive(false);
+		if (GameData.selectedGameType == DCGameType.VS) VSControl.Instance.GameGo();
+		Assert.True(Engine.RunUntil(() => { if (pushUI == null) SubGameControl.Instance.PushHotSetAcc(1f); return Sent("RUN"); }, 1500));
+		if (pushUI != null) pushUI.gameObject.SetActive(false);
 		fsm.ActiveStateName = "run";
 	}
 
-	/// <summary>"GOAL": the goal calls, the ending (one second), then the end calls that save the replay.</summary>
+	/// <summary>Push to "RUN", then the sled runs without input to "GOAL".</summary>
+	protected void Run(MonoBehaviour pushUI = null)
+	{
+		PushToRun(pushUI);
+		sled.GameIsPlay();
+		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 10000));
+	}
+
+	/// <summary>"GOAL": the goal calls of the race's type, the ending (one second), then the end calls that save the replay.</summary>
 	protected void Finish()
 	{
 		sled.GameGoal();
-		DataClass.Instance.GameGoal();
+		if (GameData.selectedGameType == DCGameType.VS) DataClass.Instance.GameVSGoal();
+		else if (GameData.selectedGameType == DCGameType.ChampionCup) DataClass.Instance.GameChampGoal();
+		else DataClass.Instance.GameGoal();
 		Engine.RunFrames(50);
 		sled.GameEnd();
 		DataClass.Instance.GameEnd();
 	}
 
-	/// <summary>A whole single race without input: push at full gauge, run to the goal, goal calls.</summary>
+	/// <summary>A whole single race without input: auto push, run to the goal, goal calls.</summary>
 	protected void Race(float length = 400f)
 	{
 		Ready(0, length);
-		PushToRun(Make<VRAutoPush>("autoPush"));
-		sled.GameIsPlay();
-		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 5000));
+		Run(Make<VRAutoPush>("autoPush"));
 		Finish();
 	}
 
-	/// <summary>A UI object with its references wired and the inspector values set, then shown.</summary>
-	protected static T UI<T>(string name, System.Action<T> inspector = null) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		T ui = Scenes.Wire<T>(go);
-		if (inspector != null) inspector(ui);
-		go.SetActive(true);
-		return ui;
-	}
-
 	protected bool Sent(string e) { return fsm.sentEvents.Contains(e); }
+
+	/// <summary>The seconds a time text shows, its markup left out.</summary>
+	protected static float Seconds(string text)
+	{
+		return float.Parse(Regex.Replace(text, "<[^>]*>|[^0-9.]", ""), CultureInfo.InvariantCulture);
+	}
 }
 
 public class RaceTests : RaceTest
@@ -78,13 +103,12 @@ public class RaceTests : RaceTest
 	public void SingleRaceFromPopupToResultGivesCornerAccelSplitMedalBestTimeCoinsExpLevelAndNextStage()
 	{
 		Ready();
-		UserData user = DataClass.Instance.userData;
-		user.Exp = 300;
-		int coin = user.Coin, bucks = user.Bucks;
-		UI<GameStartUI>("gameStart").ButtonAct_Start();
+		User.Exp = 300;
+		int coin = User.Coin, bucks = User.Bucks;
+		Scenes.Open<GameStartUI>("gameStart").ButtonAct_Start();
 		Assert.True(Sent("START"));
 
-		StartHotPushUI push = UI<StartHotPushUI>("hotPush");
+		StartHotPushUI push = Scenes.Open<StartHotPushUI>("hotPush");
 		push.accSpeed = 0.3f;
 		push.ButtonAct_Left();
 		PushToRun(push);
@@ -92,7 +116,7 @@ public class RaceTests : RaceTest
 
 		// A left corner from 30 % to 40 %: the sled leans into it, steering right fills the turn
 		// gauge, and the corner's end gives the accel and the first split.
-		UIDirControl dir = UI<UIDirControl>("dirControl");
+		UIDirControl dir = Scenes.Open<UIDirControl>("dirControl");
 		GameObject corner = RaceScene.Zone("CornerLeft", typeof(PreliminaryInspection));
 		corner.GetComponent<PreliminaryInspection>().destinationPoint = new GameObject("cornerPoint").transform;
 		corner.GetComponent<PreliminaryInspection>().destinationPoint.position = iTween.PointOnPath(sled.pathArray, 0.4f);
@@ -109,7 +133,7 @@ public class RaceTests : RaceTest
 		Assert.Equal(acceleration + SubGameControl.Instance.curveAccel, sled.acceleration, 3);
 		float split = Time.time - GameData.startTime;
 		Assert.Equal(split, GameData.GetCurrentStageData().GetBestPhaseTime(0), 3);
-		Assert.Equal(split.ToString("0.00") + "<size=30> sec</size>", Object.FindObjectOfType<PhaseTimeUI>().phaseTimeText.text);
+		Assert.InRange(Seconds(UnityEngine.Object.FindObjectOfType<PhaseTimeUI>().phaseTimeText.text), split - 0.0051f, split + 0.0051f);
 
 		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 5000));
 		Assert.Equal(SubGameControl.RunState.Goal, SubGameControl.Instance.runState);
@@ -120,17 +144,43 @@ public class RaceTests : RaceTest
 		Assert.InRange(record, 10f, 42f);
 		Assert.Equal(3, stage.medalColor);
 		Assert.Equal(record, stage.bestTime);
-		Assert.Equal(1, user.Level);
-		Assert.Equal(100, user.Exp);
-		Assert.Equal(coin + 100 + 100, user.Coin);
-		Assert.Equal(bucks + 3, user.Bucks);
+		Assert.Equal(1, User.Level);
+		Assert.Equal(100, User.Exp);
+		Assert.Equal(coin + 100 + 100, User.Coin);
+		Assert.Equal(bucks + 3, User.Bucks);
 		Assert.True(GameData.newGameUnlocked);
 		Assert.Equal(1, GameData.GetCurrentSeasonData().playableStageMaxNum);
 
-		ResultUI result = UI<ResultUI>("result", r => r.resultMat = new Material[4]);
-		Assert.Equal(string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", (int)record, Mathf.RoundToInt(record * 100) % 100), result.currentRecordText.text);
+		ResultUI result = Scenes.Open<ResultUI>("result", r => r.resultMat = new Material[4]);
+		Assert.InRange(Seconds(result.currentRecordText.text), record - 0.0051f, record + 0.0051f);
 		Assert.Equal("+200", result.rewardCoinText.text);
 		Assert.Equal("2", result.currentLevelText.text);
+	}
+
+	// Job 3: the race's camera button, only while running; the favourite it leaves is kept.
+	[Fact]
+	public void CameraButtonCyclesTheRaceCamerasWhileRunningAndKeepsTheFavourite()
+	{
+		Ready();
+		CamChangeUI button = Scenes.Open<CamChangeUI>("camButton");
+		Assert.Equal("1", button.camNumText.text);
+		CamControl cam = CamControl.Instance;
+		button.ButtonAct_CamChange();   // not running yet
+		Assert.Equal(0, cam.currentCamNum);
+		Assert.Equal(0, SettingData.Instance.camFavoritNum);
+
+		PushToRun(Make<VRAutoPush>("autoPush"));
+		foreach (int next in new[] { 4, 5, 3, 4 })
+		{
+			button.ButtonAct_CamChange();
+			Assert.Equal(next, cam.currentCamNum);
+			Assert.Equal(next - 3, SettingData.Instance.camFavoritNum);
+			Assert.Equal((next - 2).ToString(), button.camNumText.text);
+		}
+
+		button.gameObject.SetActive(false);   // closing saves the settings
+		Scenes.Relaunch();
+		Assert.Equal("2", Scenes.Open<CamChangeUI>("camButton").camNumText.text);
 	}
 
 	[Fact]
@@ -158,21 +208,30 @@ public class RaceTests : RaceTest
 	}
 
 	[Fact]
-	public void TimesPrintRoundedToHundredthsOnTheResultAndTheVRGoal()
+	public void RecordsPrintInHundredthsOnEveryResultScreen()
 	{
-		Ready();
+		Select(DCGameType.Single);
 		GameData.startTime = 1f;
 		GameData.endTime = 13.996f;
-		Assert.Equal("<color=white>13</color><size=56>.00 sec</size>", UI<ResultUI>("result", r => r.resultMat = new Material[4]).currentRecordText.text);
-		Assert.Equal("13<size=60>.00sec</size>", UI<VRGoalUI>("vrGoal").timeNumText.text);
+		Assert.Equal("<color=white>13</color><size=56>.00 sec</size>", Scenes.Open<ResultUI>("result", r => r.resultMat = new Material[4]).currentRecordText.text);
+		Assert.Equal("13<size=60>.00sec</size>", Scenes.Open<VRGoalUI>("vrGoal").timeNumText.text);
+
+		VSSlotInfo row = Scenes.Open<VSSlotInfo>("row");
+		row.SetVSPlayerNTime(1, "a", 12.05f, string.Empty, "undefined", false);
+		Assert.Equal("12<size=24>.05</size>", row.playerValue.text);
+
+		GameData.selectedGameType = DCGameType.ChampionCup;
+		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
+		GameData.currentTrackHeatData.heatCount = 1;
+		Assert.Equal("<color=white>13</color><size=56>.00 sec</size>", Scenes.Open<ResultChampUI>("resultChamp").currentRecordText.text);
 	}
 
 	[Fact]
 	public void ExpTextShowsTheNeedOfTheCurrentLevelLikeTheGauge()
 	{
 		Scenes.StartGame();
-		DataClass.Instance.userData.Exp = 100;
-		LevelExpUI ui = UI<LevelExpUI>("levelExp");
+		User.Exp = 100;
+		LevelExpUI ui = Scenes.Open<LevelExpUI>("levelExp");
 		int need = AppData.Instance.GetRequireExpForLevel(0);
 		Assert.Equal("100/" + need, ui.expNumText.text);
 		Assert.Equal(100f / need, ui.expGauge.fillAmount, 4);
@@ -188,34 +247,42 @@ public class RaceTests : RaceTest
 		Assert.Equal(AppData.Instance.bgCullDistance, cam.layerCullDistances[11]);
 	}
 
-	[Fact]
-	public void BonusGameCountsCoinsAndHeartsAndPaysTheCoinsTimesTheStageMultiplier()
+	/// <summary>The bonus stage (3) on a silver medal: the bonus sled with its riders, pushed to "RUN" and playing.</summary>
+	StageData BonusRun()
 	{
 		Ready(3);
 		sled.isBonusMode = true;
 		StageData stage = GameData.GetCurrentStageData();
 		stage.medalColor = 1;
-		UserData user = DataClass.Instance.userData;
-		int coin = user.Coin;
-
-		GameObject outfit = new GameObject("bobsleighOutfit");
-		outfit.SetActive(false);
-		BobsleighOutfit sledOutfit = Scenes.Wire<BobsleighOutfit>(outfit);
-		sledOutfit.playerPosition = new[] { new GameObject("seat1").transform, new GameObject("seat2").transform };
-		outfit.SetActive(true);
+		BobsleighOutfit outfit = Scenes.Open<BobsleighOutfit>("bobsleighOutfit", o => o.playerPosition = new[] { new GameObject("seat1").transform, new GameObject("seat2").transform });
 		GameObject[] riders = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			riders[i] = new GameObject("rider" + i, typeof(Animator));
-			riders[i].SetActive(false);
+			riders[i] = Scenes.Hidden("rider" + i);
+			riders[i].AddComponent<Animator>();
 			riders[i].AddComponent<HideMeshModel>().meshs = new MeshRenderer[0];
 			riders[i].SetActive(true);
 		}
-		sledOutfit.SetPlayerAndReady(riders);
+		outfit.SetPlayerAndReady(riders);
 		SubGameControl.Instance.sledGodModAnimation.Init();
-
 		PushToRun(Make<AutoPushBonus>("autoPushBonus"));
 		sled.BonusGameIsPlay();
+		return stage;
+	}
+
+	void BonusGoal()
+	{
+		sled.GameGoal();
+		DataClass.Instance.GameBonusGoal();
+		sled.GameEnd();
+		DataClass.Instance.GameEnd();
+	}
+
+	[Fact]
+	public void BonusGameCountsCoinsAndHeartsAndPaysTheCoinsTimesTheStageMultiplier()
+	{
+		StageData stage = BonusRun();
+		int coin = User.Coin;
 		GameObject gather = sled.transform.Find("gather").gameObject;
 		for (int i = 0; i < 5; i++) RaceScene.Touch(gather, RaceScene.Zone("Coin"));
 		Assert.Equal(5, GameData.BonusCoin);
@@ -231,62 +298,65 @@ public class RaceTests : RaceTest
 		Assert.Equal(0, GameData.BonusHeart);
 		Assert.True(Sent("GOAL"));
 
-		sled.GameGoal();
-		DataClass.Instance.GameBonusGoal();
-		sled.GameEnd();
-		DataClass.Instance.GameEnd();
-		Assert.Equal(coin + (int)(5 * 1.5f), user.Coin);
+		BonusGoal();
+		Assert.Equal(coin + (int)(5 * 1.5f), User.Coin);
 		Assert.Equal(2, stage.medalColor);
 		Assert.Equal(5f, stage.bestTime);
 		Assert.Equal(4, GameData.GetCurrentSeasonData().playableStageMaxNum);
 
-		ResultBonusUI result = UI<ResultBonusUI>("resultBonus");
+		ResultBonusUI result = Scenes.Open<ResultBonusUI>("resultBonus");
 		Assert.Equal("( x1.5 )", result.coinMultiplierText.text);
 		Assert.Equal("7", result.resultCoinText.text);
 		Assert.False(result.finishRewardObj.activeSelf);
+	}
+
+	// Job 7: reaching the track's end adds the finish reward to the coins.
+	[Fact]
+	public void BonusGameRunToTheTrackEndPaysTheFinishReward()
+	{
+		BonusRun();
+		int coin = User.Coin;
+		GameObject gather = sled.transform.Find("gather").gameObject;
+		for (int i = 0; i < 2; i++) RaceScene.Touch(gather, RaceScene.Zone("Coin"));
+		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 5000));
+		Assert.True(GameData.BonusHeart > 0);
+
+		BonusGoal();
+		Assert.Equal(coin + (int)(2 * 1.5f) + AppData.Instance.bonusGameFinishReward, User.Coin);
+		ResultBonusUI result = Scenes.Open<ResultBonusUI>("resultBonus");
+		Assert.True(result.finishRewardObj.activeSelf);
+		Assert.Equal("100", result.finishRewardText.text);
+		Assert.Equal("103", result.resultCoinText.text);
 	}
 
 	[Fact]
 	public void VRModeRaceSteersByHeadTiltAndShowsTheClockOnTheHud()
 	{
 		Scenes.StartGame();
-		UI<VRModeSelectUI>("vrSelect").ButtonAct_Select_Luge();
-		Assert.Contains("SELECT", GameControl.Instance.fsm.sentEvents);
+		Scenes.Open<VRModeSelectUI>("vrSelect").ButtonAct_Select_Luge();
+		Assert.Contains("SELECT", Events);
 		Assert.Equal(DCGameMode.Luge, GameData.selectedGameMode);
 		Assert.Equal(DCGameType.Single, GameData.selectedGameType);
 
 		DataClass.Instance.GameInit();
 		DataClass.Instance.GameStart();
-		sled = RaceScene.Build(200f);
-		fsm = SubGameControl.Instance.fsm;
-		fsm.ActiveStateName = "start";
-		VRPlayHudUI hud = UI<VRPlayHudUI>("vrHud");
-		hud.timeText = new GameObject("time").AddComponent<TextMesh>();
-		hud.speedText = new GameObject("speed").AddComponent<TextMesh>();
-		hud.gameObject.SetActive(false);
-		hud.gameObject.SetActive(true);
-		GameObject head = new GameObject("head");
-		head.SetActive(false);
-		Scenes.Wire<VRHeadControll>(head);
-		head.SetActive(true);
-		Engine.RunFrame();
-		sled.InitSetting();
-		sled.SetPercentage(TrackSpecControl.Instance.trackReadyPtg);
+		Ready(length: 200f, lobby: true);
+		VRPlayHudUI hud = Scenes.Open<VRPlayHudUI>("vrHud");
+		GameObject head = Scenes.Open<VRHeadControll>("head").gameObject;
 		PushToRun(Make<VRAutoPush>("vrAutoPush"));
 		sled.GameIsPlay();
 
 		head.transform.localEulerAngles = new Vector3(0f, 0f, 20f);
-		Engine.RunFrames(10);
-		Assert.Equal(-1, GameData.controlAxis);
-		Assert.True(GameData.sledAngle < 0f);
+		Assert.True(Engine.RunUntil(() => GameData.controlAxis == -1 && GameData.sledAngle < 0f, 100));
 		head.transform.localEulerAngles = new Vector3(0f, 0f, -20f);
 		Engine.RunFrame();
 		Assert.Equal(1, GameData.controlAxis);
-		Assert.StartsWith(((int)(Time.time - GameData.startTime)).ToString() + ".", hud.timeText.text);
-		Assert.DoesNotContain("0.<size=48>00km/h", hud.speedText.text);
+		float elapsed = Time.time - GameData.startTime;
+		Assert.InRange(Seconds(hud.timeText.text), elapsed - 0.05f, elapsed);
+		Assert.True(Seconds(hud.speedText.text) > 0f);
 
 		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 5000));
 		float record = GameData.GetGameRecord();
-		Assert.Equal(string.Format("{0}.<size=48>{1:00} sec</size>", (int)record, (int)((record - (int)record) * 100)), hud.timeText.text);
+		Assert.InRange(Seconds(hud.timeText.text), record - 0.01f, record);
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +26,7 @@ public class ReplayTests : RaceTest
 		sled.InitSetting();
 		SubGameControl.Instance.GameGo();
 		sled.GameGo();
-		ReplayUI ui = UI<ReplayUI>("replay");
+		ReplayUI ui = Scenes.Open<ReplayUI>("replay");
 		Engine.RunFrames(300);
 		Assert.True(Sent("RUN"));
 		Assert.Equal(6f, sled.recordCount, 2);
@@ -45,7 +44,7 @@ public class ReplayTests : RaceTest
 		Assert.Equal(recording[502].position, sled.percentage, 3);
 		Assert.Equal(string.Format("{0:0.00}<size=48> / {1:0.00}sec</size>", 10.02f, (recording.Count - 1) * 0.02f), ui.timeText.text);
 
-		ReplayCamChangeUI cams = UI<ReplayCamChangeUI>("replayCam");
+		ReplayCamChangeUI cams = Scenes.Open<ReplayCamChangeUI>("replayCam");
 		cams.ButtonAct_CamChange();
 		Assert.Equal(4, CamControl.Instance.currentCamNum);
 		Assert.Equal(1, SettingData.Instance.camReplayFavoritNum);
@@ -59,43 +58,37 @@ public class ReplayTests : RaceTest
 		Assert.False(GameData.isReplayMode);
 	}
 
-	/// <summary>What the race scene does with a run: InitSetting and GameGo start the recording, GameEnd saves it.</summary>
-	void Record()
+	/// <summary>A replay saved by an earlier run: its file and its entry at the top of the list.</summary>
+	static string Saved(string name)
 	{
-		sled.InitSetting();
-		sled.GameGo();
-		Engine.RunFrames(5);
-		sled.GameEnd();
+		DCFileManager.writeFileData(name, new DCFileData(name, new List<RecordEntity>[5]));
+		DataClass.Instance.replayMetaData.Insert(0, new ReplayMetaData { replayName = name, replayDataRef = name });
+		DataClass.Instance.SaveMetaData();
+		return name;
 	}
 
 	[Fact]
 	public void ANewReplayReplacesTheLastUnlessKeptAndCheckedReplaysAreDeleted()
 	{
 		Ready();
-		GameData.selectedRecordOrder = -1;
-		Record();
+		string kept = Saved("PlayData_20240101120000");
 		List<ReplayMetaData> list = DataClass.Instance.replayMetaData;
-		string kept = list[0].replayDataRef;
-
-		ReplaySelectUI select = UI<ReplaySelectUI>("replaySelect", r =>
+		ReplaySelectUI select = Scenes.Open<ReplaySelectUI>("replaySelect", r =>
 		{
 			r.replaySlotPrefab = Scenes.Prefab<ReplaySlotUI>("replaySlot");
 			r.removeBtnAnchor.AddComponent<UnityEngine.UI.Button>();
 		});
 		Assert.Equal(1, select.gridAnchor.childCount);
-		GameObject toaster = new GameObject("toaster");
-		toaster.SetActive(false);
-		Scenes.Wire<ToasterMessage>(toaster).simpleMsgObj = Scenes.Prefab<MsgSimpleText>("msgSimple");
-		toaster.SetActive(true);
 		select.gridAnchor.GetChild(0).GetComponent<ReplaySlotUI>().ButtonAct_Save();
 		Assert.True(DataClass.Instance.LoadMetaData()[0].isPersist);
 
-		// File names are stamped to the second.
-		Thread.Sleep(1100);
-		Record();
-		string replaced = list[0].replayDataRef;
-		Thread.Sleep(1100);
-		Record();
+		// The race scene records a run: InitSetting and GameGo start the recording, GameEnd saves it.
+		string replaced = Saved("PlayData_20240101130000");
+		GameData.selectedRecordOrder = -1;
+		sled.InitSetting();
+		sled.GameGo();
+		Engine.RunFrames(5);
+		sled.GameEnd();
 		Assert.Equal(2, list.Count);
 		Assert.Equal(kept, list[1].replayDataRef);
 		Assert.False(File.Exists(Path.Combine(dataPath, replaced)));
@@ -105,8 +98,7 @@ public class ReplayTests : RaceTest
 		select.ButtonAct_CheckList();
 		select.gridAnchor.GetChild(1).GetComponent<ReplaySlotUI>().ButtonAct_Select();
 		select.ButtonAct_RemoveSlot();
-		Object.FindObjectOfType<Dialogue>().ButtonActSelect(0);
-		Engine.RunFrames(2);
+		Answer<Dialogue>(0);
 		Assert.Single(list);
 		Assert.NotEqual(kept, list[0].replayDataRef);
 		Assert.False(File.Exists(Path.Combine(dataPath, kept)));

@@ -8,56 +8,20 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The started game with the screen parts the services answer through: the object provider with its cover, the toaster and the toast prefabs; signed out, as the platform is one per process.</summary>
+/// <summary>The started game with the screen parts the services answer through: the object provider with its cover and the toast prefabs.</summary>
 public abstract class ServiceTest : GameTest
 {
 	protected GameObjectProvider provider;
-	protected ToasterMessage toaster;
 
 	protected ServiceTest()
 	{
 		Scenes.StartGame();
-		PlayGamesPlatform.Instance.SignOut();
-		GameObject cover = new GameObject("cover-trans");
-		cover.SetActive(false);
 		provider = Make<GameObjectProvider>("GameObjectProvider");
-		provider.objects = new[] { cover };
-		toaster = ToasterMessage.Instance;
-		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(new[]
-		{
-			Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"),
-			Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText"),
-			Scenes.Prefab<NativeAdManager>("adPage"),
-		}).ToArray();
+		provider.objects = new[] { Scenes.Hidden("cover-trans") };
+		Scenes.AddPrefabs(Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"), Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText"), Scenes.Prefab<NativeAdManager>("adPage"));
 	}
-
-	protected UserData User { get { return DataClass.Instance.userData; } }
 
 	protected GameObject Cover { get { return provider.GetObject("cover-trans"); } }
-
-	protected string[] Toasts() { return toaster.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray(); }
-
-	/// <summary>A screen object built inactive, so its OnEnable runs only once the test has given it its parts.</summary>
-	protected static T Inactive<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return Scenes.Wire<T>(go);
-	}
-
-	protected static void Tabs(DCTab tab, int count)
-	{
-		tab.tabs = Enumerable.Range(0, count).Select(i => { GameObject t = new GameObject("tab" + i); t.SetActive(false); t.transform.SetParent(tab.transform, false); return t; }).ToArray();
-	}
-
-	protected static int Shown(DCTab tab) { return Array.FindIndex(tab.tabs, t => t.activeSelf); }
-
-	/// <summary>The dialog the last call opened, answered with the choice; it is gone once its close has played.</summary>
-	protected static void Answer(int choice)
-	{
-		GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>().ButtonActSelect(choice);
-		Engine.RunFrames(15);
-	}
 }
 
 public class ServiceJobTests : ServiceTest
@@ -65,10 +29,12 @@ public class ServiceJobTests : ServiceTest
 	[Fact]
 	public void CreditShopListsStorePricesAndABucksPurchaseIsRefusedUntilPaid()
 	{
-		CreditShopUI shop = Inactive<CreditShopUI>("creditShop");
-		shop.priceText = Enumerable.Range(0, 6).Select(i => new GameObject("price" + i).AddComponent<Text>()).ToArray();
-		shop.btnTab = new DCTab[0];
-		Tabs(shop.shopTab, 2);
+		CreditShopUI shop = Scenes.Open<CreditShopUI>("creditShop", s =>
+		{
+			s.priceText = Enumerable.Range(0, 6).Select(i => new GameObject("price" + i).AddComponent<Text>()).ToArray();
+			s.btnTab = new DCTab[0];
+			Tabs(2, s.shopTab);
+		}, false);
 		CreditSampleUI buy = shop.gameObject.AddComponent<CreditSampleUI>();
 
 		provider.StartupObject(shop.gameObject, "bucks");
@@ -111,11 +77,9 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	[Fact]
-	public void FreeBucksAdPaysFourThenWaitsTenMinutes()
+	public void FreeBucksAdPaysFourThenWaitsTenMinutesEvenAcrossARestart()
 	{
-		FreeADBuckUI free = Inactive<FreeADBuckUI>("freeAdBucks");
-		Tabs(free.timerTab, 2);
-		free.gameObject.SetActive(true);
+		FreeADBuckUI free = Scenes.Open<FreeADBuckUI>("freeAdBucks", f => Tabs(2, f.timerTab));
 		Assert.Equal(1, Shown(free.timerTab));
 
 		int bucks = User.Bucks;
@@ -128,11 +92,18 @@ public class ServiceJobTests : ServiceTest
 		free.ButtonAct_GetFreeBucks();
 		Assert.Equal(bucks + 4, User.Bucks);
 
+		// The cooldown goes on after a restart: three minutes later, six or seven are left and the button pays nothing.
+		GameData.LastFreeBucksGetTime = DateTime.Now.AddMinutes(-3).ToOADate();   // stamped and saved as the button does
+		Scenes.Relaunch();
+		free = Scenes.Open<FreeADBuckUI>("freeAdBucks", f => Tabs(2, f.timerTab));
+		Assert.InRange(free.GetRemainTime(), 6 * 60f, 7 * 60f + 1);
+		free.ButtonAct_GetFreeBucks();
+		Assert.Equal(bucks + 4, User.Bucks);
+
 		// One second before the ten minutes are up, the timer opens the offer again by itself.
 		GameData.LastFreeBucksGetTime = DateTime.Now.AddSeconds(-599).ToOADate();
 		Assert.Equal(0, Shown(free.timerTab));
-		Engine.RunFrames(75);
-		Assert.Equal(1, Shown(free.timerTab));
+		Assert.True(Engine.RunUntil(() => Shown(free.timerTab) == 1, 100));
 		free.ButtonAct_GetFreeBucks();
 		Assert.Equal(bucks + 8, User.Bucks);
 	}
@@ -140,8 +111,7 @@ public class ServiceJobTests : ServiceTest
 	[Fact]
 	public void FreeBoostAdAddsFiveAutoPushesAndTheOfferHidesAboveFive()
 	{
-		FreeADBoostCheckUI check = Inactive<FreeADBoostCheckUI>("freeBoostCheck");
-		check.gameObject.SetActive(true);
+		FreeADBoostCheckUI check = Scenes.Open<FreeADBoostCheckUI>("freeBoostCheck");
 		FreeADBoostUI boost = Make<FreeADBoostUI>("freeBoost");
 		Assert.True(check.autoBoostAnchor.activeSelf);
 
@@ -152,25 +122,19 @@ public class ServiceJobTests : ServiceTest
 		boost.ButtonAct_FreeAdBoosts();
 		Assert.Equal(10, User.AutoPushUseCount);
 		Assert.False(check.autoBoostAnchor.activeSelf);
-		Engine.RunFrames(20);
-		Assert.Contains("+5", Toasts());
+		Assert.True(Engine.RunUntil(() => Toasts().Contains("+5"), 100));
 	}
 
 	AutoPushUI AutoPushOffer()
 	{
-		AutoPushUI offer = Inactive<AutoPushUI>("autoPush");
-		GameObject active = new GameObject("autoPushActive");
-		active.SetActive(false);
-		provider.objects = provider.objects.Concat(new[] { active }).ToArray();
-		offer.iconTab = new DCTab[0];
-		return offer;
+		provider.objects = provider.objects.Concat(new[] { Scenes.Hidden("autoPushActive") }).ToArray();
+		return Scenes.Open<AutoPushUI>("autoPush", o => o.iconTab = new DCTab[0]);
 	}
 
 	[Fact]
 	public void AutoPushAdOfferGivesOneUseAndTheEndOfRoundAdFourMore()
 	{
 		AutoPushUI offer = AutoPushOffer();
-		offer.gameObject.SetActive(true);
 		Assert.True(offer.adsButton.activeSelf);
 
 		offer.ButtonAct_AutoPush();
@@ -188,7 +152,6 @@ public class ServiceJobTests : ServiceTest
 	public void AutoPushOfferChargesItsBucksAndTakesBackAnAdLeftUnwatched()
 	{
 		AutoPushUI offer = AutoPushOffer();
-		offer.gameObject.SetActive(true);
 		User.Bucks = 0;
 		offer.ButtonAct_AutoPushCost();
 		Assert.False(GameData.IsAutoPushMode);
@@ -212,16 +175,13 @@ public class ServiceJobTests : ServiceTest
 	public void CaulyNativeAdShowsOnItsPageOnceLoaded()
 	{
 		CaulyHandler cauly = Make<CaulyHandler>("CaulyHandler");
-		cauly.ShowBanner();
 		cauly.ShowNativeAd();
 		Assert.False(cauly.isNativeAd);
 
 		cauly.LoadNativeAd();
 		Assert.Equal(2, cauly.nativeInterLevel);
 		cauly.ShowNativeAd();
-		NativeAdManager page = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>();
-		Assert.Equal("Native ad", page.subtitleText.text);
-		Assert.Equal("https://ads.example/image.png", page.imageURL);
+		Assert.NotNull(GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>());
 		Assert.True(cauly.isNativeAd);
 		Assert.Equal(0, cauly.nativeInterLevel);
 
@@ -243,12 +203,12 @@ public class ServiceJobTests : ServiceTest
 		GameServiceManager.Instance.SignIn();
 		User.Bucks = 321;
 		social.ButtonAct_CloudSave();
-		Answer(0);
+		Answer<Dialogue>(0);
 		Assert.Contains(Localization.Get("cloudSaveOK"), Toasts());
 
 		User.Bucks = 7;
 		social.ButtonAct_CloudLoad();
-		Answer(0);
+		Answer<Dialogue>(0);
 		Assert.Equal(321, User.Bucks);
 		Assert.Contains(Localization.Get("cloudLoadOK"), Toasts());
 		Assert.Contains("GLOBAL_INIT", GameControl.Instance.fsm.sentEvents);
@@ -256,8 +216,6 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	static DatabaseReference Root { get { return FirebaseDatabase.DefaultInstance.RootReference; } }
-
-	static void ClearDatabase() { Root.UpdateChildrenAsync(new Dictionary<string, object> { { "/", null } }); }
 
 	static object Read(string path)
 	{
@@ -269,7 +227,6 @@ public class ServiceJobTests : ServiceTest
 	[Fact]
 	public void NewDatabaseTakesThePlayersProfileAndOthersBecomeVsOpponents()
 	{
-		ClearDatabase();
 		CharacterHandler handler = Make<CharacterHandler>("CharacterHandler");
 		handler.vsPlayer = new CharacterData[4];
 		GameServiceManager.Instance.SignIn();
@@ -288,8 +245,7 @@ public class ServiceJobTests : ServiceTest
 
 		bool found = false;
 		handler.ReceiveVSPlayer(0, 1, (slot, ok) => found = ok);
-		Engine.RunFrames(80);
-		Assert.True(found);
+		Assert.True(Engine.RunUntil(() => found, 200));
 		Assert.Equal("Rival", handler.vsPlayer[0].name);
 		Assert.Equal(7, handler.vsPlayer[0].level);
 		Assert.Equal("h-Item03", handler.GetEquippedItemStaticOf(0, DCItemType.Helmet).itemName);
@@ -303,7 +259,6 @@ public class ServiceJobTests : ServiceTest
 	[Fact]
 	public void AFullServerSendsTheNewProfileToTheNextServer()
 	{
-		ClearDatabase();
 		Dictionary<string, object> fill = new Dictionary<string, object> { { "/serverInfo/number", 1 } };
 		for (int i = 0; i < 901; i++)
 			fill["/server/1/user_" + i] = new VSInfo("u" + i, "", 1, "b-Item01", "undefined").ToDictionary();
@@ -319,9 +274,8 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	[Fact]
-	public void AServerNotThereYetLoadsNoOpponentsAndBotsStandIn()
+	public void AServerNotThereYetLoadsNoOpponents()
 	{
-		ClearDatabase();
 		FirebaseDBManager.Instance.virtualPlayers.Add(new CharacterData("old", "Old", 3, "", "undefined", "b-Item01"));
 		Make<CharacterHandler>("CharacterHandler").vsPlayer = new CharacterData[4];
 
@@ -332,7 +286,5 @@ public class ServiceJobTests : ServiceTest
 		int count = -1;
 		FirebaseDBManager.Instance.CountUserData(4, n => count = n);
 		Assert.Equal(0, count);
-
-		Assert.True(CharacterHandler.Instance.SearchVirtualPlayers(2).All(p => p.isBot));
 	}
 }

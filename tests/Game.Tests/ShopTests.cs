@@ -5,19 +5,17 @@ using Xunit;
 
 public class ShopTests : UiTest
 {
-	ToasterMessage toaster;
-
 	/// <summary>The shop screen with its showcase anchor (looked up by name) and item info panel; the catalogue's items get showcase models.</summary>
 	ShopUI OpenShop()
 	{
 		Scenes.StartGame();
 		foreach (ItemStatic item in ItemStatic.list) item.itemShowcasePrefab = Scenes.Prefab(item.name + "-model");
-		ItemShowcaseAnchor showcase = Build<ItemShowcaseAnchor>("shopItemAnchor", a => a.selectScaleAnim = Many<Animator>(6));
-		toaster = Ui(showcase.gameObject);
-		AddPrefabs(Scenes.Prefab<SimpleDlgUI>("purchaseDlg"), Scenes.Prefab<BumperUpgradeDlg>("dlg-upgrade"));
-		return Build<ShopUI>("shop", s =>
+		ItemShowcaseAnchor showcase = Scenes.Open<ItemShowcaseAnchor>("shopItemAnchor", a => a.selectScaleAnim = Many<Animator>(6));
+		Provider(showcase.gameObject);
+		Scenes.AddPrefabs(Scenes.Prefab<SimpleDlgUI>("purchaseDlg"), Scenes.Prefab<BumperUpgradeDlg>("dlg-upgrade"));
+		return Scenes.Open<ShopUI>("shop", s =>
 		{
-			s.infoSlot = Build<ShopItemInfoUI>("info", i => { i.gauge = Many<Image>(3); i.valueText = Many<Text>(3); i.upgradeValueText = Many<Text>(1); });
+			s.infoSlot = Scenes.Open<ShopItemInfoUI>("info", i => { i.gauge = Many<Image>(3); i.valueText = Many<Text>(3); i.upgradeValueText = Many<Text>(1); });
 			s.lockedUniformPrefab = new[] { Scenes.Prefab("locked0"), Scenes.Prefab("locked1") };
 			s.btnTab = new[] { Tabs(6) };
 			s.activeBtnTab.tabs = Objects(4);
@@ -120,11 +118,11 @@ public class ShopTests : UiTest
 		Assert.Equal("l-Item02", Equipped(DCItemType.Luge));
 		Assert.Equal(1, User.GetItemFreeAdCount("l-Item02"));
 		Assert.Equal(-1, Shown(shop.adTab));
-		Assert.Single(Toasts(toaster));
+		Assert.Single(Toasts());
 		User.EquipItem(ItemStatic.dict["l-Item01"]);
 		shop.ButtonAct_FreeUse();
 		Assert.Equal("l-Item01", Equipped(DCItemType.Luge));
-		Assert.Single(Toasts(toaster));
+		Assert.Single(Toasts());
 
 		shop.ButtonAct_FreeEuip();
 		Assert.Equal("l-Item02", Equipped(DCItemType.Luge));
@@ -144,7 +142,7 @@ public class ShopTests : UiTest
 		shop.ButtonActNext();
 		shop.ButtonAct_PopUpgradeDlg();
 		Assert.Null(Open<BumperUpgradeDlg>());
-		Assert.Contains(Localization.Get("buyMsg"), Toasts(toaster));
+		Assert.Contains(Localization.Get("buyMsg"), Toasts());
 
 		shop.ButtonActPrev();
 		shop.ButtonAct_PopUpgradeDlg();
@@ -162,7 +160,7 @@ public class ShopTests : UiTest
 		Assert.Equal(Localization.Get("notEnoughCoin"), Open<Dialogue>().messageText.text);
 
 		User.Coin = 1000;
-		ItemUpgradeUI panel = Build<ItemUpgradeUI>("upgradePanel", p =>
+		ItemUpgradeUI panel = Scenes.Open<ItemUpgradeUI>("upgradePanel", p =>
 		{
 			p.upgradeGauge = Many<Image>(1); p.upgradeNum = Many<Text>(1); p.upgradeCost = Many<DCCostControl>(1); p.btnTab = new[] { Tabs(2) };
 		});
@@ -183,7 +181,7 @@ public class ShopTests : UiTest
 	{
 		OpenShop();
 		User.Coin = 1000;
-		BoostUI boost = Build<BoostUI>("boost01", b =>
+		BoostUI boost = Scenes.Open<BoostUI>("boost01", b =>
 		{
 			b.boostId = "boost01";
 			b.upgradeMarkObj = Objects(3);

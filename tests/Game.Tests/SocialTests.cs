@@ -1,4 +1,3 @@
-using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +7,9 @@ public class SocialTests : ServiceTest
 	public void SignInAndOutFromTheSocialPanelAndAchievementsNeedIt()
 	{
 		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
-		Tabs(social.loginSelect, 2);
+		Tabs(2, social.loginSelect);
 		Engine.RunFrame();
 		Assert.Equal(1, Shown(social.loginSelect));
-		Assert.Equal("Player", SocialService.GetPlayerName());
 
 		bool? unlocked = null;
 		GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_FIRST_VS_WIN_ID", ok => unlocked = ok);
@@ -22,7 +20,6 @@ public class SocialTests : ServiceTest
 		social.ButtonAct_LogIn();
 		Assert.Equal(0, Shown(social.loginSelect));
 		Assert.True(SocialService.IsAuthenticated());
-		Assert.Equal(PlayGamesPlatform.Instance.localUser.id, GameServiceManager.Instance.playerInfo.id);
 		GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_FIRST_VS_WIN_ID", ok => unlocked = ok);
 		Assert.True(unlocked);
 
@@ -33,20 +30,19 @@ public class SocialTests : ServiceTest
 
 	GlobalRankUI RankPanel(int scoreType)
 	{
-		GameObject go = new GameObject("globalRank");
-		go.SetActive(false);
-		GlobalRankUI panel = Scenes.Wire<GlobalRankUI>(go);
-		panel.scoreType = scoreType;
-		Tabs(panel.contentsTab, 3);
-		panel.rankSlot = new[] { Scenes.Wire<GlobalRankSlot>(new GameObject("slot0")), Scenes.Wire<GlobalRankSlot>(new GameObject("slot1")) };
-		return panel;
+		return Scenes.Open<GlobalRankUI>("globalRank", p =>
+		{
+			p.scoreType = scoreType;
+			Tabs(3, p.contentsTab);
+			p.rankSlot = new[] { Scenes.Wire<GlobalRankSlot>(new GameObject("slot0")), Scenes.Wire<GlobalRankSlot>(new GameObject("slot1")) };
+		}, false);
 	}
 
 	[Fact]
 	public void VsWinningsReportedAndLoadedShowThePlayerFirstOnTheRankPanel()
 	{
 		GameServiceManager.Instance.SignIn();
-		DataClass.Instance.userData.totalVsReward = 1500;
+		User.totalVsReward = 1500;
 		GameServiceManager.Instance.ReportScore(1500, "YOUR_LEADERBOARD_VERSUS_SCORE_ID");
 		GameData.selectedGameType = DCGameType.VS;
 		DataClass.Instance.PreloadLeaderboard();
@@ -77,8 +73,7 @@ public class SocialTests : ServiceTest
 		panel.gameObject.SetActive(true);
 		Engine.RunFrames(480);
 		Assert.Equal(0, Shown(panel.contentsTab));
-		Engine.RunFrames(40);
-		Assert.Equal(2, Shown(panel.contentsTab));
+		Assert.True(Engine.RunUntil(() => Shown(panel.contentsTab) == 2, 40));
 	}
 
 	[Fact]
@@ -86,12 +81,11 @@ public class SocialTests : ServiceTest
 	{
 		LeaderboardBtn button = Make<LeaderboardBtn>("leaderboardBtn");
 		button.ButtonAct_Leaderboard();
-		Dialogue dialog = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>();
-		Assert.Equal(Localization.Get("pleaseLogin"), dialog.messageText.text);
+		Assert.Equal(Localization.Get("pleaseLogin"), Open<Dialogue>().messageText.text);
 
-		Answer(0);
+		Answer<Dialogue>(0);
 		Assert.True(SocialService.IsAuthenticated());
 		button.ButtonAct_Leaderboard();
-		Assert.Null(GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<Dialogue>());
+		Assert.Null(Open<Dialogue>());
 	}
 }

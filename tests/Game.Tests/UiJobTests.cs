@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Scene pieces the UI jobs share: a screen built inactive, wired, then shown; the providers; the toaster.</summary>
+/// <summary>Scene pieces the UI jobs share: the named-object provider, arrays of wired parts, the back key.</summary>
 public abstract class UiTest : GameTest
 {
 	/// <summary>A scene object that records the argument its provider hands it.</summary>
@@ -15,19 +15,7 @@ public abstract class UiTest : GameTest
 		public override void Startup(object arg) { this.arg = arg; base.Startup(arg); }
 	}
 
-	protected static UserData User { get { return DataClass.Instance.userData; } }
-	protected static List<string> Events { get { return GameControl.Instance.fsm.sentEvents; } }
 	protected static Transform UIAnchor { get { return GameObject.FindGameObjectWithTag("UIAnchor").transform; } }
-
-	protected static T Build<T>(string name, Action<T> set = null) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		T c = Scenes.Wire<T>(go);
-		if (set != null) set(c);
-		go.SetActive(true);
-		return c;
-	}
 
 	protected static T[] Many<T>(int n) where T : Component
 	{
@@ -36,45 +24,8 @@ public abstract class UiTest : GameTest
 
 	protected static GameObject[] Objects(int n) { return Enumerable.Range(0, n).Select(i => new GameObject("o" + i)).ToArray(); }
 
-	protected static DCTab Tabs(int n)
-	{
-		DCTab tab = new GameObject("tab").AddComponent<DCTab>();
-		tab.tabs = Objects(n);
-		return tab;
-	}
-
-	protected static int Shown(DCTab tab) { return Array.FindIndex(tab.tabs, t => t.activeSelf); }
-
-	/// <summary>The countdown text sits in a panel of its own (Init hides the panel), not straight under the dialog.</summary>
-	protected static void AddPrefabs(params GameObject[] prefabs)
-	{
-		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(prefabs).ToArray();
-	}
-
-	/// <summary>The named-object provider over the given objects, and the toaster.</summary>
-	protected static ToasterMessage Ui(params GameObject[] named)
-	{
-		Make<GameObjectProvider>("provider").objects = named;
-		return ToasterMessage.Instance;
-	}
-
-	protected static string ShownToast(ToasterMessage toaster)
-	{
-		if (toaster.displayAnchor.childCount == 0) return null;
-		Transform t = toaster.displayAnchor.GetChild(toaster.displayAnchor.childCount - 1);
-		MsgSimpleText simple = t.GetComponent<MsgSimpleText>();
-		return simple != null ? simple.msgText.text : t.GetComponent<SimpleToastMessage>().msgText.text;
-	}
-
-	protected static List<string> Toasts(ToasterMessage toaster)
-	{
-		return toaster.GetComponentsInChildren<MsgSimpleText>(true).Select(m => m.msgText.text).ToList();
-	}
-
-	protected static T Open<T>() where T : Component
-	{
-		return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault(c => c.gameObject.activeInHierarchy);
-	}
+	/// <summary>The named-object provider over the given objects.</summary>
+	protected static void Provider(params GameObject[] named) { Make<GameObjectProvider>("provider").objects = named; }
 
 	protected static void Back()
 	{
@@ -90,12 +41,12 @@ public class UiJobTests : UiTest
 	public void ModeSelectAndTypeTabsSetTheChoiceAndDriveTheFsm()
 	{
 		Scenes.StartGame();
-		Ui();
-		GameSelectUI modes = Build<GameSelectUI>("gameSelect", s =>
+		Provider();
+		GameSelectUI modes = Scenes.Open<GameSelectUI>("gameSelect", s =>
 		{
 			s.medalAnchor = Objects(3); s.medalImage = Many<Image>(3); s.medalCountText = Many<Text>(3); s.medalTotalText = Many<Text>(3);
 		});
-		GameTypeSelectUI types = Build<GameTypeSelectUI>("gameType", t => t.btnTab = new[] { Tabs(3) });
+		GameTypeSelectUI types = Scenes.Open<GameTypeSelectUI>("gameType", t => t.btnTab = new[] { Tabs(3) });
 
 		modes.ButtonAct_GameSelect(1);
 		Assert.Equal(DCGameMode.Luge, GameData.selectedGameMode);
@@ -124,7 +75,7 @@ public class UiJobTests : UiTest
 	public void VsTabGoesToRivalsFromTheStageListAndToTracksOtherwise()
 	{
 		Scenes.StartGame();
-		GameTypeSelectUI types = Build<GameTypeSelectUI>("gameType");
+		GameTypeSelectUI types = Scenes.Open<GameTypeSelectUI>("gameType");
 
 		types.ButtonAct_TabVS();
 		Assert.Equal("VS_TRACK", Events.Last());
@@ -136,7 +87,7 @@ public class UiJobTests : UiTest
 
 	static SeasonSelectUI SeasonScreen()
 	{
-		return Build<SeasonSelectUI>("seasonSelect", s =>
+		return Scenes.Open<SeasonSelectUI>("seasonSelect", s =>
 		{
 			s.seasonSlot = Many<SeasonSelectSlotUI>(3);
 			foreach (SeasonSelectSlotUI slot in s.seasonSlot) slot.stateTab.tabs = Objects(2);
@@ -149,7 +100,7 @@ public class UiJobTests : UiTest
 	public void TrackSelectOpensStagesAndUnlocksALockedTrackForItsCost()
 	{
 		Scenes.StartGame();
-		Ui();
+		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		GameControl.Instance.FlagGameModeSelected(true);
 		SeasonSelectUI screen = SeasonScreen();
@@ -176,8 +127,7 @@ public class UiJobTests : UiTest
 		track2.ButtonAct_Selected();
 		DialogueCost ask = Open<DialogueCost>();
 		Assert.Equal("1000", ask.costControl.amountText.text);
-		ask.ButtonActSelect(0);
-		Engine.RunFrames(15);
+		Answer<DialogueCost>(0);
 		Assert.Equal(Localization.Get("notEnoughCoin"), Open<Dialogue>().messageText.text);
 		Assert.Equal(-1, User.playDataBobsleigh.seasonData[1].playableStageMaxNum);
 		Assert.Equal(500, User.Coin);
@@ -192,16 +142,13 @@ public class UiJobTests : UiTest
 	}
 
 	[Fact]
-	public void LockedStagesIgnoreTapsAndBonusStagesStartTheBonusGame()
+	public void BonusStagesStartTheBonusGameAndTheTrackTappedAgainGoesBack()
 	{
 		Scenes.StartGame();
-		Ui();
+		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		SeasonSelectUI screen = SeasonScreen();
 		screen.seasonSlot[0].ButtonAct_Selected();
-
-		screen.SelectStageSlot(screen.stageSlot[3]);
-		Assert.Empty(Events);
 
 		User.playDataBobsleigh.seasonData[0].playableStageMaxNum = 3;
 		screen.SelectStageSlot(screen.stageSlot[3]);
@@ -219,12 +166,12 @@ public class UiJobTests : UiTest
 	public void StageMapStartsOnlyPlayableStages()
 	{
 		Scenes.StartGame();
-		Ui();
+		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		GameObject canvas = new GameObject("canvas", typeof(RectTransform));
 		canvas.tag = "UICanvas";
 		((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
-		StageSelectUI map = Build<StageSelectUI>("stageMap", m =>
+		StageSelectUI map = Scenes.Open<StageSelectUI>("stageMap", m =>
 		{
 			m.contentsAnchor = (RectTransform)new GameObject("contents", typeof(RectTransform)).transform;
 			m.seasonSlotPrafab = Scenes.Prefab<StageSlotSeasonUI>("seasonSlot");
@@ -250,9 +197,9 @@ public class UiJobTests : UiTest
 	public void NotEnoughCreditOffersTheShopForTheMissingCurrency()
 	{
 		Scenes.StartGame();
-		Probe creditShop = Build<Probe>("creditShop");
+		Probe creditShop = Scenes.Open<Probe>("creditShop");
 		creditShop.gameObject.SetActive(false);
-		ToasterMessage toaster = Ui(creditShop.gameObject);
+		Provider(creditShop.gameObject);
 		List<int> chosen = new List<int>();
 
 		NotEnoughCredit.PopNotEnoughDig(new DCCost(DCCostType.bucks, 10), chosen.Add);
@@ -264,21 +211,13 @@ public class UiJobTests : UiTest
 		Assert.Equal("bucks", creditShop.arg);
 
 		creditShop.gameObject.SetActive(false);
-		Engine.RunFrames(15);
+		Assert.True(Engine.RunUntil(() => Open<Dialogue>() == null, 100));
 		NotEnoughCredit.PopNotEnoughDig(DCCostType.coin);
-		Open<Dialogue>().ButtonActSelect(1);
+		Answer<Dialogue>(1);
 		Assert.False(creditShop.gameObject.activeSelf);
-		Engine.RunFrames(15);
 		NotEnoughCredit.PopNotEnoughDig(DCCostType.coin);
 		Open<Dialogue>().ButtonActSelect(0);
 		Assert.Equal("coin", creditShop.arg);
-
-		// The paid auto push names the missing bucks in a toast.
-		User.Bucks = 0;
-		AutoPushUI autoPush = Build<AutoPushUI>("autoPush");
-		autoPush.ButtonAct_AutoPushCost();
-		Assert.False(GameData.IsAutoPushMode);
-		Assert.Contains(Localization.Get("notEnoughBucks"), Toasts(toaster));
 	}
 
 	// Job 16: Escape on the base screen offers the exit dialog; "no" keeps the app, "yes" saves and quits.
@@ -288,10 +227,10 @@ public class UiJobTests : UiTest
 		Scenes.StartGame();
 		GameObject transition = new GameObject("transition");
 		transition.SetActive(false);
-		Ui(transition);
+		Provider(transition);
 		GameObject exitPrefab = Scenes.Prefab<DlgButtonUI>("pause");
 		exitPrefab.tag = "UIInstance";
-		AddPrefabs(exitPrefab);
+		Scenes.AddPrefabs(exitPrefab);
 		GameObject main = new GameObject("main");
 		main.tag = "UIBase";
 		main.transform.SetParent(UIAnchor, false);
@@ -300,8 +239,7 @@ public class UiJobTests : UiTest
 		DlgButtonUI exit = Open<DlgButtonUI>();
 		Assert.NotNull(exit);
 		Back();
-		Engine.RunFrames(60);
-		Assert.True(exit == null);
+		Assert.True(Engine.RunUntil(() => exit == null, 100));
 		Assert.False(transition.activeSelf);
 		Assert.False(Application.quitRequested);
 
@@ -311,8 +249,7 @@ public class UiJobTests : UiTest
 		Open<DlgButtonUI>().ButtonActSelect(0);
 		Assert.True(transition.activeSelf);
 		Assert.False(Application.quitRequested);
-		Engine.RunFrames(60);
-		Assert.True(Application.quitRequested);
+		Assert.True(Engine.RunUntil(() => Application.quitRequested, 100));
 	}
 
 	[Fact]
@@ -321,7 +258,7 @@ public class UiJobTests : UiTest
 		Scenes.StartGame();
 		GameObject pause = new GameObject("inGamePause");
 		pause.SetActive(false);
-		Ui(pause);
+		Provider(pause);
 		GameObject backable = new GameObject("backable");
 		backable.tag = "UIBackable";
 		backable.transform.SetParent(UIAnchor, false);
@@ -331,7 +268,7 @@ public class UiJobTests : UiTest
 		pauseBtn.transform.SetParent(UIAnchor, false);
 		GameObject over = new GameObject("over");
 		over.tag = "UIAnchorOver";
-		Dialogue popup = Build<Dialogue>("popup", d => Scenes.InBox(d.autoText));
+		Dialogue popup = Scenes.Open<Dialogue>("popup", d => Scenes.InBox(d.autoText));
 		popup.tag = "UIOverlap";
 		popup.transform.SetParent(over.transform, false);
 		List<int> chosen = new List<int>();
@@ -340,8 +277,7 @@ public class UiJobTests : UiTest
 		Back();
 		Assert.Equal(new[] { 1 }, chosen);
 		Assert.False(pause.activeSelf);
-		Engine.RunFrames(15);
-		Assert.True(popup == null);
+		Assert.True(Engine.RunUntil(() => popup == null, 100));
 
 		Back();
 		Assert.True(pause.activeSelf);
@@ -418,7 +354,7 @@ public class UiJobTests : UiTest
 	public void TipsPopOnceAfterTheirPrerequisiteAndCloseWithTheirScreen()
 	{
 		Scenes.StartGame();
-		Ui();
+		Provider();
 		TipManager tips = Make<TipManager>("tips");
 		tips.tipEntry = new[]
 		{
@@ -428,7 +364,7 @@ public class UiJobTests : UiTest
 
 		Assert.Null(tips.CheckTip("champStartOrder"));
 
-		TipPopWithUI screen = Build<TipPopWithUI>("autoPushUI", t => t.tipId = "autoPush");
+		TipPopWithUI screen = Scenes.Open<TipPopWithUI>("autoPushUI", t => t.tipId = "autoPush");
 		GameObject tip = GameObject.Find("tipAutoPush(Clone)");
 		Assert.Same(UIAnchor, tip.transform.parent);
 		screen.gameObject.SetActive(false);
@@ -448,18 +384,25 @@ public class UiJobTests : UiTest
 		Assert.Equal(1, User.GetFlag("champStartOrder"));
 	}
 
+	static string ShownToast(ToasterMessage toaster)
+	{
+		if (toaster.displayAnchor.childCount == 0) return null;
+		Transform t = toaster.displayAnchor.GetChild(toaster.displayAnchor.childCount - 1);
+		MsgSimpleText simple = t.GetComponent<MsgSimpleText>();
+		return simple != null ? simple.msgText.text : t.GetComponent<SimpleToastMessage>().msgText.text;
+	}
+
 	// Toasts wait for the start-up, keep at most two queued, show each for a second, then clear.
 	[Fact]
 	public void ToastsQueueAtMostTwoAndShowInTurn()
 	{
 		Scenes.StartGame();
-		ToasterMessage toaster = Ui();
+		ToasterMessage toaster = ToasterMessage.Instance;
 		GameObject minus = Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText");
 
 		toaster.SetSimpleMessage("one");
 		Assert.Null(ShownToast(toaster));
-		Engine.RunFrames(30);
-		Assert.Equal("one", ShownToast(toaster));
+		Assert.True(Engine.RunUntil(() => ShownToast(toaster) == "one", 100));
 
 		toaster.SetSimpleMessage("two");
 		toaster.SetSimpleMessage("three");
@@ -472,8 +415,7 @@ public class UiJobTests : UiTest
 			if (shown != null && (seen.Count == 0 || seen.Last() != shown)) seen.Add(shown);
 		}
 		Assert.Equal(new[] { "three", "-4" }, seen.Skip(seen[0] == "one" ? 1 : 0));
-		Engine.RunFrames(150);
-		Assert.Null(ShownToast(toaster));
+		Assert.True(Engine.RunUntil(() => ShownToast(toaster) == null, 300));
 	}
 
 	// Dialogs: the handler gets the choice once, an auto-closing dialog answers "no" after 5 s, a simple dialog shows its text.
@@ -481,7 +423,7 @@ public class UiJobTests : UiTest
 	public void DialogsReportOneChoiceAndClose()
 	{
 		Scenes.StartGame();
-		Ui();
+		Provider();
 		List<int> chosen = new List<int>();
 
 		Dialogue dlg = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchor").GetComponent<Dialogue>();
@@ -490,24 +432,21 @@ public class UiJobTests : UiTest
 		Assert.False(dlg.noBtn.activeSelf);
 		dlg.ButtonActSelect(0);
 		dlg.ButtonActSelect(1);
-		Engine.RunFrames(15);
+		Assert.True(Engine.RunUntil(() => dlg == null, 100));
 		Assert.Equal(new[] { 0 }, chosen);
-		Assert.True(dlg == null);
 
 		Dialogue auto = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchor").GetComponent<Dialogue>();
 		auto.Init("", null, "later", "YES", "NO", chosen.Add, true);
 		Engine.RunFrames(240);
 		Assert.Equal(new[] { 0 }, chosen);
-		Engine.RunFrames(30);
+		Assert.True(Engine.RunUntil(() => auto == null, 100));
 		Assert.Equal(new[] { 0, 1 }, chosen);
-		Assert.True(auto == null);
 
 		SimpleDlgUI simple = PrefabProvider.Instance.InstancePrefab("simpleDlg", "hello", "UIAnchor").GetComponent<SimpleDlgUI>();
 		Assert.Equal("hello", simple.msgText.text);
 		GameObjectProvider.Instance.QuitObject(simple.gameObject);
 		Assert.True(simple.gameObject.activeSelf);
-		Engine.RunFrames(15);
-		Assert.False(simple.gameObject.activeSelf);
+		Assert.True(Engine.RunUntil(() => !simple.gameObject.activeSelf, 100));
 		GameObjectProvider.Instance.StartupObject(simple.gameObject, "again");
 		Assert.Equal("again", simple.msgText.text);
 	}

@@ -2,67 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The race as the VS and champion cup scenes' FSM drives it, from "BG_LOADED" to "GOAL".</summary>
-public abstract class RaceFlowTest : GameTest
-{
-	protected PathMoveControl sled;
-	protected PlayMakerFSM fsm;
-
-	protected static UserData User { get { return DataClass.Instance.userData; } }
-
-	protected static void Select(DCGameType type, int track)
-	{
-		Scenes.StartGame();
-		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
-		GameData.selectedGameType = type;
-		GameData.selectedVSTrack = GameData.selectedSeasonNum = track;
-		GameData.selectedStageNum = 0;
-	}
-
-	/// <summary>The track loads, the ready line, GO, a full push to "RUN", then frames to "GOAL" and PathMoveControl.GameGoal.</summary>
-	protected void Race(bool vs, float length = 400f)
-	{
-		sled = vs ? VsScene.Race(length) : RaceScene.Build(length);
-		fsm = SubGameControl.Instance.fsm;
-		Engine.RunFrame();
-		SubGameControl.Instance.BGTrackLoaded();
-		sled.InitSetting();
-		sled.SetPercentage(TrackSpecControl.Instance.trackReadyPtg);
-		if (vs)
-		{
-			VSControl.Instance.SettingVSPlayer();
-			VSControl.Instance.GameIntro();
-			VSControl.Instance.GameReady();
-		}
-		SubGameControl.Instance.GameGo();
-		sled.GameGo();
-		if (vs) VSControl.Instance.GameGo();
-		Assert.True(Engine.RunUntil(() => { SubGameControl.Instance.PushHotSetAcc(1f); return fsm.sentEvents.Contains("RUN"); }, 1000));
-		fsm.ActiveStateName = "run";
-		sled.GameIsPlay();
-		Assert.True(Engine.RunUntil(() => fsm.sentEvents.Contains("GOAL"), 10000));
-		sled.GameGoal();
-	}
-
-	/// <summary>A screen object wired by Scenes.Wire and then shown.</summary>
-	protected static T Show<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		T ui = Scenes.Wire<T>(go);
-		go.SetActive(true);
-		return ui;
-	}
-
-	protected void End()
-	{
-		sled.GameEnd();
-		DataClass.Instance.GameEnd();
-	}
-}
-
 /// <summary>Job 8: the VS lobby, the race against rivals, ranking, reward and stake.</summary>
-public class VsTests : RaceFlowTest
+public class VsTests : RaceTest
 {
 	static VSRivalSlotUI.VSSlotState[] States(VSSelectUI lobby) { return lobby.rivalSlotUI.Select(s => s.slotState).ToArray(); }
 
@@ -73,14 +14,14 @@ public class VsTests : RaceFlowTest
 		User.currentVSPlayerCount = vsLevel + 1;
 		User.Coin = coin;
 		VSSelectUI lobby = VsScene.Lobby();
-		Engine.RunFrames(100);
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI.Take(vsLevel + 1).All(r => r.slotState == VSRivalSlotUI.VSSlotState.Online), 300));
 		return lobby;
 	}
 
 	static void Start(VSSelectUI lobby)
 	{
 		lobby.ButtonAct_Play();
-		Assert.Contains("VS_START", GameControl.Instance.fsm.sentEvents);
+		Assert.Contains("VS_START", Events);
 		lobby.gameObject.SetActive(false);
 		DataClass.Instance.GameInit();
 		DataClass.Instance.GameVSStart();
@@ -104,9 +45,9 @@ public class VsTests : RaceFlowTest
 		Assert.Equal("Level 1", panel.playerSlot.playerValue.text);
 		Assert.Equal("Level " + (rivals[0].level + 1), panel.vsPlayers[0].playerValue.text);
 
-		Race(vs: true);
-		DataClass.Instance.GameVSGoal();
-		End();
+		Ready(lobby: true);
+		Run();
+		Finish();
 
 		Assert.Equal(1, VSControl.Instance.playerRank);
 		Assert.Equal(4, VSControl.Instance.rankID[0]);
@@ -128,9 +69,9 @@ public class VsTests : RaceFlowTest
 		VsScene.Directory(6);
 		Start(Lobby(1, 1000));
 
-		Race(vs: true, length: 2000f);
-		DataClass.Instance.GameVSGoal();
-		End();
+		Ready(length: 2000f, lobby: true);
+		Run();
+		Finish();
 
 		Assert.Equal(3, VSControl.Instance.playerRank);
 		Assert.Equal(4, VSControl.Instance.rankID[2]);
@@ -145,7 +86,6 @@ public class VsTests : RaceFlowTest
 	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalf()
 	{
 		Select(DCGameType.VS, 0);
-		VsScene.Directory(0);
 		VSSelectUI lobby = Lobby(2, 1000);
 
 		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
@@ -163,12 +103,12 @@ public class VsTests : RaceFlowTest
 		User.Coin = 50;
 		VSSelectUI lobby = VsScene.Lobby();
 		lobby.ButtonAct_Play();
-		Engine.RunFrames(100);
-		Assert.Empty(GameControl.Instance.fsm.sentEvents);
-		Assert.Equal(Localization.Get("waitingOtherPlayer"), ToasterMessage.Instance.GetComponentsInChildren<MsgSimpleText>(true).Single().msgText.text);
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[1].slotState == VSRivalSlotUI.VSSlotState.Online, 300));
+		Assert.Empty(Events);
+		Assert.Equal(Localization.Get("waitingOtherPlayer"), Assert.Single(Toasts()));
 
 		lobby.ButtonAct_Play();
-		Assert.Empty(GameControl.Instance.fsm.sentEvents);
+		Assert.Empty(Events);
 		Assert.Equal(Localization.Get("notEnoughCoin"), GameObject.FindObjectsOfType<Dialogue>().Single().messageText.text);
 	}
 
@@ -181,41 +121,26 @@ public class VsTests : RaceFlowTest
 		Assert.False(slot3.gameObject.activeSelf);
 
 		slot3.ButtonAct_UnlockPlayer();
-		Assert.Null(GameObject.FindObjectOfType<DialogueCost>());
+		Assert.Null(Open<DialogueCost>());
 
 		slot2.ButtonAct_UnlockPlayer();
-		GameObject.FindObjectOfType<DialogueCost>().ButtonActSelect(0);
+		Answer<DialogueCost>(0);
 		Assert.Equal(1, User.VSLevel);
 		Assert.Equal(400, User.Coin);
 		Assert.Equal(Localization.Get("notEnoughCoin"), GameObject.FindObjectsOfType<Dialogue>().Single().messageText.text);
 
 		User.Coin = 600;
 		slot2.ButtonAct_UnlockPlayer();
-		GameObject.FindObjectsOfType<DialogueCost>().Last().ButtonActSelect(0);
+		Answer<DialogueCost>(0);
 		Assert.Equal(2, User.VSLevel);
 		Assert.Equal(100, User.Coin);
 		Assert.Equal(VSRivalSlotUI.VSSlotState.Offline, slot2.slotState);
 		Assert.True(slot3.gameObject.activeSelf);
 	}
-
-	[Fact]
-	public void ResultTimesKeepTwoDigitHundredths()
-	{
-		Select(DCGameType.ChampionCup, 0);
-		VSSlotInfo row = Scenes.Wire<VSSlotInfo>(new GameObject("row"));
-		row.SetVSPlayerNTime(1, "a", 12.05f, string.Empty, "undefined", false);
-		Assert.Equal("12<size=24>.05</size>", row.playerValue.text);
-
-		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
-		GameData.currentTrackHeatData.heatCount = 1;
-		GameData.startTime = 1f;
-		GameData.endTime = 13.996f;
-		Assert.Equal("<color=white>12</color><size=56>.99 sec</size>", Show<ResultChampUI>("resultChamp").currentRecordText.text);
-	}
 }
 
 /// <summary>Job 9: the champion cup's heats, ranks, elimination, retry, points, rewards and the next track.</summary>
-public class ChampTests : RaceFlowTest
+public class ChampTests : RaceTest
 {
 	static TrackHeatData Heats { get { return GameData.currentTrackHeatData; } }
 
@@ -224,7 +149,7 @@ public class ChampTests : RaceFlowTest
 	{
 		ChampSeasonSelectUI cup = VsScene.Cup();
 		cup.seasonSlot[track].ButtonAct_Selected();
-		Engine.RunFrames(30);
+		Assert.True(Engine.RunUntil(() => cup.heatSelectObj.activeSelf, 100));
 		return cup;
 	}
 
@@ -245,7 +170,7 @@ public class ChampTests : RaceFlowTest
 		DataClass.Instance.GameChampGoal();
 	}
 
-	static ChampionCupReadyStandbyUI Ready(ChampSeasonSelectUI cup, int heat) { return cup.heatReadyStandby[heat].GetComponent<ChampionCupReadyStandbyUI>(); }
+	static ChampionCupReadyStandbyUI Standby(ChampSeasonSelectUI cup, int heat) { return cup.heatReadyStandby[heat].GetComponent<ChampionCupReadyStandbyUI>(); }
 
 	[Fact]
 	public void AHeatRacesTheFieldRanksThePlayerAndPaysTheHeatReward()
@@ -254,30 +179,30 @@ public class ChampTests : RaceFlowTest
 		int coin = User.Coin, exp = User.Exp;
 		ChampSeasonSelectUI cup = Pick(0);
 		Assert.True(cup.heatSelectObj.activeSelf);
-		Assert.Equal(new[] { true, false, false, false }, Enumerable.Range(0, 4).Select(i => Ready(cup, i).startBtnObj.activeSelf));
-		Ready(cup, 0).ButtonAct_Play();
-		Assert.Contains("START", GameControl.Instance.fsm.sentEvents);
+		Assert.Equal(new[] { true, false, false, false }, Enumerable.Range(0, 4).Select(i => Standby(cup, i).startBtnObj.activeSelf));
+		Standby(cup, 0).ButtonAct_Play();
+		Assert.Contains("START", Events);
 		cup.gameObject.SetActive(false);
 
 		DataClass.Instance.GameInit();
 		DataClass.Instance.GameChampStart();
-		Assert.Equal(Localization.Get("heat").ToUpper() + " 1", Show<ChampGameStartUI>("champGameStart").heatNumText.text);
-		Race(vs: false);
-		DataClass.Instance.GameChampGoal();
-		End();
+		Assert.Equal(Localization.Get("heat").ToUpper() + " 1", Scenes.Open<ChampGameStartUI>("champGameStart").heatNumText.text);
+		Ready(lobby: true);
+		Run();
+		Finish();
 
 		Assert.Equal(1, Heats.heatCount);
 		Assert.Equal(GameData.GetGameRecord(), Heats.GetPlayerRecord().record[0]);
 		Assert.Equal(1, Heats.GetRankOfPlayer());
 		Assert.Equal(coin + 100, User.Coin);
 		Assert.Equal(exp + 200, User.Exp);
-		ResultChampUI result = Show<ResultChampUI>("resultChamp");
+		ResultChampUI result = Scenes.Open<ResultChampUI>("resultChamp");
 		Assert.Equal("+100", result.rewardCoinText.text);
 		Assert.False(result.rewardScoreObj.activeSelf);
 
 		cup.gameObject.SetActive(true);
 		Assert.True(cup.heatSimpleRank[0].activeSelf);
-		Assert.True(Ready(cup, 1).startBtnObj.activeSelf);
+		Assert.True(Standby(cup, 1).startBtnObj.activeSelf);
 		// The second heat starts the twenty fastest in reverse order, so the leader starts last of them.
 		DataClass.Instance.GameChampStart();
 		Assert.Equal(19, Heats.GetPlayerIndex());
@@ -315,8 +240,8 @@ public class ChampTests : RaceFlowTest
 		ChampSeasonSelectUI cup = Pick(0);
 
 		Assert.True(Heats.IsEliminatedPlayer());
-		Assert.False(Ready(cup, 3).startBtnObj.activeSelf);
-		Assert.True(Ready(cup, 3).eliminatedObj.activeSelf);
+		Assert.False(Standby(cup, 3).startBtnObj.activeSelf);
+		Assert.True(Standby(cup, 3).eliminatedObj.activeSelf);
 		Assert.True(cup.renewGameBtnTab.tabs[1].activeSelf);
 	}
 
@@ -332,20 +257,18 @@ public class ChampTests : RaceFlowTest
 		int bucks = User.Bucks;
 
 		firstHeat.ButtonAct_Retry();
-		GameObject.FindObjectOfType<DialogueCost>().ButtonActSelect(0);
+		Answer<DialogueCost>(0);
 		Assert.Equal(bucks - 2, User.Bucks);
 		Assert.Equal(0, Heats.heatCount);
-		Assert.Contains("START", GameControl.Instance.fsm.sentEvents);
+		Assert.Contains("START", Events);
 
 		Heat(30f);
 		Assert.Equal(1, Heats.heatCount);
 		Assert.Equal(30f, Heats.GetPlayerRecord().record[0]);
 		Assert.Equal(1, Heats.GetRankOfPlayer());
 
-		Engine.RunFrames(30);
-		int dialogs = GameObject.FindObjectsOfType<DialogueCost>().Length;
 		firstHeat.ButtonAct_Retry();
-		Assert.Equal(dialogs, GameObject.FindObjectsOfType<DialogueCost>().Length);
+		Assert.Null(Open<DialogueCost>());
 		Assert.Equal(bucks - 2, User.Bucks);
 	}
 }
