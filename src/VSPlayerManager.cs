@@ -44,7 +44,6 @@ public class VSPlayerManager : MonoBehaviour
     //게임 시작. start 이후는 replay중 player 중 선택해서 리턴
     public PlayType playType;
     //Replay용
-    private float playTime;
     public System.Collections.Generic.List<RecordEntity> recordDataList;
 
     /// <summary>
@@ -167,7 +166,8 @@ public class VSPlayerManager : MonoBehaviour
             if (recordDataList == null)
                 return;
             //위치값 results에 나온 실제 기록에서 로드해서 그대로 표현
-            index1 = Time.time - playTime;
+            // The player's replay clock, so the replay controls move the rivals too.
+            index1 = PathMoveControl.Instance.recordCount;
             // Records are sampled every 0.02 s. At 1.03 s elapsed, index2 is 51.5, so samples 51
             // and 52 are blended half and half.
             index2 = index1 / 0.02f;
@@ -350,7 +350,6 @@ public class VSPlayerManager : MonoBehaviour
 
         if (playType == PlayType.replay)
         {
-            playTime = Time.time;
             recordDataList =
             DataClass.Instance.LoadPlayData(GameData.selectedRecordOrder, vsPlayerID);
         }
