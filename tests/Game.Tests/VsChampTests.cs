@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,36 @@ public class VsTests : RaceTest
 		Assert.Equal(SocialService.GetPlayerName(), result.vsPlayers[0].playerName.text);
 		Assert.Equal(rivals.Select(r => r.name).OrderBy(n => n), result.vsPlayers.Skip(1).Take(2).Select(r => r.playerName.text).OrderBy(n => n));
 		Assert.Matches(@"^\d+<size=24>\.\d\d</size>$", result.vsPlayers[1].playerValue.text);
+	}
+
+	[Fact]
+	public void InAVsReplayForwardMovesTheRivalsWithThePlayersReplayClock()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
+		Start(Lobby(1, 1000));
+		Ready(lobby: true);
+		Run();
+		Finish();
+		List<RecordEntity> recording = DataClass.Instance.LoadPlayData(0, 0);
+
+		// The replay scene: the VS race scene again, the player's sled and the rivals driven by the recording.
+		GameData.selectedRecordOrder = 0;
+		DataClass.Instance.ReplayStart();
+		sled.playType = PathMoveControl.PlayType.replay;
+		VSPlayerManager rival = VSControl.Instance.vsPlayer[0];
+		foreach (VSPlayerManager r in VSControl.Instance.vsPlayer) r.playType = VSPlayerManager.PlayType.replay;
+		sled.InitSetting();
+		SubGameControl.Instance.GameGo();
+		sled.GameGo();
+		VSControl.Instance.GameGo();
+		ReplayUI ui = Scenes.Open<ReplayUI>("replay");
+		Engine.RunFrames(100);
+		Assert.Equal(recording[100].position, rival.percentage, 3);
+
+		ui.ButtonAct_fast();
+		Engine.RunFrame();
+		Assert.Equal(recording[601].position, rival.percentage, 3);
 	}
 
 	[Fact]
