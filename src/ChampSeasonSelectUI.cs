@@ -165,13 +165,13 @@ public class ChampSeasonSelectUI : MonoBehaviour {
       if(SocialService.IsAuthenticatedReqLogin()) {
         switch(GameData.selectedGameMode) {
           case DCGameMode.Bobsleigh:
-            GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_BOBSLEIGH");
+            GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_CHAMPIONPOINT_BOBSLEIGH_ID");
             break;
           case DCGameMode.Luge:
-            GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_LUGE");
+            GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_CHAMPIONPOINT_LUGE_ID");
             break;
           case DCGameMode.Skeleton:
-            GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_SKELETON");
+            GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_CHAMPIONPOINT_SKELETON_ID");
             break;
         }
       }

@@ -402,13 +402,13 @@ public class SeasonSelectUI : MonoBehaviour
         switch (GameData.selectedGameMode)
         {
             case DCGameMode.Bobsleigh:
-                GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_BOBSLEIGH");
+                GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_TRACKSCORE_BOBSLEIGH_ID");
                 break;
             case DCGameMode.Luge:
-                GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_LUGE");
+                GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_TRACKSCORE_LUGE_ID");
                 break;
             case DCGameMode.Skeleton:
-                GameServiceManager.Instance.ShowLeaderboardUI("LEADERBOARD_ID_SKELETON");
+                GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_TRACKSCORE_SKELETON_ID");
                 break;
         }
     }

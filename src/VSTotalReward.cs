@@ -21,6 +21,6 @@ public class VSTotalReward : MonoBehaviour {
     public void ButtonAct_leaderboard () {
 		// Opens the leaderboard only when the player is logged in, or after the login request.
 		if(SocialService.IsAuthenticatedReqLogin())
-			GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+			GameServiceManager.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_VERSUS_SCORE_ID");
 	}
 }
