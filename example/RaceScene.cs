@@ -54,8 +54,7 @@ public static class RaceScene
 		control.fsm = go.AddComponent<PlayMakerFSM>();
 		go.SetActive(true);
 
-		GameObjectProvider provider = new GameObject("GameObjectProvider").AddComponent<GameObjectProvider>();
-		provider.objects = new[] { Scenes.Hidden("collisionEffect"), Scenes.Hidden("cover"), Scenes.Hidden("inGamePause") };
+		Scenes.AddObjects(Scenes.Hidden("collisionEffect"), Scenes.Hidden("cover"), Scenes.Hidden("inGamePause"));
 		Scenes.AddPrefabs(Scenes.Prefab<PhaseTimeUI>("phaseTime"), Scenes.Prefab<PhaseTimeVSUI>("phaseTimeVS"));
 		return control;
 	}

@@ -11,10 +11,12 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	/// <summary>Quits and starts the app again: a fresh engine and the game's static state as at launch.</summary>
+	/// <summary>Quits and starts the app again: a fresh engine, the game's static state as at launch, and the
+	/// platform signed out, as a new process finds it (its scores and saved games stay).</summary>
 	public static void Restart()
 	{
 		Engine.Reset();
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 		foreach (Type type in typeof(DataClass).Assembly.GetTypes())
 		{
 			if (type.IsGenericTypeDefinition) continue;
@@ -108,7 +110,7 @@ public static class Scenes
 		AppData app = new GameObject("AppData").AddComponent<AppData>();
 		app.localData = new[] { new LocalData { localCode = "en" }, new LocalData { localCode = "ko" } };
 		app.vsRivalUnlockCost = new[] { Cost(DCCostType.free, 0), Cost(DCCostType.coin, 500), Cost(DCCostType.coin, 1000), Cost(DCCostType.bucks, 10) };
-		app.vsReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 300), Cost(DCCostType.coin, 500) };
+		app.vsReward = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 300), Cost(DCCostType.coin, 500), Cost(DCCostType.coin, 1000), Cost(DCCostType.coin, 1500), Cost(DCCostType.coin, 2000), Cost(DCCostType.coin, 3000) };
 		app.footstepCorrectDist = new[] { 0f, 1f };
 		app.footstepCorrectScale = new[] { 1f, 1f };
 		app.startPushMaxSpeed = 10f;
@@ -140,15 +142,43 @@ public static class Scenes
 		ui.tag = "UIAnchor";
 		new GameObject("SpriteProvider").AddComponent<SpriteProvider>();
 		Wire<ToasterMessage>(new GameObject("toaster")).simpleMsgObj = Prefab<MsgSimpleText>("simpleMsg");
+		GameObject exit = Prefab<DlgButtonUI>("pause");
+		exit.tag = "UIInstance";
 		ui.AddComponent<PrefabProvider>().prefabs = new[]
 		{
 			Prefab<BucksRewardDlg>("bucksRewardDlg"),
-			Prefab<BucksRewardDlg>("attendanceRewardDlg"),
+			AttendanceDlg(),
 			dlg,
 			dlgCost,
 			Prefab<SimpleDlgUI>("unlockVSDlg"),
 			Prefab<SimpleDlgUI>("simpleDlg"),
+			exit,
 		};
+		new GameObject("GameObjectProvider").AddComponent<GameObjectProvider>().objects = new[] { Hidden("transition"), Hidden("cover-trans"), CreditShop(), Hidden("autoPushActive", typeof(AutoPushActiveUI)) };
+	}
+
+	// The attendance dialog shows its own texts: the localized message and the five bucks it pays.
+	static GameObject AttendanceDlg()
+	{
+		GameObject go = Prefab<BucksRewardDlg>("attendanceRewardDlg");
+		BucksRewardDlg dlg = go.GetComponent<BucksRewardDlg>();
+		dlg.msgText.gameObject.AddComponent<DCLocalizeOnAppStart>().key = "attendanceReward";
+		dlg.bonusText.text = "<size=72>x </size>5";
+		return go;
+	}
+
+	// The credit shop: its coin and bucks pages, six store prices, the free-bucks ad and the buy buttons.
+	static GameObject CreditShop()
+	{
+		GameObject go = Hidden("creditShop");
+		CreditShopUI shop = Wire<CreditShopUI>(go);
+		shop.btnTab = new DCTab[0];
+		shop.priceText = new UnityEngine.UI.Text[6];
+		for (int i = 0; i < 6; i++) shop.priceText[i] = Child(go, "price" + i).AddComponent<UnityEngine.UI.Text>();
+		shop.shopTab.tabs = new[] { Hidden("coinPage"), Hidden("bucksPage") };
+		foreach (GameObject page in shop.shopTab.tabs) page.transform.SetParent(shop.shopTab.transform, false);
+		go.AddComponent<CreditSampleUI>();
+		return go;
 	}
 
 	static readonly DCGameMode[] modes = { DCGameMode.Bobsleigh, DCGameMode.Luge, DCGameMode.Skeleton };
@@ -187,7 +217,7 @@ public static class Scenes
 		string[] prefixes = { "b", "l", "s", "p", "u", "h" };
 		DCItemType[] types = { DCItemType.Bobsleigh, DCItemType.Luge, DCItemType.Skeleton, DCItemType.Player, DCItemType.Uniform, DCItemType.Helmet };
 		for (int i = 0; i < prefixes.Length; i++)
-			for (int n = 1; n <= 3; n++)
+			for (int n = 1; n <= 9; n++)
 			{
 				GameObject go = new GameObject(prefixes[i] + "-Item0" + n);
 				go.transform.SetParent(shelf.transform, false);
@@ -195,8 +225,8 @@ public static class Scenes
 				ItemStatic item = (ItemStatic)go.AddComponent(type);
 				item.itemType = types[i];
 				item.itemName = go.name;
-				item.cost = n == 1 ? Cost(DCCostType.free, 0) : n == 2 ? Cost(DCCostType.coin, 500) : Cost(DCCostType.bucks, 20);
-				item.requireGoldMedal = n == 3 ? 2 : 0;
+				item.cost = n == 1 ? Cost(DCCostType.free, 0) : n == 2 ? Cost(DCCostType.coin, 500) : Cost(DCCostType.bucks, 20 * (n - 2));
+				item.requireGoldMedal = n >= 3 ? 2 * (n - 2) : 0;
 				item.isAdFreeAvailable = n == 2;
 				item.isUpgradable = i < 3;
 				item.speedValue = n;
@@ -206,12 +236,12 @@ public static class Scenes
 				item.upgradeStartSpeedCost = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.coin, 400) };
 			}
 
-		foreach (string id in new[] { "boost01", "boost02" })
+		foreach (string id in new[] { "accel", "speed" })
 		{
 			GameObject go = new GameObject(id);
 			go.transform.SetParent(shelf.transform, false);
 			BoostStatic boost = go.AddComponent<BoostStatic>();
-			boost.isPercentage = id == "boost02";
+			boost.isPercentage = id == "speed";
 			boost.boostValue = new[] { 0, 5, 10 };
 			boost.boostCost = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.notAvailable, 0) };
 		}
@@ -249,9 +279,15 @@ public static class Scenes
 		PrefabProvider.Instance.prefabs = PrefabProvider.Instance.prefabs.Concat(prefabs).ToArray();
 	}
 
-	public static GameObject Hidden(string name)
+	/// <summary>More named objects on the first scene's GameObjectProvider.</summary>
+	public static void AddObjects(params GameObject[] objects)
 	{
-		GameObject go = new GameObject(name);
+		GameObjectProvider.Instance.objects = GameObjectProvider.Instance.objects.Concat(objects).ToArray();
+	}
+
+	public static GameObject Hidden(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
 		go.SetActive(false);
 		return go;
 	}

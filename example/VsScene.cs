@@ -26,7 +26,7 @@ public static class VsScene
 		FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(update);
 	}
 
-	/// <summary>The VS lobby: the opponent handler, the stake panel and four rival slots, shown at once.</summary>
+	/// <summary>The VS lobby: the opponent handler, the coin bar, the stake panel and four rival slots, shown at once.</summary>
 	public static VSSelectUI Lobby()
 	{
 		if (CharacterHandler.Instance == null)
@@ -34,6 +34,7 @@ public static class VsScene
 			CharacterHandler handler = new GameObject("CharacterHandler").AddComponent<CharacterHandler>();
 			handler.vsPlayer = new[] { new CharacterData(), new CharacterData(), new CharacterData(), new CharacterData() };
 		}
+		if (Object.FindObjectOfType<CreditUI>() == null) Scenes.Open<CreditUI>("credit", c => c.isVsEffectMode = true);
 		return Scenes.Open<VSSelectUI>("vsSelect", ui =>
 		{
 			ui.rewardCoinControl = CoinPile(ui.gameObject);
@@ -80,6 +81,8 @@ public static class VsScene
 		return Scenes.Open<ChampSeasonSelectUI>("champSelect", ui =>
 		{
 			ui.seasonSlot = Enumerable.Range(0, 3).Select(i => Scenes.Wire<SeasonSelectChampSlotUI>(Scenes.Child(ui.gameObject, "trackSlot" + i))).ToArray();
+			foreach (SeasonSelectChampSlotUI slot in ui.seasonSlot)
+				slot.stateTab.tabs = new[] { Scenes.Child(slot.stateTab.gameObject, "open"), Scenes.Child(slot.stateTab.gameObject, "locked") };
 			GameObject heats = ui.heatSelectObj;
 			heats.SetActive(false);
 			heats.AddComponent<HeatSelectUI>();

@@ -17,14 +17,16 @@ public class CoreJobTests : GameTest
 	{
 		Scenes.StartGame();
 
-		Assert.Equal(18, ItemStatic.list.Count);
+		Assert.Equal(54, ItemStatic.list.Count);
 		Assert.Equal(3, SeasonStatic.listSkeleton.Count);
 		Assert.Equal(3, User.playDataSkeleton.seasonData.Count);
 		Assert.Equal("h-Item01", User.GetEquippedItemOf(DCItemType.Helmet));
 		Assert.Equal(55, User.Bucks);
 		Assert.Equal(new[] { "bucksRewardDlg(Clone)", "attendanceRewardDlg(Clone)" }, Dialogs());
-		BucksRewardDlg firstLogin = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<BucksRewardDlg>();
-		Assert.Equal(Localization.Get("firstLogin"), firstLogin.msgText.text);
+		BucksRewardDlg[] shown = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentsInChildren<BucksRewardDlg>();
+		Assert.Equal(Localization.Get("firstLogin"), shown[0].msgText.text);
+		Assert.Equal("Daily attendance bonus!", shown[1].msgText.text);
+		Assert.Equal("<size=72>x </size>5", shown[1].bonusText.text);
 	}
 
 	[Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Firebase.Database;
-using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,7 +19,6 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-		PlayGamesPlatform.Instance.SignOut();
 		FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(new Dictionary<string, object> { { "/", null } });
 		Scenes.Restart();
 	}

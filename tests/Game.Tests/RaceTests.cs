@@ -183,6 +183,22 @@ public class RaceTests : RaceTest
 		Assert.Equal("2", Scenes.Open<CamChangeUI>("camButton").camNumText.text);
 	}
 
+	// Speed boosts bought on the pre-race popup raise the race's top speed by 1.25 a level.
+	[Fact]
+	public void ASpeedBoostBoughtBeforeTheRaceRaisesItsTopSpeed()
+	{
+		Ready();
+		User.Coin = 1000;
+		BoostUI boost = Scenes.Open<BoostUI>("speed", b => { b.boostId = "speed"; b.upgradeMarkObj = new GameObject[0]; b.upEffectPrefab = Scenes.Prefab("boostUp"); });
+		boost.ButtonAct_Boost();
+		boost.ButtonAct_Boost();
+		PushToRun(Make<VRAutoPush>("autoPush"));
+		sled.GameIsPlay();
+		sled.currentSpeed = 100f;
+		Engine.RunFrame();
+		Assert.Equal(sled.maxSpeed + sled.bonusSpeed + 2.5f, sled.currentSpeed, 3);
+	}
+
 	[Fact]
 	public void AWallHitSlowsTheSledOnceATenthOfASecondAndOnlyInTheRunState()
 	{

@@ -8,16 +8,14 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The started game with the screen parts the services answer through: the object provider with its cover and the toast prefabs.</summary>
+/// <summary>The started game with the screen parts the services answer through: the first scene's object provider and the toast prefabs.</summary>
 public abstract class ServiceTest : GameTest
 {
-	protected GameObjectProvider provider;
+	protected GameObjectProvider provider { get { return GameObjectProvider.Instance; } }
 
 	protected ServiceTest()
 	{
 		Scenes.StartGame();
-		provider = Make<GameObjectProvider>("GameObjectProvider");
-		provider.objects = new[] { Scenes.Hidden("cover-trans") };
 		Scenes.AddPrefabs(Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"), Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText"), Scenes.Prefab<NativeAdManager>("adPage"));
 	}
 
@@ -29,13 +27,8 @@ public class ServiceJobTests : ServiceTest
 	[Fact]
 	public void CreditShopListsStorePricesAndABucksPurchaseIsRefusedUntilPaid()
 	{
-		CreditShopUI shop = Scenes.Open<CreditShopUI>("creditShop", s =>
-		{
-			s.priceText = Enumerable.Range(0, 6).Select(i => new GameObject("price" + i).AddComponent<Text>()).ToArray();
-			s.btnTab = new DCTab[0];
-			Tabs(2, s.shopTab);
-		}, false);
-		CreditSampleUI buy = shop.gameObject.AddComponent<CreditSampleUI>();
+		CreditShopUI shop = provider.GetObject("creditShop").GetComponent<CreditShopUI>();
+		CreditSampleUI buy = shop.GetComponent<CreditSampleUI>();
 
 		provider.StartupObject(shop.gameObject, "bucks");
 		Assert.Equal(1, Shown(shop.shopTab));
@@ -127,7 +120,6 @@ public class ServiceJobTests : ServiceTest
 
 	AutoPushUI AutoPushOffer()
 	{
-		provider.objects = provider.objects.Concat(new[] { Scenes.Hidden("autoPushActive") }).ToArray();
 		return Scenes.Open<AutoPushUI>("autoPush", o => o.iconTab = new DCTab[0]);
 	}
 

@@ -11,7 +11,7 @@ public class ShopTests : UiTest
 		Scenes.StartGame();
 		foreach (ItemStatic item in ItemStatic.list) item.itemShowcasePrefab = Scenes.Prefab(item.name + "-model");
 		ItemShowcaseAnchor showcase = Scenes.Open<ItemShowcaseAnchor>("shopItemAnchor", a => a.selectScaleAnim = Many<Animator>(6));
-		Provider(showcase.gameObject);
+		Scenes.AddObjects(showcase.gameObject);
 		Scenes.AddPrefabs(Scenes.Prefab<SimpleDlgUI>("purchaseDlg"), Scenes.Prefab<BumperUpgradeDlg>("dlg-upgrade"));
 		return Scenes.Open<ShopUI>("shop", s =>
 		{
@@ -71,8 +71,10 @@ public class ShopTests : UiTest
 		Assert.Contains("b-Item03", User.purchasedItemList);
 		Assert.Equal(80, User.Bucks);
 
-		// Back round to the first sled, owned but not worn: equip it.
-		shop.ButtonActNext();
+		// Back to the first sled, owned but not worn: equip it.
+		shop.ButtonActPrev();
+		shop.ButtonActPrev();
+		Assert.Equal("b-Item01", GameData.selectedItem.itemId);
 		Assert.Equal(1, Shown(shop.activeBtnTab));
 		shop.ButtonAct_Equip();
 		Assert.Equal("b-Item01", Equipped(DCItemType.Bobsleigh));
@@ -181,9 +183,9 @@ public class ShopTests : UiTest
 	{
 		OpenShop();
 		User.Coin = 1000;
-		BoostUI boost = Scenes.Open<BoostUI>("boost01", b =>
+		BoostUI boost = Scenes.Open<BoostUI>("accel", b =>
 		{
-			b.boostId = "boost01";
+			b.boostId = "accel";
 			b.upgradeMarkObj = Objects(3);
 			b.upEffectPrefab = Scenes.Prefab("boostUp");
 		});
@@ -191,13 +193,13 @@ public class ShopTests : UiTest
 
 		boost.ButtonAct_Boost();
 		boost.ButtonAct_Boost();
-		Assert.Equal(2, GameData.GetBoostLevel("boost01"));
+		Assert.Equal(2, GameData.GetBoostLevel("accel"));
 		Assert.Equal(700, User.Coin);
 		Assert.Equal(new[] { true, true, false }, boost.upgradeMarkObj.Select(o => o.activeSelf));
 		Assert.Equal("+5", boost.nextLevelEffectText.text);
 
 		boost.ButtonAct_Boost();
-		Assert.Equal(2, GameData.GetBoostLevel("boost01"));
+		Assert.Equal(2, GameData.GetBoostLevel("accel"));
 		Assert.Equal(700, User.Coin);
 		Assert.NotNull(Open<Dialogue>());
 	}

@@ -28,6 +28,22 @@ public class SocialTests : ServiceTest
 		Assert.False(SocialService.IsAuthenticated());
 	}
 
+	// A relaunch is a new process: it finds the platform signed out, and signing in again gives the player.
+	[Fact]
+	public void AfterARelaunchTheSocialPanelSignsInAgainWithThePlayer()
+	{
+		GameServiceManager.Instance.SignIn();
+		Scenes.Relaunch();
+		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
+		Tabs(2, social.loginSelect);
+		Engine.RunFrame();
+		Assert.Equal(1, Shown(social.loginSelect));
+
+		social.ButtonAct_LogIn();
+		Assert.True(SocialService.IsAuthenticated());
+		Assert.Equal("Player", SocialService.GetPlayerName());
+	}
+
 	GlobalRankUI RankPanel(int scoreType)
 	{
 		return Scenes.Open<GlobalRankUI>("globalRank", p =>

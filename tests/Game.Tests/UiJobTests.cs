@@ -5,16 +5,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Scene pieces the UI jobs share: the named-object provider, arrays of wired parts, the back key.</summary>
+/// <summary>Scene pieces the UI jobs share: arrays of wired parts, the back key.</summary>
 public abstract class UiTest : GameTest
 {
-	/// <summary>A scene object that records the argument its provider hands it.</summary>
-	public class Probe : DCObject
-	{
-		public object arg;
-		public override void Startup(object arg) { this.arg = arg; base.Startup(arg); }
-	}
-
 	protected static Transform UIAnchor { get { return GameObject.FindGameObjectWithTag("UIAnchor").transform; } }
 
 	protected static T[] Many<T>(int n) where T : Component
@@ -24,8 +17,6 @@ public abstract class UiTest : GameTest
 
 	protected static GameObject[] Objects(int n) { return Enumerable.Range(0, n).Select(i => new GameObject("o" + i)).ToArray(); }
 
-	/// <summary>The named-object provider over the given objects.</summary>
-	protected static void Provider(params GameObject[] named) { Make<GameObjectProvider>("provider").objects = named; }
 
 	protected static void Back()
 	{
@@ -41,7 +32,6 @@ public class UiJobTests : UiTest
 	public void ModeSelectAndTypeTabsSetTheChoiceAndDriveTheFsm()
 	{
 		Scenes.StartGame();
-		Provider();
 		GameSelectUI modes = Scenes.Open<GameSelectUI>("gameSelect", s =>
 		{
 			s.medalAnchor = Objects(3); s.medalImage = Many<Image>(3); s.medalCountText = Many<Text>(3); s.medalTotalText = Many<Text>(3);
@@ -100,7 +90,6 @@ public class UiJobTests : UiTest
 	public void TrackSelectOpensStagesAndUnlocksALockedTrackForItsCost()
 	{
 		Scenes.StartGame();
-		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		GameControl.Instance.FlagGameModeSelected(true);
 		SeasonSelectUI screen = SeasonScreen();
@@ -145,7 +134,6 @@ public class UiJobTests : UiTest
 	public void BonusStagesStartTheBonusGameAndTheTrackTappedAgainGoesBack()
 	{
 		Scenes.StartGame();
-		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		SeasonSelectUI screen = SeasonScreen();
 		screen.seasonSlot[0].ButtonAct_Selected();
@@ -166,7 +154,6 @@ public class UiJobTests : UiTest
 	public void StageMapStartsOnlyPlayableStages()
 	{
 		Scenes.StartGame();
-		Provider();
 		DataClass.Instance.SetSelectedGameMode(DCGameMode.Bobsleigh);
 		GameObject canvas = new GameObject("canvas", typeof(RectTransform));
 		canvas.tag = "UICanvas";
@@ -197,9 +184,7 @@ public class UiJobTests : UiTest
 	public void NotEnoughCreditOffersTheShopForTheMissingCurrency()
 	{
 		Scenes.StartGame();
-		Probe creditShop = Scenes.Open<Probe>("creditShop");
-		creditShop.gameObject.SetActive(false);
-		Provider(creditShop.gameObject);
+		CreditShopUI creditShop = GameObjectProvider.Instance.GetObject("creditShop").GetComponent<CreditShopUI>();
 		List<int> chosen = new List<int>();
 
 		NotEnoughCredit.PopNotEnoughDig(new DCCost(DCCostType.bucks, 10), chosen.Add);
@@ -208,7 +193,7 @@ public class UiJobTests : UiTest
 		dlg.ButtonActSelect(0);
 		Assert.Equal(new[] { 0 }, chosen);
 		Assert.True(creditShop.gameObject.activeSelf);
-		Assert.Equal("bucks", creditShop.arg);
+		Assert.Equal(1, Shown(creditShop.shopTab));
 
 		creditShop.gameObject.SetActive(false);
 		Assert.True(Engine.RunUntil(() => Open<Dialogue>() == null, 100));
@@ -217,7 +202,7 @@ public class UiJobTests : UiTest
 		Assert.False(creditShop.gameObject.activeSelf);
 		NotEnoughCredit.PopNotEnoughDig(DCCostType.coin);
 		Open<Dialogue>().ButtonActSelect(0);
-		Assert.Equal("coin", creditShop.arg);
+		Assert.Equal(0, Shown(creditShop.shopTab));
 	}
 
 	// Job 16: Escape on the base screen offers the exit dialog; "no" keeps the app, "yes" saves and quits.
@@ -225,15 +210,7 @@ public class UiJobTests : UiTest
 	public void BackOnTheBaseScreenOffersExitAndChoiceZeroQuits()
 	{
 		Scenes.StartGame();
-		GameObject transition = new GameObject("transition");
-		transition.SetActive(false);
-		Provider(transition);
-		GameObject exitPrefab = Scenes.Prefab<DlgButtonUI>("pause");
-		exitPrefab.tag = "UIInstance";
-		Scenes.AddPrefabs(exitPrefab);
-		GameObject main = new GameObject("main");
-		main.tag = "UIBase";
-		main.transform.SetParent(UIAnchor, false);
+		GameObject transition = GameObjectProvider.Instance.GetObject("transition");
 
 		Back();
 		DlgButtonUI exit = Open<DlgButtonUI>();
@@ -258,7 +235,7 @@ public class UiJobTests : UiTest
 		Scenes.StartGame();
 		GameObject pause = new GameObject("inGamePause");
 		pause.SetActive(false);
-		Provider(pause);
+		Scenes.AddObjects(pause);
 		GameObject backable = new GameObject("backable");
 		backable.tag = "UIBackable";
 		backable.transform.SetParent(UIAnchor, false);
@@ -336,17 +313,17 @@ public class UiJobTests : UiTest
 		subFsm.ActiveStateName = "start";
 		InGamePauseUI pauseUI = new GameObject("inGamePause").AddComponent<InGamePauseUI>();
 
-		GameData.SetBoostLevel("boost01", 2);
+		GameData.SetBoostLevel("speed", 2);
 		pauseUI.ButtonAct_ExitGame();
 		Assert.Equal(300, User.Coin);
-		Assert.Equal(0, GameData.GetBoostLevel("boost01"));
+		Assert.Equal(0, GameData.GetBoostLevel("speed"));
 		Assert.Equal("EXITGAME", Events.Last());
 
-		GameData.SetBoostLevel("boost01", 2);
+		GameData.SetBoostLevel("speed", 2);
 		subFsm.ActiveStateName = "run";
 		pauseUI.ButtonAct_ExitGame();
 		Assert.Equal(300, User.Coin);
-		Assert.Equal(2, GameData.GetBoostLevel("boost01"));
+		Assert.Equal(2, GameData.GetBoostLevel("speed"));
 	}
 
 	// Job 17: a tip pops once with its screen, after its prerequisite, and goes with it.
@@ -354,7 +331,6 @@ public class UiJobTests : UiTest
 	public void TipsPopOnceAfterTheirPrerequisiteAndCloseWithTheirScreen()
 	{
 		Scenes.StartGame();
-		Provider();
 		TipManager tips = Make<TipManager>("tips");
 		tips.tipEntry = new[]
 		{
@@ -416,6 +392,11 @@ public class UiJobTests : UiTest
 		}
 		Assert.Equal(new[] { "three", "-4" }, seen.Skip(seen[0] == "one" ? 1 : 0));
 		Assert.True(Engine.RunUntil(() => ShownToast(toaster) == null, 300));
+
+		// A delayed toast waits its time, then shows and goes like the others.
+		toaster.SetSimpleMessage("later", 0.5f, true);
+		Assert.True(Engine.RunUntil(() => ShownToast(toaster) == "later", 100));
+		Assert.True(Engine.RunUntil(() => ShownToast(toaster) == null, 300));
 	}
 
 	// Dialogs: the handler gets the choice once, an auto-closing dialog answers "no" after 5 s, a simple dialog shows its text.
@@ -423,7 +404,6 @@ public class UiJobTests : UiTest
 	public void DialogsReportOneChoiceAndClose()
 	{
 		Scenes.StartGame();
-		Provider();
 		List<int> chosen = new List<int>();
 
 		Dialogue dlg = PrefabProvider.Instance.InstancePrefab("dlg", null, "UIAnchor").GetComponent<Dialogue>();

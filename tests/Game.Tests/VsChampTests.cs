@@ -114,7 +114,7 @@ public class VsTests : RaceTest
 	}
 
 	[Fact]
-	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalf()
+	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalfAndTheyRace()
 	{
 		Select(DCGameType.VS, 0);
 		VSSelectUI lobby = Lobby(2, 1000);
@@ -122,6 +122,30 @@ public class VsTests : RaceTest
 		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
 		Assert.All(CharacterHandler.Instance.vsPlayer.Take(3), r => Assert.True(r.isBot));
 		Assert.Equal(100 * 4 - 3 * 50, GameData.currentVSRewardCoin);
+
+		Start(lobby);
+		Ready(lobby: true);
+		Run();
+		Finish();
+		ResultVSUI result = VsScene.Result();
+		Assert.Equal(new[] { true, true, true, true, false }, result.vsPlayers.Select(r => r.gameObject.activeSelf));
+		Assert.Equal(SocialService.GetPlayerName(), result.vsPlayers[VSControl.Instance.playerRank - 1].playerName.text);
+	}
+
+	// One stake tier per five levels, up to the lobby's top tier; the coin bar shows the coins left after the stake.
+	[Fact]
+	public void StakeTiersRiseWithTheLevelUpToTheTopTier()
+	{
+		Select(DCGameType.VS, 0);
+		User.Level = 30;
+		VSSelectUI lobby = Lobby(0, 10000);
+		for (int i = 0; i < 7; i++) lobby.ButtonAct_Plus();
+		Assert.Equal(6, GameData.SelectedVSRewardNum);
+		Assert.Equal(AppData.Instance.vsReward[6].amount.ToString(), lobby.startCoinText.text);
+		Assert.Equal(10000 - AppData.Instance.vsReward[6].amount, UnityEngine.Object.FindObjectOfType<CreditUI>().coinNum.Val);
+
+		lobby.ButtonAct_Minus();
+		Assert.Equal(AppData.Instance.vsReward[5].amount.ToString(), lobby.startCoinText.text);
 	}
 
 	[Fact]
@@ -209,6 +233,7 @@ public class ChampTests : RaceTest
 		Select(DCGameType.ChampionCup, 0);
 		int coin = User.Coin, exp = User.Exp;
 		ChampSeasonSelectUI cup = Pick(0);
+		Assert.Equal(new[] { 0, 1, 1 }, cup.seasonSlot.Select(s => Shown(s.stateTab)));
 		Assert.True(cup.heatSelectObj.activeSelf);
 		Assert.Equal(new[] { true, false, false, false }, Enumerable.Range(0, 4).Select(i => Standby(cup, i).startBtnObj.activeSelf));
 		Standby(cup, 0).ButtonAct_Play();
