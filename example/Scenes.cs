@@ -95,7 +95,7 @@ public static class Scenes
 
 	static DCCost Cost(DCCostType type, int amount) { return new DCCost(type, amount); }
 
-	/// <summary>The first scene: the start flag, the managers, the catalogues, the UI anchor and the dialog prefabs.</summary>
+	/// <summary>The first scene: the start flag, the managers, the catalogues, the UI anchor, the dialog prefabs and the named menu objects.</summary>
 	public static void FirstScene()
 	{
 		prefabShelf = null;
@@ -175,8 +175,7 @@ public static class Scenes
 		shop.btnTab = new DCTab[0];
 		shop.priceText = new UnityEngine.UI.Text[6];
 		for (int i = 0; i < 6; i++) shop.priceText[i] = Child(go, "price" + i).AddComponent<UnityEngine.UI.Text>();
-		shop.shopTab.tabs = new[] { Hidden("coinPage"), Hidden("bucksPage") };
-		foreach (GameObject page in shop.shopTab.tabs) page.transform.SetParent(shop.shopTab.transform, false);
+		shop.shopTab.tabs = new[] { Child(shop.shopTab.gameObject, "coinPage"), Child(shop.shopTab.gameObject, "bucksPage") };
 		go.AddComponent<CreditSampleUI>();
 		return go;
 	}
