@@ -10,10 +10,10 @@ using Firebase.Database;
 /// </summary>
 public static class VsScene
 {
-	/// <summary>The opponent directory on the database: only these profiles, under server 1, as other players' games upload them.</summary>
+	/// <summary>The opponent directory on the database: server 1 named the newest in serverInfo, and only these profiles under it, as other players' games upload them.</summary>
 	public static void Directory(int count)
 	{
-		Dictionary<string, object> update = new Dictionary<string, object>();
+		Dictionary<string, object> update = new Dictionary<string, object> { { "/serverInfo/number", 1 } };
 		for (int i = 0; i < count; i++)
 			update["/server/1/rival" + i] = new Dictionary<string, object>
 			{

@@ -87,10 +87,9 @@ public class FirebaseDBManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks the newest server from serverInfo (server 1 on a new database). Once it holds more than
-    /// 900 profiles, the user goes to the next number, which is also written back as the newest;
-    /// otherwise, empty or not, the profile goes into it. A server number of 0, from an error or a
-    /// timeout, reports failure with server 0.
+    /// Picks the newest server from serverInfo. Once it holds more than 900 profiles, the user goes
+    /// to the next number, which is also written back as the newest. A count of 0, whether from an
+    /// empty server, an error or a timeout, reports failure with server 0.
     /// </summary>
     public void CreateUserData(string userID, Action<int, bool> callback = null)
     {
@@ -125,7 +124,7 @@ public class FirebaseDBManager : MonoBehaviour {
                             }
                         });
                     }
-                    else
+                    else if (number > 0)
                     {
                         this.SaveUserData(num, userID, (bool success) =>
                         {
@@ -139,6 +138,13 @@ public class FirebaseDBManager : MonoBehaviour {
                                 callback(num, success);
                             }
                         });
+                    }
+                    else
+                    {
+                        if (callback != null)
+                        {
+                            callback(0, false);
+                        }
                     }
                 });
             }
@@ -382,7 +388,7 @@ public class FirebaseDBManager : MonoBehaviour {
         coroutingLoadServerInfo = DelayLoadServerInfo(callback);
         StartCoroutine(coroutingLoadServerInfo);
         // A numeric value arrives from the database as long, hence the cast before narrowing to
-        // int. Without serverInfo yet (a new database) the newest server is 1.
+        // int.
         database.Child("serverInfo").GetValueAsync().ContinueWith((Task<DataSnapshot> task) =>
         {
             // Ignores a reply that arrives after the 5 s watchdog has already answered 0.
@@ -396,7 +402,7 @@ public class FirebaseDBManager : MonoBehaviour {
             {
                 DataSnapshot snapshot = task.Result;
                 Dictionary<string, object> records = snapshot.Value as Dictionary<string, object>;
-                long lastServerNumber = records == null ? 1 : (long)(records["number"]);
+                long lastServerNumber = (long)(records["number"]);
 
                 if (callback != null)
                 {

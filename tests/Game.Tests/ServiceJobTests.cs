@@ -225,12 +225,13 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	[Fact]
-	public void NewDatabaseTakesThePlayersProfileAndOthersBecomeVsOpponents()
+	public void TheDirectoryTakesThePlayersProfileAndOthersBecomeVsOpponents()
 	{
 		CharacterHandler handler = Make<CharacterHandler>("CharacterHandler");
 		handler.vsPlayer = new CharacterData[4];
 		GameServiceManager.Instance.SignIn();
 		string me = GameServiceManager.Instance.playerInfo.id;
+		VsScene.Directory(1);
 
 		List<string> created = new List<string>();
 		FirebaseDBManager.Instance.CreateUserData(me, (server, ok) => created.Add(server + ":" + ok));
@@ -238,7 +239,6 @@ public class ServiceJobTests : ServiceTest
 		Assert.Equal(1, User.serverID);
 		Assert.Equal("b-Item01,l-Item01,s-Item01,u-Item01,p-Item01,h-Item01", ((Dictionary<string, object>)Read("server/1/" + me))["equippedItemList"]);
 
-		Root.UpdateChildrenAsync(new Dictionary<string, object> { { "/server/1/rival", new VSInfo("Rival", "", 7, "b-Item02,l-Item02,s-Item02,p-Item02,u-Item02,h-Item03", "undefined").ToDictionary() } });
 		int loaded = -1;
 		FirebaseDBManager.Instance.RandomLoadUserData(n => loaded = n);
 		Assert.Equal(2, loaded);
@@ -246,9 +246,9 @@ public class ServiceJobTests : ServiceTest
 		bool found = false;
 		handler.ReceiveVSPlayer(0, 1, (slot, ok) => found = ok);
 		Assert.True(Engine.RunUntil(() => found, 200));
-		Assert.Equal("Rival", handler.vsPlayer[0].name);
-		Assert.Equal(7, handler.vsPlayer[0].level);
-		Assert.Equal("h-Item03", handler.GetEquippedItemStaticOf(0, DCItemType.Helmet).itemName);
+		Assert.Equal("Rival0", handler.vsPlayer[0].name);
+		Assert.Equal(3, handler.vsPlayer[0].level);
+		Assert.Equal("h-Item02", handler.GetEquippedItemStaticOf(0, DCItemType.Helmet).itemName);
 		Assert.Equal("b-Item02", handler.GetEquippedItemStaticOf(0, DCItemType.Bobsleigh).itemName);
 
 		// The watchdogs were stopped by the answers: nothing more comes after their 5 s.
@@ -274,17 +274,20 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	[Fact]
-	public void AServerNotThereYetLoadsNoOpponents()
+	public void AServerNotThereYetTakesNoProfileAndLoadsNoOpponents()
 	{
 		FirebaseDBManager.Instance.virtualPlayers.Add(new CharacterData("old", "Old", 3, "", "undefined", "b-Item01"));
 		Make<CharacterHandler>("CharacterHandler").vsPlayer = new CharacterData[4];
+		GameServiceManager.Instance.SignIn();
+		VsScene.Directory(0);
 
+		string result = null;
+		FirebaseDBManager.Instance.CreateUserData(GameServiceManager.Instance.playerInfo.id, (server, ok) => result = server + ":" + ok);
+		Assert.Equal("0:False", result);
+		Assert.Equal(0, User.serverID);
 		int loaded = -1;
-		FirebaseDBManager.Instance.LoadUserData(4, n => loaded = n);
+		FirebaseDBManager.Instance.RandomLoadUserData(n => loaded = n);
 		Assert.Equal(0, loaded);
 		Assert.Empty(FirebaseDBManager.Instance.virtualPlayers);
-		int count = -1;
-		FirebaseDBManager.Instance.CountUserData(4, n => count = n);
-		Assert.Equal(0, count);
 	}
 }

@@ -117,6 +117,7 @@ public class VsTests : RaceTest
 	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalf()
 	{
 		Select(DCGameType.VS, 0);
+		VsScene.Directory(0);
 		VSSelectUI lobby = Lobby(2, 1000);
 
 		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
@@ -147,6 +148,7 @@ public class VsTests : RaceTest
 	public void TheNextRivalSlotUnlocksInOrderForItsCost()
 	{
 		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
 		VSSelectUI lobby = Lobby(1, 400);
 		VSRivalSlotUI slot2 = lobby.rivalSlotUI[2], slot3 = lobby.rivalSlotUI[3];
 		Assert.False(slot3.gameObject.activeSelf);
