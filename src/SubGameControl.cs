@@ -183,6 +183,9 @@ public class SubGameControl : MonoBehaviour
 
 	public void SledHitCoin(GameObject coin)
 	{
+		if (state == RunState.Goal)
+			return;
+
 		GameData.BonusCoin++;
 		DCUtility.soundPopAtOrigin("coin");
 		coin.SetActive(false);

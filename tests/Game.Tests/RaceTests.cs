@@ -297,6 +297,7 @@ public class RaceTests : RaceTest
 		}
 		Assert.Equal(0, GameData.BonusHeart);
 		Assert.True(Sent("GOAL"));
+		RaceScene.Touch(gather, RaceScene.Zone("Coin"));   // the braking sled's coins after the goal count nothing
 
 		BonusGoal();
 		Assert.Equal(coin + (int)(5 * 1.5f), User.Coin);
