@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The native ad page: shows the ad's texts and keeps its icon and image addresses.
+/// The native ad page: shows the ad's texts and keeps its icon and image addresses. Its click opens
+/// the ad, and its close button closes the ad and the page.
 /// </summary>
 public class NativeAdManager : MonoBehaviour
 {
@@ -20,5 +21,16 @@ public class NativeAdManager : MonoBehaviour
             subtitleText.text = subtitle;
         iconURL = icon;
         imageURL = image;
+    }
+
+    public void ButtonAct_Click()
+    {
+        CaulyHandler.Instance.OpenBrowser();
+    }
+
+    public void ButtonAct_Close()
+    {
+        CaulyHandler.Instance.CloseNativeAd();
+        Destroy(gameObject);
     }
 }

@@ -172,7 +172,7 @@ public class ServiceJobTests : ServiceTest
 	}
 
 	[Fact]
-	public void CaulyNativeAdShowsOnItsPageOnceLoaded()
+	public void CaulyNativeAdShowsOnItsPageOnceLoadedAndThePageClosesIt()
 	{
 		CaulyHandler cauly = Make<CaulyHandler>("CaulyHandler");
 		cauly.ShowNativeAd();
@@ -181,12 +181,15 @@ public class ServiceJobTests : ServiceTest
 		cauly.LoadNativeAd();
 		Assert.Equal(2, cauly.nativeInterLevel);
 		cauly.ShowNativeAd();
-		Assert.NotNull(GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>());
+		NativeAdManager page = GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>();
+		Assert.NotNull(page);
 		Assert.True(cauly.isNativeAd);
 		Assert.Equal(0, cauly.nativeInterLevel);
 
-		cauly.CloseNativeAd();
+		page.ButtonAct_Close();
+		Engine.RunFrame();
 		Assert.False(cauly.isNativeAd);
+		Assert.Null(GameObject.FindGameObjectWithTag("UIAnchor").GetComponentInChildren<NativeAdManager>());
 
 		cauly.LoadNativeAd();
 		cauly.NativeInterstitialAdLoaded("{\"ads\":[]}");
