@@ -297,9 +297,9 @@ public class UserData
             playDataSkeleton = new PlayData();
 
         // Must come after the PlayData null checks above, since it reads their seasonData.
-        AddNewSeasonData(playDataBobsleigh.seasonData, SeasonStatic.listBobsleigh);
-        AddNewSeasonData(playDataLuge.seasonData, SeasonStatic.listLuge);
-        AddNewSeasonData(playDataSkeleton.seasonData, SeasonStatic.listSkeleton);
+        AddNewSeasonData(playDataBobsleigh, SeasonStatic.listBobsleigh);
+        AddNewSeasonData(playDataLuge, SeasonStatic.listLuge);
+        AddNewSeasonData(playDataSkeleton, SeasonStatic.listSkeleton);
 
         if(champDataBobsleigh == null)
             champDataBobsleigh = new ChampionCupData(DCGameMode.Bobsleigh);
@@ -321,8 +321,9 @@ public class UserData
     /// 2 and static 4 reads cup 1, and with maxStage 5 a reached stage of 4 opens cup 2. Needs at
     /// least one saved entry.
     /// </summary>
-    private void AddNewSeasonData(List<SeasonData> seasonData, List<SeasonStatic> seasonStatic)
+    private void AddNewSeasonData(PlayData playData, List<SeasonStatic> seasonStatic)
     {
+        List<SeasonData> seasonData = playData.seasonData;
         if(seasonData.Count < seasonStatic.Count)
         {
             int prevCupMaxStageNum = seasonData.Count - 1;
@@ -338,6 +339,7 @@ public class UserData
             if(prevCupReachedStage >= seasonStatic[prevCupMaxStageNum].maxStage - 1)
             {
                 seasonData[prevCupMaxStageNum + 1].playableStageMaxNum = 0;
+                playData.playableSeasonMaxNum = Mathf.Max(playData.playableSeasonMaxNum, prevCupMaxStageNum + 1);
             }
         }
     }

@@ -79,6 +79,7 @@ public class CoreJobTests : GameTest
 		Assert.Equal(-1, User.playDataBobsleigh.seasonData[2].playableStageMaxNum);
 		Assert.Equal(4, User.playDataLuge.seasonData[1].playableStageMaxNum);
 		Assert.Equal(0, User.playDataLuge.seasonData[2].playableStageMaxNum);
+		Assert.Equal(2, User.playDataLuge.playableSeasonMaxNum);
 	}
 
 	[Fact]

@@ -136,6 +136,7 @@ public class UiJobTests : UiTest
 		track2.ButtonAct_Selected();
 		Open<DialogueCost>().ButtonActSelect(0);
 		Assert.Equal(0, User.playDataBobsleigh.seasonData[1].playableStageMaxNum);
+		Assert.Equal(1, User.playDataBobsleigh.playableSeasonMaxNum);
 		Assert.Equal(500, User.Coin);
 		Assert.Equal(string.Format(Localization.Get("itemUnlock"), Localization.Get("track")), Open<SimpleDlgUI>().msgText.text);
 		Assert.Equal(0, Shown(track2.stateTab));

@@ -261,6 +261,7 @@ public class ChampTests : RaceTest
 		Assert.Equal(coin + 100 + 500, User.Coin);
 		Assert.Equal(exp + 280, User.Exp);
 		Assert.Equal(0, User.GetPlayData(DCGameMode.Bobsleigh).seasonData[2].playableStageMaxNum);
+		Assert.Equal(2, User.GetPlayData(DCGameMode.Bobsleigh).playableSeasonMaxNum);
 		Assert.Equal(1, Heats.retryLastHeatCount);
 	}
 
