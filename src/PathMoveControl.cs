@@ -228,11 +228,12 @@ public class PathMoveControl : MonoBehaviour
 				indexInt2 = Mathf.CeilToInt(index2);
 				index3 = index2 - indexInt1;
 
-				// Stops at the last pair of entries so indexInt2 never reads past the list.
+				// Past the end, the last entry is drawn and playback stops, so indexInt2 never reads
+				// past the list.
 				if (indexInt2 >= recordDataList[4].Count)
 				{
 					isRecord = false;
-					return;
+					indexInt1 = indexInt2 = recordDataList[4].Count - 1;
 				}
 
 				percentage = Mathf.Lerp(recordDataList[4][indexInt1].position, recordDataList[4][indexInt2].position, index3);

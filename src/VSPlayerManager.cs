@@ -174,11 +174,11 @@ public class VSPlayerManager : MonoBehaviour
             indexInt1 = Mathf.FloorToInt(index2);
             indexInt2 = Mathf.CeilToInt(index2);
             index3 = index2 - indexInt1;
-            // The replay ends when the next sample lies past the end of the recording.
+            // The replay ends on the last sample when the next one lies past the end of the recording.
             if (indexInt2 >= recordDataList.Count)
             {
                 isPlay = false;
-                return;
+                indexInt1 = indexInt2 = recordDataList.Count - 1;
             }
             percentage = Mathf.Lerp(recordDataList[indexInt1].position, recordDataList[indexInt2].position, index3);
             //센터에 있는녀석

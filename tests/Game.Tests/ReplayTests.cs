@@ -50,6 +50,12 @@ public class ReplayTests : RaceTest
 		Assert.Equal(1, SettingData.Instance.camReplayFavoritNum);
 		Assert.Equal("2", cams.camNumText.text);
 
+		// Forward again, then once more with less than 10 s left: the replay lands on its last recorded sample.
+		ui.ButtonAct_fast();
+		ui.ButtonAct_fast();
+		Engine.RunFrame();
+		Assert.Equal(recording[recording.Count - 1].position, sled.percentage, 3);
+
 		Assert.True(Engine.RunUntil(() => Sent("GOAL"), 2000));
 		sled.GameGoal();
 		sled.GameEnd();

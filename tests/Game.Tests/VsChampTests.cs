@@ -91,6 +91,9 @@ public class VsTests : RaceTest
 		ui.ButtonAct_fast();
 		Engine.RunFrame();
 		Assert.Equal(recording[601].position, rival.percentage, 3);
+		ui.ButtonAct_fast();
+		Engine.RunFrame();
+		Assert.Equal(recording[recording.Count - 1].position, rival.percentage, 3);
 	}
 
 	[Fact]
