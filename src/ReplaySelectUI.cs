@@ -165,6 +165,7 @@ public class ReplaySelectUI : MonoBehaviour
 			if(gridAnchor.GetChild(i).GetComponent<ReplaySlotUI>().isSelect == false) continue;
 			
 			DataClass.Instance.replayMetaData.RemoveAt(i);
+			if(i < GameData.selectedRecordOrder) GameData.selectedRecordOrder--;
 		}
 
 		DataClass.Instance.SaveMetaData();

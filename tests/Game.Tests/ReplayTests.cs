@@ -99,15 +99,19 @@ public class ReplayTests : RaceTest
 		Assert.Equal(kept, list[1].replayDataRef);
 		Assert.False(File.Exists(Path.Combine(dataPath, replaced)));
 
+		// While the kept replay plays, the one listed above it is checked and deleted: the played order follows the kept one.
+		string recorded = list[0].replayDataRef;
+		GameData.selectedRecordOrder = 1;
 		select.gameObject.SetActive(false);
 		select.gameObject.SetActive(true);
 		select.ButtonAct_CheckList();
-		select.gridAnchor.GetChild(1).GetComponent<ReplaySlotUI>().ButtonAct_Select();
+		select.gridAnchor.GetChild(0).GetComponent<ReplaySlotUI>().ButtonAct_Select();
 		select.ButtonAct_RemoveSlot();
 		Answer<Dialogue>(0);
 		Assert.Single(list);
-		Assert.NotEqual(kept, list[0].replayDataRef);
-		Assert.False(File.Exists(Path.Combine(dataPath, kept)));
+		Assert.Equal(kept, list[0].replayDataRef);
+		Assert.Equal(0, GameData.selectedRecordOrder);
+		Assert.False(File.Exists(Path.Combine(dataPath, recorded)));
 		Assert.Single(DataClass.Instance.LoadMetaData());
 		Assert.Equal(1, select.gridAnchor.childCount);
 	}
