@@ -204,7 +204,7 @@ public class CharacterHandler : MonoBehaviour {
 
     public void RemoveAllVSPlayer() {
         for(int i = 0; i < 4; i++) {
-            vsPlayer[i].id = string.Empty;
+            if(vsPlayer[i] != null) vsPlayer[i].id = string.Empty;
         }
     }
 

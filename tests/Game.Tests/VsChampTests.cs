@@ -128,6 +128,22 @@ public class VsTests : RaceTest
 		Assert.Equal(100 * 4 - 3 * 50, GameData.currentVSRewardCoin);
 	}
 
+	// The signed-in player's own profile is no opponent, so of two slots one goes offline; the lobby opened again brings the rival online.
+	[Fact]
+	public void ADirectoryRunOutOfOpponentsLeavesASlotOfflineAndTheLobbyOpensAgain()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(1);
+		GameServiceManager.Instance.SignIn();
+		User.VSLevel = 1;
+		User.currentVSPlayerCount = 2;
+		VSSelectUI lobby = VsScene.Lobby();
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[1].slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
+		lobby.gameObject.SetActive(false);
+		lobby.gameObject.SetActive(true);
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[0].slotState == VSRivalSlotUI.VSSlotState.Online, 300));
+	}
+
 	[Fact]
 	public void PlayWaitsForTheRivalsAndForTheStake()
 	{
