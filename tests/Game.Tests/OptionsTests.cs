@@ -41,7 +41,7 @@ public class OptionsTests : GameTest
 		Assert.False(IsOn(option.musicTab) || IsOn(option.soundTab) || IsOn(option.tipTab));
 		Assert.Equal(0f, music.volume);
 		DCUtility.soundPopAtOrigin("pop_yes");
-		Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.clip != null && s.clip.name == "sound/pop_yes");
+		Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.clip != null && s.clip.name == "pop_yes");
 		Assert.Equal("korean", Localization.language);
 		Assert.Equal("환영합니다! 첫 접속 보상입니다.", label.text);
 		Assert.Equal("한국어", option.languageNameText.text);

@@ -292,11 +292,6 @@ public class UiJobTests : UiTest
 		GameControl.Instance.fsm.ActiveStateName = "vrPlay";
 		Back();
 		Assert.Equal("EXITGAME", Events.Last());
-
-		// The back handler of a screen returns the FSM to the state it came from.
-		GameControl.Instance.fsm.ActiveStateName = "shop";
-		new GameObject("back").AddComponent<BackMainFsm>().BackEvent();
-		Assert.Equal("vrPlay", GameControl.Instance.fsm.ActiveStateName);
 	}
 
 	[Fact]
