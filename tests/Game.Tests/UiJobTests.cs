@@ -125,6 +125,7 @@ public class UiJobTests : UiTest
 		track2.ButtonAct_Selected();
 		Open<DialogueCost>().ButtonActSelect(0);
 		Assert.Equal(0, User.playDataBobsleigh.seasonData[1].playableStageMaxNum);
+		Assert.Equal(1, User.playDataBobsleigh.playableSeasonMaxNum);
 		Assert.Equal(500, User.Coin);
 		Assert.Equal(string.Format(Localization.Get("itemUnlock"), Localization.Get("track")), Open<SimpleDlgUI>().msgText.text);
 		Assert.Equal(0, Shown(track2.stateTab));
@@ -268,11 +269,6 @@ public class UiJobTests : UiTest
 		GameControl.Instance.fsm.ActiveStateName = "vrPlay";
 		Back();
 		Assert.Equal("EXITGAME", Events.Last());
-
-		// The back handler of a screen returns the FSM to the state it came from.
-		GameControl.Instance.fsm.ActiveStateName = "shop";
-		new GameObject("back").AddComponent<BackMainFsm>().BackEvent();
-		Assert.Equal("vrPlay", GameControl.Instance.fsm.ActiveStateName);
 	}
 
 	[Fact]

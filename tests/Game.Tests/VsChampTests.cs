@@ -91,6 +91,9 @@ public class VsTests : RaceTest
 		ui.ButtonAct_fast();
 		Engine.RunFrame();
 		Assert.Equal(recording[601].position, rival.percentage, 3);
+		ui.ButtonAct_fast();
+		Engine.RunFrame();
+		Assert.Equal(recording[recording.Count - 1].position, rival.percentage, 3);
 	}
 
 	[Fact]
@@ -117,6 +120,7 @@ public class VsTests : RaceTest
 	public void AnEmptyDirectoryFillsTheSlotsWithBotsWhoseStakeCountsHalfAndTheyRace()
 	{
 		Select(DCGameType.VS, 0);
+		VsScene.Directory(0);
 		VSSelectUI lobby = Lobby(2, 1000);
 
 		Assert.Equal(new[] { VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Online, VSRivalSlotUI.VSSlotState.Locked }, States(lobby));
@@ -148,6 +152,22 @@ public class VsTests : RaceTest
 		Assert.Equal(AppData.Instance.vsReward[5].amount.ToString(), lobby.startCoinText.text);
 	}
 
+	// The signed-in player's own profile is no opponent, so of two slots one goes offline; the lobby opened again brings the rival online.
+	[Fact]
+	public void ADirectoryRunOutOfOpponentsLeavesASlotOfflineAndTheLobbyOpensAgain()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(1);
+		GameServiceManager.Instance.SignIn();
+		User.VSLevel = 1;
+		User.currentVSPlayerCount = 2;
+		VSSelectUI lobby = VsScene.Lobby();
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[1].slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
+		lobby.gameObject.SetActive(false);
+		lobby.gameObject.SetActive(true);
+		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[0].slotState == VSRivalSlotUI.VSSlotState.Online, 300));
+	}
+
 	[Fact]
 	public void PlayWaitsForTheRivalsAndForTheStake()
 	{
@@ -171,6 +191,7 @@ public class VsTests : RaceTest
 	public void TheNextRivalSlotUnlocksInOrderForItsCost()
 	{
 		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
 		VSSelectUI lobby = Lobby(1, 400);
 		VSRivalSlotUI slot2 = lobby.rivalSlotUI[2], slot3 = lobby.rivalSlotUI[3];
 		Assert.False(slot3.gameObject.activeSelf);
@@ -284,6 +305,7 @@ public class ChampTests : RaceTest
 		Assert.Equal(coin + 100 + 500, User.Coin);
 		Assert.Equal(exp + 280, User.Exp);
 		Assert.Equal(0, User.GetPlayData(DCGameMode.Bobsleigh).seasonData[2].playableStageMaxNum);
+		Assert.Equal(2, User.GetPlayData(DCGameMode.Bobsleigh).playableSeasonMaxNum);
 		Assert.Equal(1, Heats.retryLastHeatCount);
 	}
 
