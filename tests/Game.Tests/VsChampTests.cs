@@ -141,6 +141,7 @@ public class VsTests : RaceTest
 	public void StakeTiersRiseWithTheLevelUpToTheTopTier()
 	{
 		Select(DCGameType.VS, 0);
+		VsScene.Directory(6);
 		User.Level = 30;
 		VSSelectUI lobby = Lobby(0, 10000);
 		for (int i = 0; i < 7; i++) lobby.ButtonAct_Plus();
