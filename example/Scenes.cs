@@ -153,6 +153,11 @@ public static class Scenes
 			Prefab<SimpleDlgUI>("unlockVSDlg"),
 			Prefab<SimpleDlgUI>("simpleDlg"),
 			exit,
+			Prefab<SimpleDlgUI>("purchaseDlg"),
+			Prefab<BumperUpgradeDlg>("dlg-upgrade"),
+			Prefab<SimpleToastMessage>("autoPlusMsgText"),
+			Prefab<SimpleToastMessage>("autoRemoveMsgText"),
+			Prefab<NativeAdManager>("adPage"),
 		};
 		new GameObject("GameObjectProvider").AddComponent<GameObjectProvider>().objects = new[] { Hidden("transition"), Hidden("cover-trans"), CreditShop(), Hidden("autoPushActive", typeof(AutoPushActiveUI)) };
 	}

@@ -78,6 +78,7 @@ public static class VsScene
 	public static ChampSeasonSelectUI Cup()
 	{
 		if (TipManager.Instance == null) new GameObject("TipManager").AddComponent<TipManager>().tipEntry = new TipManager.TipEntry[0];
+		if (PrefabProvider.Instance.GetPrefabObject("champRankDetail") == null) Scenes.AddPrefabs(RankDetail());
 		return Scenes.Open<ChampSeasonSelectUI>("champSelect", ui =>
 		{
 			ui.seasonSlot = Enumerable.Range(0, 3).Select(i => Scenes.Wire<SeasonSelectChampSlotUI>(Scenes.Child(ui.gameObject, "trackSlot" + i))).ToArray();
@@ -103,6 +104,16 @@ public static class VsScene
 			ui.renewGameBtnTab.tabs = new[] { "next", "eliminated", "newGame", "retried" }.Select(n => Scenes.Child(ui.renewGameBtnTab.gameObject, n)).ToArray();
 			ui.animTime = 0.3f;
 		});
+	}
+
+	// A heat's full ranking: the mode marks and a row for each of the thirty racers.
+	static GameObject RankDetail()
+	{
+		GameObject go = Scenes.Prefab<ChampRankDetailUI>("champRankDetail");
+		ChampRankDetailUI detail = go.GetComponent<ChampRankDetailUI>();
+		detail.modeTab.tabs = new[] { "bobsleigh", "luge", "skeleton" }.Select(n => Scenes.Child(detail.modeTab.gameObject, n)).ToArray();
+		detail.recordUI = Enumerable.Range(0, 30).Select(i => Scenes.Wire<ChampionCupRecordUI>(Scenes.Child(go, "row" + i))).ToArray();
+		return go;
 	}
 
 	/// <summary>The VS result screen: five result rows, the reward block and its coin pile, shown at once.</summary>

@@ -8,7 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The started game with the screen parts the services answer through: the first scene's object provider and the toast prefabs.</summary>
+/// <summary>The started game, whose first scene holds the screen parts the services answer through.</summary>
 public abstract class ServiceTest : GameTest
 {
 	protected GameObjectProvider provider { get { return GameObjectProvider.Instance; } }
@@ -16,7 +16,6 @@ public abstract class ServiceTest : GameTest
 	protected ServiceTest()
 	{
 		Scenes.StartGame();
-		Scenes.AddPrefabs(Scenes.Prefab<SimpleToastMessage>("autoPlusMsgText"), Scenes.Prefab<SimpleToastMessage>("autoRemoveMsgText"), Scenes.Prefab<NativeAdManager>("adPage"));
 	}
 
 	protected GameObject Cover { get { return provider.GetObject("cover-trans"); } }

@@ -12,7 +12,6 @@ public class ShopTests : UiTest
 		foreach (ItemStatic item in ItemStatic.list) item.itemShowcasePrefab = Scenes.Prefab(item.name + "-model");
 		ItemShowcaseAnchor showcase = Scenes.Open<ItemShowcaseAnchor>("shopItemAnchor", a => a.selectScaleAnim = Many<Animator>(6));
 		Scenes.AddObjects(showcase.gameObject);
-		Scenes.AddPrefabs(Scenes.Prefab<SimpleDlgUI>("purchaseDlg"), Scenes.Prefab<BumperUpgradeDlg>("dlg-upgrade"));
 		return Scenes.Open<ShopUI>("shop", s =>
 		{
 			s.infoSlot = Scenes.Open<ShopItemInfoUI>("info", i => { i.gauge = Many<Image>(3); i.valueText = Many<Text>(3); i.upgradeValueText = Many<Text>(1); });

@@ -280,6 +280,12 @@ public class ChampTests : RaceTest
 
 		cup.gameObject.SetActive(true);
 		Assert.True(cup.heatSimpleRank[0].activeSelf);
+		cup.heatSimpleRank[0].GetComponent<ChampionCupSimpleRankListUI>().ButtonAct_DetailRank();
+		ChampRankDetailUI detail = Open<ChampRankDetailUI>();
+		Assert.Equal(0, Shown(detail.modeTab));
+		Assert.All(detail.recordUI, r => Assert.True(r.gameObject.activeSelf));
+		Assert.True(detail.recordUI[0].playerRecordMark.activeSelf);
+		Assert.False(detail.recordUI[1].playerRecordMark.activeSelf);
 		Assert.True(Standby(cup, 1).startBtnObj.activeSelf);
 		// The second heat starts the twenty fastest in reverse order, so the leader starts last of them.
 		DataClass.Instance.GameChampStart();
