@@ -21,7 +21,7 @@ public static class VsScene
 				{ "avatarURL", "https://avatars.example/rival" + i + ".png" },
 				{ "level", (long)(3 + i) },
 				{ "equippedItemList", "b-Item02,l-Item01,s-Item01,p-Item01,u-Item01,h-Item02" },
-				{ "flagCode", "KR" },
+				{ "flagCode", "kr" },
 			};
 		FirebaseDatabase.DefaultInstance.RootReference.UpdateChildrenAsync(update);
 	}
