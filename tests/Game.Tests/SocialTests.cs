@@ -3,12 +3,19 @@ using Xunit;
 
 public class SocialTests : ServiceTest
 {
-	[Fact]
-	public void SignInAndOutFromTheSocialPanelAndAchievementsNeedIt()
+	/// <summary>The social panel with its signed-in and signed-out pages, after its first frame.</summary>
+	static SocialUI SocialPanel()
 	{
 		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
 		Tabs(2, social.loginSelect);
 		Engine.RunFrame();
+		return social;
+	}
+
+	[Fact]
+	public void SignInAndOutFromTheSocialPanelAndAchievementsNeedIt()
+	{
+		SocialUI social = SocialPanel();
 		Assert.Equal(1, Shown(social.loginSelect));
 
 		bool? unlocked = null;
@@ -34,9 +41,7 @@ public class SocialTests : ServiceTest
 	{
 		GameServiceManager.Instance.SignIn();
 		Scenes.Relaunch();
-		SocialUI social = Scenes.Wire<SocialUI>(new GameObject("social"));
-		Tabs(2, social.loginSelect);
-		Engine.RunFrame();
+		SocialUI social = SocialPanel();
 		Assert.Equal(1, Shown(social.loginSelect));
 
 		social.ButtonAct_LogIn();
