@@ -180,7 +180,7 @@ public static class Scenes
 		shop.btnTab = new DCTab[0];
 		shop.priceText = new UnityEngine.UI.Text[6];
 		for (int i = 0; i < 6; i++) shop.priceText[i] = Child(go, "price" + i).AddComponent<UnityEngine.UI.Text>();
-		shop.shopTab.tabs = new[] { Child(shop.shopTab.gameObject, "coinPage"), Child(shop.shopTab.gameObject, "bucksPage") };
+		Pages(shop.shopTab, "coinPage", "bucksPage");
 		go.AddComponent<CreditSampleUI>();
 		return go;
 	}
@@ -294,6 +294,12 @@ public static class Scenes
 		GameObject go = new GameObject(name, components);
 		go.SetActive(false);
 		return go;
+	}
+
+	/// <summary>Gives the tab its pages, one child object for each name.</summary>
+	public static void Pages(DCTab tab, params string[] names)
+	{
+		tab.tabs = names.Select(n => Child(tab.gameObject, n)).ToArray();
 	}
 
 	public static GameObject Child(GameObject parent, string name)

@@ -83,7 +83,7 @@ public static class VsScene
 		{
 			ui.seasonSlot = Enumerable.Range(0, 3).Select(i => Scenes.Wire<SeasonSelectChampSlotUI>(Scenes.Child(ui.gameObject, "trackSlot" + i))).ToArray();
 			foreach (SeasonSelectChampSlotUI slot in ui.seasonSlot)
-				slot.stateTab.tabs = new[] { Scenes.Child(slot.stateTab.gameObject, "open"), Scenes.Child(slot.stateTab.gameObject, "locked") };
+				Scenes.Pages(slot.stateTab, "open", "locked");
 			GameObject heats = ui.heatSelectObj;
 			heats.SetActive(false);
 			heats.AddComponent<HeatSelectUI>();
@@ -101,7 +101,7 @@ public static class VsScene
 				ui.heatSimpleRank[i] = rank.gameObject;
 				rank.gameObject.SetActive(false);
 			}
-			ui.renewGameBtnTab.tabs = new[] { "next", "eliminated", "newGame", "retried" }.Select(n => Scenes.Child(ui.renewGameBtnTab.gameObject, n)).ToArray();
+			Scenes.Pages(ui.renewGameBtnTab, "next", "eliminated", "newGame", "retried");
 			ui.animTime = 0.3f;
 		});
 	}
@@ -111,7 +111,7 @@ public static class VsScene
 	{
 		GameObject go = Scenes.Prefab<ChampRankDetailUI>("champRankDetail");
 		ChampRankDetailUI detail = go.GetComponent<ChampRankDetailUI>();
-		detail.modeTab.tabs = new[] { "bobsleigh", "luge", "skeleton" }.Select(n => Scenes.Child(detail.modeTab.gameObject, n)).ToArray();
+		Scenes.Pages(detail.modeTab, "bobsleigh", "luge", "skeleton");
 		detail.recordUI = Enumerable.Range(0, 30).Select(i => Scenes.Wire<ChampionCupRecordUI>(Scenes.Child(go, "row" + i))).ToArray();
 		return go;
 	}
