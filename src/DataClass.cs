@@ -621,7 +621,7 @@ public class DataClass : MonoBehaviour
 										  GameData.selectedSeasonNum + 1 < playData.Count &&
 										  playData [GameData.selectedSeasonNum + 1].playableStageMaxNum < 0) {
 										playData [GameData.selectedSeasonNum + 1].playableStageMaxNum = 0;
-										userData.GetPlayData(GameData.selectedGameMode).playableSeasonMaxNum = Mathf.Max(userData.GetPlayData(GameData.selectedGameMode).playableSeasonMaxNum, GameData.selectedSeasonNum + 1);
+										userData.GetPlayData(GameData.selectedGameMode).RaisePlayableSeasonMaxNum(GameData.selectedSeasonNum + 1);
 								}
 						}
 
@@ -664,7 +664,7 @@ public class DataClass : MonoBehaviour
 										GameData.newUnlockedStageNum = season.playableStageMaxNum;
 								} else if (playData.seasonData [playData.lastPlaySeasonNum + 1].playableStageMaxNum < 0) {
 										playData.seasonData[playData.lastPlaySeasonNum+1].playableStageMaxNum = 0;
-										playData.playableSeasonMaxNum = Mathf.Max(playData.playableSeasonMaxNum, playData.lastPlaySeasonNum + 1);
+										playData.RaisePlayableSeasonMaxNum(playData.lastPlaySeasonNum + 1);
 
 										GameData.newGameUnlocked = true;
 										GameData.newUnlockedSeasonNum = playData.lastPlaySeasonNum + 1;

@@ -47,6 +47,14 @@ public class PlayData {
 
 	}
 	
+	/// <summary>
+	/// Called wherever a track is opened, so playableSeasonMaxNum holds the highest open track.
+	/// </summary>
+	public void RaisePlayableSeasonMaxNum(int seasonNum)
+	{
+		playableSeasonMaxNum = Mathf.Max(playableSeasonMaxNum, seasonNum);
+	}
+	
 	public int GetEachMedalColor(int medalColor)
 	{
 		// Totals across seasons. Each season skips its bonus stages.

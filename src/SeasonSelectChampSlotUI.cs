@@ -98,7 +98,7 @@ public class SeasonSelectChampSlotUI : MonoBehaviour {
 								// Setting stage 0 playable is what unlocks the track; it is saved
 								// only after the cost is consumed.
 								seasonData.playableStageMaxNum = 0;
-								userData.GetPlayData(gameMode).playableSeasonMaxNum = Mathf.Max(userData.GetPlayData(gameMode).playableSeasonMaxNum, seasonNum);
+								userData.GetPlayData(gameMode).RaisePlayableSeasonMaxNum(seasonNum);
 
 								PrefabProvider.Instance.InstancePrefab("unlockVSDlg", string.Format(Localization.Get("itemUnlock"), Localization.Get("track")));
 

@@ -130,7 +130,7 @@ public class SeasonSelectSlotUI : MonoBehaviour
             {
                 // Setting this to 0 unlocks the track with only its first stage playable.
                 seasonData.playableStageMaxNum = 0;
-                userData.GetPlayData(gameMode).playableSeasonMaxNum = Mathf.Max(userData.GetPlayData(gameMode).playableSeasonMaxNum, seasonNum);
+                userData.GetPlayData(gameMode).RaisePlayableSeasonMaxNum(seasonNum);
 
                 PrefabProvider.Instance.InstancePrefab("unlockVSDlg", string.Format(Localization.Get("itemUnlock"), Localization.Get("track")), "UIAnchor");
                 UpdateUI();

@@ -339,7 +339,7 @@ public class UserData
             if(prevCupReachedStage >= seasonStatic[prevCupMaxStageNum].maxStage - 1)
             {
                 seasonData[prevCupMaxStageNum + 1].playableStageMaxNum = 0;
-                playData.playableSeasonMaxNum = Mathf.Max(playData.playableSeasonMaxNum, prevCupMaxStageNum + 1);
+                playData.RaisePlayableSeasonMaxNum(prevCupMaxStageNum + 1);
             }
         }
     }
