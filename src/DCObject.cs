@@ -17,6 +17,19 @@ public class DCObject : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Shows obj and hands arg to each of its DCObjects; both providers start what they show so.
+	/// </summary>
+	public static GameObject StartupAll(GameObject obj, object arg) {
+		obj.SetActive(true);
+
+		DCObject[] dcObjects = obj.GetComponents<DCObject>();
+		for (int i = 0; i < dcObjects.Length; i++) {
+			dcObjects[i].Startup(arg);
+		}
+		return obj;
+	}
+
+	/// <summary>
 	/// A message from an animation event is passed on by name to the components of this object.
 	/// </summary>
 	public virtual void Message(string msg) {

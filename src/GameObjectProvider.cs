@@ -50,16 +50,8 @@ public class GameObjectProvider : MonoBehaviour
 
     public void StartupObject(GameObject obj, object arg = null)
     {
-        if (obj == null)
-            return;
-
-        obj.SetActive(true);
-
-        DCObject[] dcObjects = obj.GetComponents<DCObject>();
-        for (int i = 0; i < dcObjects.Length; i++)
-        {
-            dcObjects[i].Startup(arg);
-        }
+        if (obj != null)
+            DCObject.StartupAll(obj, arg);
     }
 
     public void QuitObject(string objName)

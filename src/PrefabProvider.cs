@@ -56,7 +56,7 @@ public class PrefabProvider : MonoBehaviour
 
         // Under an anchor the copy keeps the prefab's local placement, as UI children do.
         GameObject obj = Instantiate(prefab, GetAnchor(anchorName), false);
-        return StartupInstance(obj, arg);
+        return DCObject.StartupAll(obj, arg);
     }
 
     public GameObject InstancePrefab(GameObject prefab, Vector3 position, Quaternion rotation, object arg = null, string anchorName = null)
@@ -68,7 +68,7 @@ public class PrefabProvider : MonoBehaviour
         }
 
         GameObject obj = Instantiate(prefab, position, rotation, GetAnchor(anchorName));
-        return StartupInstance(obj, arg);
+        return DCObject.StartupAll(obj, arg);
     }
 
     Transform GetAnchor(string anchorName)
@@ -78,17 +78,5 @@ public class PrefabProvider : MonoBehaviour
 
         GameObject anchor = GameObject.FindGameObjectWithTag(anchorName);
         return anchor == null ? null : anchor.transform;
-    }
-
-    GameObject StartupInstance(GameObject obj, object arg)
-    {
-        obj.SetActive(true);
-
-        DCObject[] dcObjects = obj.GetComponents<DCObject>();
-        for (int i = 0; i < dcObjects.Length; i++)
-        {
-            dcObjects[i].Startup(arg);
-        }
-        return obj;
     }
 }
