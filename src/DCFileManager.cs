@@ -23,14 +23,9 @@ public static class DCFileManager
 	/// </summary>
 	public static T readFileBodyT<T>(string fileName) where T : new()
 	{
-		DCFileData fileData;
-		if (!cache.TryGetValue(GetPath(fileName), out fileData))
-		{
-			fileData = readFileData(fileName);
-			if (fileData == null || !(fileData.fileBody is T))
-				fileData = new DCFileData(fileName, new T());
-			cache[GetPath(fileName)] = fileData;
-		}
+		DCFileData fileData = getFileData(fileName);
+		if (!(fileData.fileBody is T))
+			fileData.fileBody = new T();
 		return (T)fileData.fileBody;
 	}
 
