@@ -78,8 +78,7 @@ public static class Scenes
 			prefabShelf.gameObject.SetActive(false);
 			UnityEngine.Object.DontDestroyOnLoad(prefabShelf.gameObject);
 		}
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(prefabShelf, false);
+		GameObject go = Child(prefabShelf.gameObject, name);
 		foreach (Type type in components) Wire(go.AddComponent(type), 0);
 		return go;
 	}
@@ -193,8 +192,7 @@ public static class Scenes
 		foreach (DCGameMode mode in modes)
 			for (int s = 0; s < 3; s++)
 			{
-				GameObject go = new GameObject(mode.ToString()[0] + "-Season0" + (s + 1));
-				go.transform.SetParent(shelf.transform, false);
+				GameObject go = Child(shelf, mode.ToString()[0] + "-Season0" + (s + 1));
 				SeasonStatic season = go.AddComponent<SeasonStatic>();
 				season.gameMode = mode;
 				season.recordBegin = 40f + 10f * s;
@@ -223,8 +221,7 @@ public static class Scenes
 		for (int i = 0; i < prefixes.Length; i++)
 			for (int n = 1; n <= 9; n++)
 			{
-				GameObject go = new GameObject(prefixes[i] + "-Item0" + n);
-				go.transform.SetParent(shelf.transform, false);
+				GameObject go = Child(shelf, prefixes[i] + "-Item0" + n);
 				Type type = types[i] == DCItemType.Uniform ? typeof(ItemUniformStatic) : types[i] == DCItemType.Helmet ? typeof(ItemHelmetStatic) : typeof(ItemStatic);
 				ItemStatic item = (ItemStatic)go.AddComponent(type);
 				item.itemType = types[i];
@@ -242,8 +239,7 @@ public static class Scenes
 
 		foreach (string id in new[] { "accel", "speed" })
 		{
-			GameObject go = new GameObject(id);
-			go.transform.SetParent(shelf.transform, false);
+			GameObject go = Child(shelf, id);
 			BoostStatic boost = go.AddComponent<BoostStatic>();
 			boost.isPercentage = id == "speed";
 			boost.boostValue = new[] { 0, 5, 10 };

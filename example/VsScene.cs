@@ -169,8 +169,7 @@ public static class VsScene
 				CharOutfit outfit = model.AddComponent<CharOutfit>();
 				outfit.uniformRenderer = Scenes.Child(model, "body").AddComponent<MeshRenderer>();
 				outfit.headAttachTab = Scenes.Child(model, "headAttach").AddComponent<DCTab>();
-				outfit.headAttachTab.tabs = new GameObject[5];
-				for (int t = 0; t < 5; t++) outfit.headAttachTab.tabs[t] = Scenes.Child(outfit.headAttachTab.gameObject, "head" + t);
+				Scenes.Pages(outfit.headAttachTab, "head0", "head1", "head2", "head3", "head4");
 			}
 			if (item is ItemHelmetStatic helmet)
 			{
