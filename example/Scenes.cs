@@ -242,7 +242,7 @@ public static class Scenes
 			GameObject go = Child(shelf, id);
 			BoostStatic boost = go.AddComponent<BoostStatic>();
 			boost.isPercentage = id == "speed";
-			boost.boostValue = new[] { 0, 5, 10 };
+			boost.boostValue = new[] { 5, 10, 15 };
 			boost.boostCost = new[] { Cost(DCCostType.coin, 100), Cost(DCCostType.coin, 200), Cost(DCCostType.notAvailable, 0) };
 		}
 	}

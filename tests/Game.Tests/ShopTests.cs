@@ -188,18 +188,34 @@ public class ShopTests : UiTest
 			b.upgradeMarkObj = Objects(3);
 			b.upEffectPrefab = Scenes.Prefab("boostUp");
 		});
-		Assert.Equal("+0", boost.nextLevelEffectText.text);
+		Assert.Equal("+5", boost.nextLevelEffectText.text);
+		Assert.Equal(0.5f, boost.nextLevelEffectText.color.a);
 
 		boost.ButtonAct_Boost();
+		Assert.Equal("+5", boost.nextLevelEffectText.text);
+		Assert.Equal(1f, boost.nextLevelEffectText.color.a);
 		boost.ButtonAct_Boost();
 		Assert.Equal(2, GameData.GetBoostLevel("accel"));
 		Assert.Equal(700, User.Coin);
 		Assert.Equal(new[] { true, true, false }, boost.upgradeMarkObj.Select(o => o.activeSelf));
-		Assert.Equal("+5", boost.nextLevelEffectText.text);
+		Assert.Equal("+10", boost.nextLevelEffectText.text);
 
 		boost.ButtonAct_Boost();
 		Assert.Equal(2, GameData.GetBoostLevel("accel"));
 		Assert.Equal(700, User.Coin);
 		Assert.NotNull(Open<Dialogue>());
+
+		// The speed boost shows its effect as a percentage: level 1's effect before and after buying it.
+		BoostUI speed = Scenes.Open<BoostUI>("speed", b =>
+		{
+			b.boostId = "speed";
+			b.upgradeMarkObj = Objects(3);
+			b.upEffectPrefab = Scenes.Prefab("boostUp");
+		});
+		Assert.Equal("+5%", speed.nextLevelEffectText.text);
+		User.Coin = 1000;
+		speed.ButtonAct_Boost();
+		Assert.Equal(1, GameData.GetBoostLevel("speed"));
+		Assert.Equal("+5%", speed.nextLevelEffectText.text);
 	}
 }
