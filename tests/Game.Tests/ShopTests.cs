@@ -176,18 +176,23 @@ public class ShopTests : UiTest
 		Assert.Equal(400, User.Coin);
 	}
 
+	static BoostUI OpenBoost(string id)
+	{
+		return Scenes.Open<BoostUI>(id, b =>
+		{
+			b.boostId = id;
+			b.upgradeMarkObj = Objects(3);
+			b.upEffectPrefab = Scenes.Prefab("boostUp");
+		});
+	}
+
 	// Boosts: each level for its cost; a level that is not for sale is refused.
 	[Fact]
 	public void BoostLevelsAreBoughtInTurnUntilNoneIsForSale()
 	{
 		OpenShop();
 		User.Coin = 1000;
-		BoostUI boost = Scenes.Open<BoostUI>("accel", b =>
-		{
-			b.boostId = "accel";
-			b.upgradeMarkObj = Objects(3);
-			b.upEffectPrefab = Scenes.Prefab("boostUp");
-		});
+		BoostUI boost = OpenBoost("accel");
 		Assert.Equal("+5", boost.nextLevelEffectText.text);
 		Assert.Equal(0.5f, boost.nextLevelEffectText.color.a);
 
@@ -206,12 +211,7 @@ public class ShopTests : UiTest
 		Assert.NotNull(Open<Dialogue>());
 
 		// The speed boost shows its effect as a percentage: level 1's effect before and after buying it.
-		BoostUI speed = Scenes.Open<BoostUI>("speed", b =>
-		{
-			b.boostId = "speed";
-			b.upgradeMarkObj = Objects(3);
-			b.upEffectPrefab = Scenes.Prefab("boostUp");
-		});
+		BoostUI speed = OpenBoost("speed");
 		Assert.Equal("+5%", speed.nextLevelEffectText.text);
 		User.Coin = 1000;
 		speed.ButtonAct_Boost();
