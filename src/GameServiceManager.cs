@@ -480,10 +480,10 @@ public class GameServiceManager : MonoBehaviour
 
 	public IUserProfile GetMyLPlayerInfo()
 	{
-		string rankKey = ""+currentRank;
-		if(profileCache.ContainsKey(rankKey))
+		string myKey = playerInfo.id;
+		if(profileCache.ContainsKey(myKey))
 		{
-			return profileCache[rankKey];
+			return profileCache[myKey];
 		}
 		
 		return null;

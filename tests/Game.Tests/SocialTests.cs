@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -79,6 +80,21 @@ public class SocialTests : ServiceTest
 		Assert.Equal("Player", panel.rankSlot[0].nameText.text);
 		Assert.Equal("1500", panel.rankSlot[0].scoreText.text);
 		Assert.False(panel.rankSlot[1].gameObject.activeSelf);
+	}
+
+	// Once the board's users are loaded, the player's own profile is the one with the player's id.
+	[Fact]
+	public void MyProfileIsFoundByMyIdAmongTheLoadedUsers()
+	{
+		GameServiceManager service = GameServiceManager.Instance;
+		service.SignIn();
+		service.ReportScore(1500, "YOUR_LEADERBOARD_VERSUS_SCORE_ID");
+		string[] ids = null;
+		service.LoadRankFromLeaderboard("YOUR_LEADERBOARD_VERSUS_SCORE_ID", (rank, data) => ids = data.Scores.Select(s => s.userID).ToArray());
+		Assert.True(Engine.RunUntil(() => ids != null, 100));
+		service.LoadUserProfile(ids, cache => { });
+
+		Assert.Equal(service.playerInfo.id, service.GetMyLPlayerInfo().id);
 	}
 
 	[Fact]
