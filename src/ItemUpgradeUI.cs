@@ -48,10 +48,10 @@ public class ItemUpgradeUI : MonoBehaviour {
 
     void UpgragetInfo(int typeNum)
     {
-        // Only type 0 raises a level; other numbers spend currency with no level change.
+        // Every row reads and pays for the bumper level (see GetUpgradeNum), so every row raises it.
         switch (typeNum)
         {
-            case 0:
+            default:
                 upgradeInfo.bump++;
                 break;
         }

@@ -176,6 +176,22 @@ public class ShopTests : UiTest
 		Assert.Equal(400, User.Coin);
 	}
 
+	// Every row of the upgrade panel pays for the bumper level and raises it.
+	[Fact]
+	public void EachUpgradePanelRowRaisesTheLevelItPaysFor()
+	{
+		OpenShop();
+		User.Coin = 1000;
+		ItemUpgradeUI panel = Scenes.Open<ItemUpgradeUI>("upgradePanel", p =>
+		{
+			p.upgradeGauge = Many<Image>(2); p.upgradeNum = Many<Text>(2); p.upgradeCost = Many<DCCostControl>(2); p.btnTab = new[] { Tabs(2), Tabs(2) };
+		});
+		panel.ButtonAct_Upgrade(1);
+		Assert.Equal(1, User.upgradeDict["b-Item01"].bump);
+		Assert.Equal(900, User.Coin);
+		Assert.Equal("1", panel.upgradeNum[1].text);
+	}
+
 	static BoostUI OpenBoost(string id)
 	{
 		return Scenes.Open<BoostUI>(id, b =>
