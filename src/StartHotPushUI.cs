@@ -32,8 +32,10 @@ public class StartHotPushUI : MonoBehaviour {
 		accPercent = 0;
 		nextShoutTime = Time.time + 0.5f;
 
-		// An odd suffix on the equipped player item selects the male shout.
-		isManShout = DCUtility.getPostFixOfNumberedString (DataClass.Instance.userData.GetEquippedItemOf(DCItemType.Player)) % 2 == 0 ? false : true;
+		// An odd suffix on the equipped player item selects the male shout. Skipped, as in OnEnable,
+		// while the data does not exist yet.
+		if (DataClass.Instance != null)
+			isManShout = DCUtility.getPostFixOfNumberedString (DataClass.Instance.userData.GetEquippedItemOf(DCItemType.Player)) % 2 == 0 ? false : true;
 	}
 
 	void OnEnable() {

@@ -206,6 +206,14 @@ public class UiJobTests : UiTest
 		Assert.Equal(0, Shown(creditShop.shopTab));
 	}
 
+	// A push gauge that wakes before the game's data exists (its OnEnable waits for it) wakes without a script error.
+	[Fact]
+	public void PushGaugeWakesBeforeTheDataWithoutAnError()
+	{
+		Scenes.Open<StartHotPushUI>("hotPush");
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// Job 16: Escape on the base screen offers the exit dialog; "no" keeps the app, "yes" saves and quits.
 	[Fact]
 	public void BackOnTheBaseScreenOffersExitAndChoiceZeroQuits()
