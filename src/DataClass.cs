@@ -301,7 +301,7 @@ public class DataClass : MonoBehaviour
 
 				ReplayMetaData replayMD = Instance.replayMetaData [GameData.selectedRecordOrder];
 
-				if (GameData.currentPlayData == null) {
+				if (GameData.currentPlayData == null || GameData.selectedGameMode != replayMD.gameMode) {
 						GameData.currentPlayData = Instance.userData.GetPlayData(replayMD.gameMode);
 				}
 
@@ -726,7 +726,7 @@ public class DataClass : MonoBehaviour
 
 		public bool IsNewRecord()
 		{
-				if (GameData.GetGameRecord() < GameData.oldRecord)
+				if (GameData.oldRecord <= 0.0f || GameData.GetGameRecord() < GameData.oldRecord)
 						return true;
 
 				return false;
@@ -735,7 +735,7 @@ public class DataClass : MonoBehaviour
 		public bool IsNewChampionRecord()
 		{
 				TrackHeatData trackHeat = GameData.currentTrackHeatData;
-				if (trackHeat.heatCount > 3 && trackHeat.bestRecord < GameData.oldRecord) {
+				if (trackHeat.heatCount > 3 && (GameData.oldRecord == 0.0f || trackHeat.bestRecord < GameData.oldRecord)) {
 						return true;
 				}
 

@@ -54,7 +54,10 @@ public class ICloudManager : MonoBehaviour
 	public void SaveCloud(string strMessage)
 	{
 		Debug.Log("UnityLog1");
-		iCloudSaveData(strMessage);
+		if (!Application.isEditor)
+		{
+			iCloudSaveData(strMessage);
+		}
 	}
 	#endregion
 	

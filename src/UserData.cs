@@ -98,9 +98,9 @@ public class UserData
 
         set
         {
-            // The gap uses the requested value before clamping. From level 28, setting 35 stores
-            // 29 and reports a gap of 7.
-            int levelGap = value - level;
+            // The gap is the change actually stored: from level 28, setting 35 stores 29 and
+            // reports a gap of 1.
+            int levelGap = Mathf.Clamp(value, 0, 29) - level;
             // 29 is the top level, and the Exp setter checks against it.
             level = Mathf.Clamp(value, 0, 29);
 
