@@ -116,7 +116,7 @@ public class UIDirControl : MonoBehaviour
         {
             PointDownRight();
         }
-        else if (Input.GetButtonDown("Left"))
+        if (Input.GetButtonDown("Left"))
         {
             PointDownLeft();
         }
@@ -125,7 +125,7 @@ public class UIDirControl : MonoBehaviour
         {
             PointUpRight();
         }
-        else if (Input.GetButtonUp("Left"))
+        if (Input.GetButtonUp("Left"))
         {
             PointUpLeft();
         }

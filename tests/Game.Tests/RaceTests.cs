@@ -157,6 +157,31 @@ public class RaceTests : RaceTest
 		Assert.Equal("2", result.currentLevelText.text);
 	}
 
+	// Job 6: the arrow keys steer; both pressed in one frame hold the sled straight, and both released in one frame free it.
+	[Fact]
+	public void ArrowKeysPressedOrReleasedInOneFrameLeaveTheSteeringStraight()
+	{
+		Ready();
+		PushToRun(Make<VRAutoPush>("autoPush"));
+		UIDirControl dir = Scenes.Open<UIDirControl>("dirControl");
+		Input.SetButtonDown("Left");
+		Input.SetButtonDown("Right");
+		Engine.RunFrame();
+		Assert.Equal(0, GameData.controlAxis);
+		Input.SetButtonUp("Right");
+		Engine.RunFrame();
+		Assert.Equal(-1, GameData.controlAxis);
+
+		Input.SetButtonDown("Right");
+		Engine.RunFrame();
+		Input.SetButtonUp("Left");
+		Input.SetButtonUp("Right");
+		Engine.RunFrame();
+		Assert.Equal(0, GameData.controlAxis);
+		Assert.False(dir.leftBtn.activeSelf);
+		Assert.False(dir.rightBtn.activeSelf);
+	}
+
 	// Job 3: the race's camera button, only while running; the favourite it leaves is kept.
 	[Fact]
 	public void CameraButtonCyclesTheRaceCamerasWhileRunningAndKeepsTheFavourite()
