@@ -51,6 +51,8 @@ public class CamToClick : MonoBehaviour {
             if (Physics.Raycast(myTrans.position, forward, out hit, 100000.0f, targetLayerMask))
             {
                 if (isClicked && hit.collider.gameObject == lastObj) return;
+                if (hit.collider.gameObject != lastObj)
+                    isPress = false;
 
                 lastObj = hit.collider.gameObject;
                 if (lastButton == null)
