@@ -41,7 +41,7 @@ public class CamControl : MonoBehaviour
 
     void Awake () {
 		// Returns before Instance is set when the start flag is off, so Instance stays null and
-		// Update would then fail because camTrans is unset.
+		// camTrans stays unset; Update then does nothing.
 		if(!StartFlag.isStart)
 			return;
 		currentCamNum = 0;
@@ -150,6 +150,8 @@ public class CamControl : MonoBehaviour
 
 	private float fovLerp;
     void Update () {
+		if(camTrans == null)
+			return;
 		if (SubGameControl.Instance != null && PathMoveControl.Instance != null)
 		{
 			if (SubGameControl.Instance.runState != SubGameControl.RunState.Run)

@@ -14,6 +14,12 @@ public class TiltControl : MonoBehaviour
         temp = new GameObject("tilt").transform;
     }
 
+    void OnDestroy()
+    {
+        if (temp != null)
+            Destroy(temp.gameObject);
+    }
+
     void Update()
     {
         // The helper faces the flattened forward, so the sled's up is measured in a yaw-only

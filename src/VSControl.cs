@@ -178,13 +178,13 @@ public class VSControl : MonoBehaviour
     public void GameGoal(int id, float goalTime)
     {
         Debug.Log("GameGoal" + id + " , " + goalTime);
-        // Any goal, rival or player, stops the live rank update.
-        isPlay = false;
         vsPlayerGoalTime[id] = goalTime;
         // Slot 4 is the player; the rank getters below return the player's name, record and data
         // for this id.
         if (id == 4)
         {
+            // Only the player's goal stops the live rank update.
+            isPlay = false;
             // 나머지 배열
             for (int i = 0; i < GameData.currentVSPlayerCount; ++i)
             {
