@@ -107,7 +107,9 @@ public class BonusItemBuilder : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
+        state = BuilderState.Ready;
         spawnIndex = 0;
+        blockIndex = 0;
         coinPos = roadCapacity / 2;
         nextSpawnPoint = itemStartPercent + itemSpawnIntervalCurve.Evaluate(itemStartPercent);
     }
@@ -269,8 +271,9 @@ public class BonusItemBuilder : MonoBehaviour {
                 else
                 {
                     // Coins alternate between the lower and upper half of the coin lanes, and the
-                    // lane parity follows the even or odd row.
-                    int rand = Random.Range(coinStartIndex, (coinEndIndex - coinStartIndex + 1) / 2);
+                    // lane parity follows the even or odd row; the last coin lane steps down to
+                    // change parity, as there is no lane above it.
+                    int rand = Random.Range(coinStartIndex, coinStartIndex + (coinEndIndex - coinStartIndex + 1) / 2);
 
                     if (blockIndex % 2 != 0)
                     {
@@ -279,11 +282,11 @@ public class BonusItemBuilder : MonoBehaviour {
 
                     if ((spawnIndex % evenShuffleInterval == 0 && rand % 2 == 0))
                     {
-                        rand += 1;
+                        rand += (rand < coinEndIndex ? 1 : -1);
                     }
                     else if ((spawnIndex % evenShuffleInterval != 0 && rand % 2 != 0))
                     {
-                        rand += 1;
+                        rand += (rand < coinEndIndex ? 1 : -1);
                     }
 
                     BuildBlock(percent, coinItem, xPos[rand]);

@@ -30,7 +30,11 @@ public class DCSourceToPointExec : MonoBehaviour
             Transform obj = null;
             if (instanceSource)
             {
-                // In copy mode, each point gets its own clone of the whole sourceAnchor object.
+                // In copy mode, each point gets its own clone of the whole sourceAnchor object, once:
+                // a point that already holds one from an earlier enable is left as it is.
+                if (pointAnchor.GetChild(i).Find(sourceAnchor.name + "(Clone)") != null)
+                    continue;
+
                 GameObject newObj = GameObject.Instantiate(sourceAnchor.gameObject);
                 obj = newObj.transform;
             }

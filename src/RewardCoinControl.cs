@@ -58,7 +58,7 @@ public class RewardCoinControl : MonoBehaviour {
         else
             extraCoinAnimStack = new List<ExtraCoinAnimStack>();
 
-        nextExtraCoinUpdateTime = 0;
+        nextExtraCoinUpdateTime = Time.time;
     }
 
     /// <summary>
@@ -201,9 +201,9 @@ public class RewardCoinControl : MonoBehaviour {
 
                     iTween.Stop(coinObj);
 
-                    // j <= count means count + 1 coins appear; this same test is used in the
-                    // animated branch.
-                    if (j <= inNumberTable[i])
+                    // j < count means count coins appear; this same test is used in the animated
+                    // branch.
+                    if (j < inNumberTable[i])
                     {
                         coin.name = "inCoin";
                         coin.localPosition = initPos[i][j];
@@ -237,7 +237,7 @@ public class RewardCoinControl : MonoBehaviour {
                     GameObject coinObj = coin.gameObject;
 
                     // Only coins marked "outCoin" fly in, so coins already in aren't re-tweened.
-                    if (j <= inNumberTable[i] && coinObj.name == "outCoin")
+                    if (j < inNumberTable[i] && coinObj.name == "outCoin")
                     {
                         // A hidden coin starts 500 units above its rest spot, or at the next
                         // source point with a random offset; a visible coin flies from where it
@@ -263,7 +263,7 @@ public class RewardCoinControl : MonoBehaviour {
                         if (extraCoinPrefab != null)
                             ExtraCoinAnim(coin.position, coin.parent.TransformPoint(initPos[i][j]), inEaseType);
                     }
-                    else if (j > inNumberTable[i] && coinObj.name == "inCoin" && coinObj.activeSelf == true)
+                    else if (j >= inNumberTable[i] && coinObj.name == "inCoin" && coinObj.activeSelf == true)
                     {
                         coin.name = "outCoin";
 

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -344,6 +345,65 @@ public class RaceTests : RaceTest
 		Assert.True(result.finishRewardObj.activeSelf);
 		Assert.Equal("100", result.finishRewardText.text);
 		Assert.Equal("103", result.resultCoinText.text);
+	}
+
+	// Job 7: coin rows alternate between the lower and upper coin lanes, here all four lanes of the road.
+	[Fact]
+	public void BonusCoinRowsStayOnTheRoadWhenTheCoinLanesEndAtItsLastLane()
+	{
+		BonusRun();
+		AnimationCurve one = new AnimationCurve(new Keyframe(0f, 1f));
+		Scenes.Open<BonusItemBuilder>("bonusItems", b =>
+		{
+			b.roadWidth = 2f;
+			b.roadCapacity = 4;
+			b.coinStartIndex = 0;
+			b.coinEndIndex = 3;
+			b.itemStartPercent = RaceScene.OnPtg;
+			b.itemReadyPercent = 0.2f;
+			b.itemEndPercent = RaceScene.EndPtg;
+			b.coinItem = new BonusItemBuilder.BonusItem { prefab = Scenes.Prefab("coin") };
+			b.blockItem = new[] { new BonusItemBuilder.BonusItem { prefab = Scenes.Prefab("block") } };
+			b.coinInterval = 1;
+			b.blockInterval = 4;
+			b.evenShuffleInterval = 2;
+			b.itemSpawnIntervalCurve = new AnimationCurve(new Keyframe(0f, 0.004f));
+			b.blockSpawnNumCurve = b.blockItemRandCurve = one;
+		});
+		Engine.RunFrames(5);
+		Assert.Empty(Engine.Exceptions);
+		Assert.True(UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("coin0")) > 30);
+	}
+
+	// The reward screens' coin pile shows as many coins as it counts, with or without the fly-in.
+	[Fact]
+	public void ACoinPileShowsAsManyCoinsAsItCounts()
+	{
+		RewardCoinControl pile = VsScene.CoinPile(new GameObject("ui"));
+		pile.Init();
+		Func<int> shown = () => pile.coinGroup[0].Cast<Transform>().Count(c => c.gameObject.activeSelf);
+		pile.SetCoin(4);
+		Assert.Equal(4, shown());
+		pile.SetCoin(0);
+		Assert.Equal(0, shown());
+		pile.SetCoin(6, true);
+		Assert.Equal(6, shown());
+	}
+
+	// A copying DCSourceToPointExec gives each point one copy of the source, however often it is enabled.
+	[Fact]
+	public void CopyingSourceToPointsKeepsOneCopyPerPointAcrossReEnables()
+	{
+		DCSourceToPointExec exec = Scenes.Open<DCSourceToPointExec>("lamps", e =>
+		{
+			Scenes.Child(e.sourceAnchor.gameObject, "lamp");
+			for (int i = 0; i < 3; i++) Scenes.Child(e.pointAnchor.gameObject, "point" + i);
+			e.instanceSource = true;
+		});
+		exec.enabled = false;
+		exec.enabled = true;
+		foreach (Transform point in exec.pointAnchor)
+			Assert.Equal(1, point.childCount);
 	}
 
 	[Fact]
