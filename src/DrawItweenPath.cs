@@ -10,7 +10,7 @@ public class DrawItweenPath : MonoBehaviour
 
     void OnEnable()
     {
-        if (pathArray == null || pathArray.Length == 0)
+        if (pathArray == null || pathArray.Length != transform.childCount)
         {
             pathArray = new Vector3[transform.childCount];
         }

@@ -36,7 +36,7 @@ public class FaceToCam : MonoBehaviour {
 		if (camAnchor == null || !camObj.activeInHierarchy) {
 			return;
 		}
-		for (int i = 0 ; i < treeAnchor.childCount ; i ++) {
+		for (int i = 0 ; i < treeTransform.Length ; i ++) {
 			if (!treeRenderer[i].isVisible) {
 				continue;
 			}

@@ -43,7 +43,7 @@ public class PathCameraMoveTest : MonoBehaviour {
     /// dist of 20 gives 0.02 × 2 = 0.04 behind.
     /// </summary>
     void CalcPrepoint(float currentPercent) {
-        if(CalcOverValue(currentPercent) <= 0) {
+        if(CalcDownValue(currentPercent) <= 0) {
             percentage = 0;
             return;
         }

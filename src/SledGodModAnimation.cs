@@ -48,6 +48,7 @@ public class SledGodModAnimation : MonoBehaviour {
 		if (Time.time - animStartTime > animLength) {
 			animStartTime = 0;
 			if (hideState) {
+				hideState = false;
 				for (int i = 0; i < hideMeshModel.Length; i++) {
 					if (hideMeshModel[i] != null) {
 						hideMeshModel[i].UnHideObj();

@@ -73,10 +73,10 @@ public class SledParticleControl : MonoBehaviour {
 			float valueAngle = Mathf.InverseLerp(startAngle, endAngle, GameData.sledAngle);
 			float valueAcc = Mathf.InverseLerp(startAcc, endAcc, GameData.accelerationForCam);
 
-			// With no constraint enabled this is zero, and 0/0 gives NaN for the size and emission
-			// target.
+			// With no constraint enabled this is zero, so the value stays 0 and the start size and
+			// emission are used.
 			int totalNum = (useSpeedConstrain?1:0)+(useAngleConstrain?1:0)+(useAccConstrain?1:0);
-			float value = ((useSpeedConstrain?valueSpeed:0)+(useAngleConstrain?valueAngle:0)+(useAccConstrain?valueAcc:0))/totalNum;
+			float value = ((useSpeedConstrain?valueSpeed:0)+(useAngleConstrain?valueAngle:0)+(useAccConstrain?valueAcc:0))/Mathf.Max(1,totalNum);
 
 			// Example: start 0, end 50, value 0.37 gives 18.5, cast down to 18.
 			emitNumTarget = (int)Mathf.Lerp(startEmitNum, endEmitNum, value);

@@ -28,6 +28,13 @@ public class iTweenPath : MonoBehaviour{
 		paths.Add(pathName.ToLower(),this);
     }
 
+    void OnDisable(){
+		// A disabled, destroyed or unloaded path leaves the table, unless a later one took its name.
+		if (paths.ContainsKey(pathName.ToLower()) && paths[pathName.ToLower()] == this){
+			paths.Remove(pathName.ToLower());
+		}
+    }
+
     void OnDrawGizmosSelected(){
         if(enabled){
             if(nodes.Count > 0){
@@ -131,7 +138,7 @@ public class iTweenPath : MonoBehaviour{
         float pers = Mathf.Clamp01(p)*100.0f;
         int f = Mathf.FloorToInt( pers );
         int c = Mathf.CeilToInt( pers );
-        return Vector3.Lerp( posCache[f],posCache[Mathf.Min(99,c)], Mathf.InverseLerp(f*1.0f,c,pers) );
+        return Vector3.Lerp( posCache[f],posCache[c], Mathf.InverseLerp(f*1.0f,c,pers) );
     }
 
     //PutOnPath(GameObject, [0, 1])
