@@ -243,7 +243,7 @@ public class CharacterHandler : MonoBehaviour {
 
         
 
-        if (vsPlayer[id].equippedItemList == null) return null;
+        if (vsPlayer[id] == null || vsPlayer[id].equippedItemList == null) return null;
 
         for(int i = 0; i < vsPlayer[id].equippedItemList.Count; i++){
             if(ItemStatic.dict[vsPlayer[id].equippedItemList[i]].itemType == itemType){

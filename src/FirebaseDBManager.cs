@@ -88,8 +88,8 @@ public class FirebaseDBManager : MonoBehaviour {
 
     /// <summary>
     /// Picks the newest server from serverInfo. Once it holds more than 900 profiles, the user goes
-    /// to the next number, which is also written back as the newest. A count of 0, whether from an
-    /// empty server, an error or a timeout, reports failure with server 0.
+    /// to the next number, which is written back as the newest once the profile is saved there. A
+    /// count of 0, whether from an empty server, an error or a timeout, reports failure with server 0.
     /// </summary>
     public void CreateUserData(string userID, Action<int, bool> callback = null)
     {
@@ -109,11 +109,11 @@ public class FirebaseDBManager : MonoBehaviour {
                 {
                     if (number > 900)
                     {
-                        this.SaveServerInfo(num + 1);
                         this.SaveUserData(num + 1, userID, (bool success) =>
                         {
                             if (success)
                             {
+                                this.SaveServerInfo(num + 1);
                                 // The server ID is stored locally only after a successful write.
                                 DataClass.Instance.userData.serverID = num + 1;
                                 DataClass.Instance.SaveUserData();
@@ -159,9 +159,8 @@ public class FirebaseDBManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shared watchdog for the save. If 5 s pass first, the callback gets false and the field is
-    /// cleared, so a late database reply is ignored. A new save replaces the watchdog of any
-    /// earlier one still pending.
+    /// Watchdog for each save. If 5 s pass first, the callback gets false and that save's late
+    /// database reply is ignored; the field holds the newest save's watchdog.
     /// </summary>
     IEnumerator coroutingSaveUserData;
 
@@ -196,8 +195,9 @@ public class FirebaseDBManager : MonoBehaviour {
             return;
         }
 
-        coroutingSaveUserData = DelaySaveUserData(callback);
-        StartCoroutine(coroutingSaveUserData);
+        bool timedOut = false;
+        IEnumerator watchdog = coroutingSaveUserData = DelaySaveUserData((bool ok) => { timedOut = true; if (callback != null) callback(ok); });
+        StartCoroutine(watchdog);
 
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
@@ -235,11 +235,11 @@ public class FirebaseDBManager : MonoBehaviour {
 
         database.UpdateChildrenAsync((IDictionary<string, object>)childUpdates).ContinueWith(
             (Task updateTask) => {
-                // A null field means the watchdog already reported, so the callback fires exactly
-                // once.
-                if (coroutingSaveUserData != null)
+                // Once this save's watchdog has reported, the reply is dropped, so the callback
+                // fires exactly once.
+                if (!timedOut)
                 {
-                    StopCoroutine(coroutingSaveUserData);
+                    StopCoroutine(watchdog);
                     bool success = false;
                     if (updateTask.IsCompleted && !updateTask.IsFaulted)
                     {
@@ -314,15 +314,16 @@ public class FirebaseDBManager : MonoBehaviour {
             return;
         }
 
-        coroutingCountUserData = DelayCountUserData( callback);
-        StartCoroutine(coroutingCountUserData);
+        bool timedOut = false;
+        IEnumerator watchdog = coroutingCountUserData = DelayCountUserData((int count) => { timedOut = true; callback(count); });
+        StartCoroutine(watchdog);
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
         database.Child("server").Child(serverID.ToString()).GetValueAsync().ContinueWith((Task<DataSnapshot> task) =>
         {
-            if (coroutingCountUserData != null)
+            if (!timedOut)
             {
-                StopCoroutine(coroutingCountUserData);
+                StopCoroutine(watchdog);
                 if (task.IsCompleted && !task.IsFaulted)
                 {
                     DataSnapshot snapshot = task.Result;
@@ -385,18 +386,19 @@ public class FirebaseDBManager : MonoBehaviour {
         }
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
-        coroutingLoadServerInfo = DelayLoadServerInfo(callback);
-        StartCoroutine(coroutingLoadServerInfo);
+        bool timedOut = false;
+        IEnumerator watchdog = coroutingLoadServerInfo = DelayLoadServerInfo((int number) => { timedOut = true; callback(number); });
+        StartCoroutine(watchdog);
         // A numeric value arrives from the database as long, hence the cast before narrowing to
         // int.
         database.Child("serverInfo").GetValueAsync().ContinueWith((Task<DataSnapshot> task) =>
         {
             // Ignores a reply that arrives after the 5 s watchdog has already answered 0.
-            if (coroutingLoadServerInfo == null) {
+            if (timedOut) {
                 return;
             }
 
-            StopCoroutine(coroutingLoadServerInfo);
+            StopCoroutine(watchdog);
 
             if (task.IsCompleted && !task.IsFaulted)
             {

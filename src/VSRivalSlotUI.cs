@@ -147,7 +147,7 @@ public class VSRivalSlotUI : MonoBehaviour
     {
         // Refreshes the level text on a language change only when a player entry exists for this
         // slot.
-        if (CharacterHandler.Instance.vsPlayer != null && CharacterHandler.Instance.vsPlayer.Length > number)
+        if (CharacterHandler.Instance.vsPlayer != null && CharacterHandler.Instance.vsPlayer.Length > number && CharacterHandler.Instance.vsPlayer[number] != null)
             levelText.text = string.Format("{0} <size=48>{1}</size>", Localization.Get("level"), CharacterHandler.Instance.vsPlayer[number].level + 1);
     }
 
@@ -164,6 +164,10 @@ public class VSRivalSlotUI : MonoBehaviour
         // filled.
         CharacterHandler.Instance.ReceiveVSPlayer(number, 1, (num, success) =>
         {
+            // As in OnlinePlayer, a hidden slot takes no result.
+            if (isVisible == false)
+                return;
+
             isWaiting = false;
             if (success && CharacterHandler.Instance.vsPlayer[number] != null)
             {
@@ -183,7 +187,8 @@ public class VSRivalSlotUI : MonoBehaviour
         slotState = VSSlotState.Offline;
         // Clearing the id frees the entry. A pending request is cancelled, while a filled slot
         // lowers the activator's count.
-        CharacterHandler.Instance.vsPlayer[number].id = string.Empty;
+        if (CharacterHandler.Instance.vsPlayer[number] != null)
+            CharacterHandler.Instance.vsPlayer[number].id = string.Empty;
 
         if (isWaiting == true)
         {

@@ -169,6 +169,26 @@ public class VsTests : RaceTest
 		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[0].slotState == VSRivalSlotUI.VSSlotState.Online, 300));
 	}
 
+	// The slot the directory left empty has no outfit, and a bot asked for it there can be cancelled while it is waiting.
+	[Fact]
+	public void ASlotLeftEmptyHasNoOutfitAndItsBotRequestCanBeCancelled()
+	{
+		Select(DCGameType.VS, 0);
+		VsScene.Directory(1);
+		GameServiceManager.Instance.SignIn();
+		User.VSLevel = 1;
+		User.currentVSPlayerCount = 2;
+		VSRivalSlotUI slot = VsScene.Lobby().rivalSlotUI[1];
+		Assert.True(Engine.RunUntil(() => slot.slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
+		Assert.Null(CharacterHandler.Instance.GetEquippedItemStaticOf(1, DCItemType.Helmet));
+
+		slot.ButtonActA_AddPlyer();
+		slot.ButtonAct_RemovePlayer();
+		Assert.False(slot.isWaiting);
+		Engine.RunFrames(100);
+		Assert.Equal(VSRivalSlotUI.VSSlotState.Offline, slot.slotState);
+	}
+
 	[Fact]
 	public void PlayWaitsForTheRivalsAndForTheStake()
 	{
