@@ -153,7 +153,8 @@ public class VsTests : RaceTest
 		Assert.Equal(AppData.Instance.vsReward[5].amount.ToString(), lobby.startCoinText.text);
 	}
 
-	// The signed-in player's own profile is no opponent, so of two slots one goes offline; the lobby opened again brings the rival online.
+	// The signed-in player's own profile is no opponent, so of two slots one goes offline, with no outfit, and a bot asked
+	// for it can be cancelled while it is waiting; the lobby opened again brings the rival online.
 	[Fact]
 	public void ADirectoryRunOutOfOpponentsLeavesASlotOfflineAndTheLobbyOpensAgain()
 	{
@@ -163,13 +164,20 @@ public class VsTests : RaceTest
 		User.VSLevel = 1;
 		User.currentVSPlayerCount = 2;
 		VSSelectUI lobby = VsScene.Lobby();
-		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[1].slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
+		VSRivalSlotUI slot = lobby.rivalSlotUI[1];
+		Assert.True(Engine.RunUntil(() => slot.slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
+		Assert.Null(CharacterHandler.Instance.GetEquippedItemStaticOf(1, DCItemType.Helmet));
+		slot.ButtonActA_AddPlyer();
+		slot.ButtonAct_RemovePlayer();
+		Assert.False(slot.isWaiting);
+		Engine.RunFrames(100);
+		Assert.Equal(VSRivalSlotUI.VSSlotState.Offline, slot.slotState);
+
 		lobby.gameObject.SetActive(false);
 		lobby.gameObject.SetActive(true);
 		Assert.True(Engine.RunUntil(() => lobby.rivalSlotUI[0].slotState == VSRivalSlotUI.VSSlotState.Online, 300));
 	}
 
-	// The slot the directory left empty has no outfit, and a bot asked for it there can be cancelled while it is waiting.
 	[Fact]
 	public void ASlotLeftEmptyHasNoOutfitAndItsBotRequestCanBeCancelled()
 	{
