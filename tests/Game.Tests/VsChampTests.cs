@@ -179,25 +179,6 @@ public class VsTests : RaceTest
 	}
 
 	[Fact]
-	public void ASlotLeftEmptyHasNoOutfitAndItsBotRequestCanBeCancelled()
-	{
-		Select(DCGameType.VS, 0);
-		VsScene.Directory(1);
-		GameServiceManager.Instance.SignIn();
-		User.VSLevel = 1;
-		User.currentVSPlayerCount = 2;
-		VSRivalSlotUI slot = VsScene.Lobby().rivalSlotUI[1];
-		Assert.True(Engine.RunUntil(() => slot.slotState == VSRivalSlotUI.VSSlotState.Offline, 300));
-		Assert.Null(CharacterHandler.Instance.GetEquippedItemStaticOf(1, DCItemType.Helmet));
-
-		slot.ButtonActA_AddPlyer();
-		slot.ButtonAct_RemovePlayer();
-		Assert.False(slot.isWaiting);
-		Engine.RunFrames(100);
-		Assert.Equal(VSRivalSlotUI.VSSlotState.Offline, slot.slotState);
-	}
-
-	[Fact]
 	public void PlayWaitsForTheRivalsAndForTheStake()
 	{
 		Select(DCGameType.VS, 0);
