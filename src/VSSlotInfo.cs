@@ -49,8 +49,10 @@ public class VSSlotInfo : MonoBehaviour
 	public void SetVSPlayerNTime(int rank, string name, float time, string url, string flagCode, bool isBot)
 	{
 		this.isBot = isBot;
-		int second = (int)time;
-		int milisecond = (int)((time*100f) % 100);
+		// Rounded to hundredths as a whole, as the other result screens do: 16.05 gives 16 and 05.
+		int hundredths = Mathf.RoundToInt(time * 100f);
+		int second = hundredths / 100;
+		int milisecond = hundredths % 100;
 
 		playerRank.text = rank.ToString();
 		playerName.text = name;

@@ -259,8 +259,8 @@ public class RaceTests : RaceTest
 		Assert.Equal("13<size=60>.00sec</size>", Scenes.Open<VRGoalUI>("vrGoal").timeNumText.text);
 
 		VSSlotInfo row = Scenes.Open<VSSlotInfo>("row");
-		row.SetVSPlayerNTime(1, "a", 12.05f, string.Empty, "undefined", false);
-		Assert.Equal("12<size=24>.05</size>", row.playerValue.text);
+		row.SetVSPlayerNTime(1, "a", 16.05f, string.Empty, "undefined", false);
+		Assert.Equal("16<size=24>.05</size>", row.playerValue.text);
 
 		GameData.selectedGameType = DCGameType.ChampionCup;
 		GameData.currentTrackHeatData = User.GetChampCupRecentTrackHeatData(DCGameMode.Bobsleigh);
