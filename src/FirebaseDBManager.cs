@@ -160,15 +160,12 @@ public class FirebaseDBManager : MonoBehaviour {
 
     /// <summary>
     /// Watchdog for each save. If 5 s pass first, the callback gets false and that save's late
-    /// database reply is ignored; the field holds the newest save's watchdog.
+    /// database reply is ignored.
     /// </summary>
-    IEnumerator coroutingSaveUserData;
-
     IEnumerator DelaySaveUserData(Action<bool> callback)
     {
         yield return new WaitForSeconds(5f);
         if (callback != null) callback(false);
-        coroutingSaveUserData = null;
     }
 
     public void SaveUserData(int serverID, string userID, Action<bool> callback = null)
@@ -196,7 +193,7 @@ public class FirebaseDBManager : MonoBehaviour {
         }
 
         bool timedOut = false;
-        IEnumerator watchdog = coroutingSaveUserData = DelaySaveUserData((bool ok) => { timedOut = true; if (callback != null) callback(ok); });
+        IEnumerator watchdog = DelaySaveUserData((bool ok) => { timedOut = true; if (callback != null) callback(ok); });
         StartCoroutine(watchdog);
 
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
@@ -288,8 +285,6 @@ public class FirebaseDBManager : MonoBehaviour {
 
     }
 
-    IEnumerator coroutingCountUserData;
-
     /// <summary>
     /// Same single-report watchdog scheme as the save: after 5 s the result is 0.
     /// </summary>
@@ -297,7 +292,6 @@ public class FirebaseDBManager : MonoBehaviour {
     {
         yield return new WaitForSeconds(5f);
         callback(0);
-        coroutingCountUserData = null;
     }
 
 
@@ -315,7 +309,7 @@ public class FirebaseDBManager : MonoBehaviour {
         }
 
         bool timedOut = false;
-        IEnumerator watchdog = coroutingCountUserData = DelayCountUserData((int count) => { timedOut = true; callback(count); });
+        IEnumerator watchdog = DelayCountUserData((int count) => { timedOut = true; callback(count); });
         StartCoroutine(watchdog);
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
@@ -361,13 +355,10 @@ public class FirebaseDBManager : MonoBehaviour {
             {   });
     }
 
-    IEnumerator coroutingLoadServerInfo;
-
     IEnumerator DelayLoadServerInfo(Action<int> callback)
     {
         yield return new WaitForSeconds(5f);
         callback(0);
-        coroutingLoadServerInfo = null;
     }
 
     public void LoadServerInfo(Action<int> callback)
@@ -387,7 +378,7 @@ public class FirebaseDBManager : MonoBehaviour {
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
         bool timedOut = false;
-        IEnumerator watchdog = coroutingLoadServerInfo = DelayLoadServerInfo((int number) => { timedOut = true; callback(number); });
+        IEnumerator watchdog = DelayLoadServerInfo((int number) => { timedOut = true; callback(number); });
         StartCoroutine(watchdog);
         // A numeric value arrives from the database as long, hence the cast before narrowing to
         // int.
