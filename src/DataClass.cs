@@ -735,7 +735,7 @@ public class DataClass : MonoBehaviour
 		public bool IsNewChampionRecord()
 		{
 				TrackHeatData trackHeat = GameData.currentTrackHeatData;
-				if (trackHeat.heatCount > 3 && (GameData.oldRecord == 0.0f || trackHeat.bestRecord < GameData.oldRecord)) {
+				if (trackHeat.heatCount > 3 && (GameData.oldRecord <= 0.0f || trackHeat.bestRecord < GameData.oldRecord)) {
 						return true;
 				}
 
