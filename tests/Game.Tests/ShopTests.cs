@@ -161,10 +161,7 @@ public class ShopTests : UiTest
 		Assert.Equal(Localization.Get("notEnoughCoin"), Open<Dialogue>().messageText.text);
 
 		User.Coin = 1000;
-		ItemUpgradeUI panel = Scenes.Open<ItemUpgradeUI>("upgradePanel", p =>
-		{
-			p.upgradeGauge = Many<Image>(1); p.upgradeNum = Many<Text>(1); p.upgradeCost = Many<DCCostControl>(1); p.btnTab = new[] { Tabs(2) };
-		});
+		ItemUpgradeUI panel = OpenUpgradePanel(1);
 		panel.ButtonAct_Upgrade(0);
 		Assert.Equal(2f / 3f, panel.upgradeGauge[0].fillAmount, 3);
 		dlg.ButtonAct_Upgrade();
@@ -182,14 +179,20 @@ public class ShopTests : UiTest
 	{
 		OpenShop();
 		User.Coin = 1000;
-		ItemUpgradeUI panel = Scenes.Open<ItemUpgradeUI>("upgradePanel", p =>
-		{
-			p.upgradeGauge = Many<Image>(2); p.upgradeNum = Many<Text>(2); p.upgradeCost = Many<DCCostControl>(2); p.btnTab = new[] { Tabs(2), Tabs(2) };
-		});
+		ItemUpgradeUI panel = OpenUpgradePanel(2);
 		panel.ButtonAct_Upgrade(1);
 		Assert.Equal(1, User.upgradeDict["b-Item01"].bump);
 		Assert.Equal(900, User.Coin);
 		Assert.Equal("1", panel.upgradeNum[1].text);
+	}
+
+	static ItemUpgradeUI OpenUpgradePanel(int rows)
+	{
+		return Scenes.Open<ItemUpgradeUI>("upgradePanel", p =>
+		{
+			p.upgradeGauge = Many<Image>(rows); p.upgradeNum = Many<Text>(rows); p.upgradeCost = Many<DCCostControl>(rows);
+			p.btnTab = Enumerable.Range(0, rows).Select(i => Tabs(2)).ToArray();
+		});
 	}
 
 	static BoostUI OpenBoost(string id)
