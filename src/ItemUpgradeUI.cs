@@ -49,12 +49,7 @@ public class ItemUpgradeUI : MonoBehaviour {
     void UpgragetInfo(int typeNum)
     {
         // Every row reads and pays for the bumper level (see GetUpgradeNum), so every row raises it.
-        switch (typeNum)
-        {
-            default:
-                upgradeInfo.bump++;
-                break;
-        }
+        upgradeInfo.bump++;
     }
 
     void UpdateUI()

@@ -98,11 +98,12 @@ public class UserData
 
         set
         {
-            // The gap is the change actually stored: from level 28, setting 35 stores 29 and
-            // reports a gap of 1.
-            int levelGap = Mathf.Clamp(value, 0, 29) - level;
+            int oldLevel = level;
             // 29 is the top level, and the Exp setter checks against it.
             level = Mathf.Clamp(value, 0, 29);
+            // The gap is the change actually stored: from level 28, setting 35 stores 29 and
+            // reports a gap of 1.
+            int levelGap = level - oldLevel;
 
             OnLevelChange.doAction(level, levelGap);
         }
