@@ -428,13 +428,10 @@ public class FirebaseDBManager : MonoBehaviour {
             });
         });
     }
-    IEnumerator coroutingLoadUserData;
-
     IEnumerator DelayLoadUserData(Action<int> callback)
     {
         yield return new WaitForSeconds(5f);
         callback(0);
-        coroutingLoadUserData = null;
     }
     /*
         Load가 끝나면 들고 있는 Player들의 정보를 Clear한다.
@@ -453,13 +450,14 @@ public class FirebaseDBManager : MonoBehaviour {
         }
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
-        coroutingLoadUserData = DelayLoadUserData(callback);
-        StartCoroutine(coroutingLoadUserData);
+        bool timedOut = false;
+        IEnumerator watchdog = DelayLoadUserData((int userNum) => { timedOut = true; if (callback != null) callback(userNum); });
+        StartCoroutine(watchdog);
         database.Child("server").Child(serverID.ToString()).GetValueAsync().ContinueWith((Task<DataSnapshot> task) =>
         {
-            if (coroutingLoadUserData != null)
+            if (!timedOut)
             {
-                StopCoroutine(coroutingLoadUserData);
+                StopCoroutine(watchdog);
                 
                 if (task.IsCompleted && !task.IsFaulted)
                 {
