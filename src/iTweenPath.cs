@@ -30,8 +30,9 @@ public class iTweenPath : MonoBehaviour{
 
     void OnDisable(){
 		// A disabled, destroyed or unloaded path leaves the table, unless a later one took its name.
-		if (paths.ContainsKey(pathName.ToLower()) && paths[pathName.ToLower()] == this){
-			paths.Remove(pathName.ToLower());
+		string key = pathName.ToLower();
+		if (paths.ContainsKey(key) && paths[key] == this){
+			paths.Remove(key);
 		}
     }
 
