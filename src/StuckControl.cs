@@ -20,7 +20,7 @@ public class StuckControl : MonoBehaviour
             lastSoundTime = Time.time;
             if (effectPrefab != null)
             {
-                var clone = Instantiate(effectPrefab) as GameObject;
+                var clone = Instantiate(effectPrefab);
                 clone.transform.SetParent(pos);
                 clone.transform.localScale = Vector3.one;
                 clone.transform.localRotation = Quaternion.identity;
