@@ -109,7 +109,6 @@ public class VSControl : MonoBehaviour
     /// </summary>
     public void SettingVSPlayer()
     {
-        int playerCount = GameData.currentVSPlayerCount;
         if (rankID == null)
         {
             rankID = new List<int>();
