@@ -41,17 +41,17 @@ public class VSSleighManager : MonoBehaviour {
         var staticData = CharacterHandler.Instance.GetEquippedItemStaticOf(vsPlayerID, itemType);
 
 
-        Transform test = modelAnchorObj.transform.FillObject(staticData.playablePrefab);
+        Transform sledModel = modelAnchorObj.transform.FillObject(staticData.playablePrefab);
 
         // Only the bobsleigh prefab is asked for an Animator, so modelAnim stays unset for luge
         // and skeleton and must only be used inside bobsleigh branches.
         if (itemType == DCItemType.Bobsleigh)
         {
-            modelAnim = test.GetComponent<Animator>();
+            modelAnim = sledModel.GetComponent<Animator>();
             modelAnim.Play("start");
         }
 
-        modelScr = test.GetComponent<HideMeshModel>();
+        modelScr = sledModel.GetComponent<HideMeshModel>();
 
         SetPlayer();
     }
@@ -69,8 +69,8 @@ public class VSSleighManager : MonoBehaviour {
         var staticData = CharacterHandler.Instance.GetEquippedItemStaticOf(vsPlayerID, DCItemType.Player);
 
 
-        GameObject obj = Instantiate(staticData.playablePrefab);
-        charScr1 = obj.GetComponent<HideMeshModel>();
+        GameObject rider1 = Instantiate(staticData.playablePrefab);
+        charScr1 = rider1.GetComponent<HideMeshModel>();
 
         var uniformStaticData = CharacterHandler.Instance.GetEquippedItemStaticOf(vsPlayerID, DCItemType.Uniform) as ItemUniformStatic;
         var helmetStaticData = CharacterHandler.Instance.GetEquippedItemStaticOf(vsPlayerID, DCItemType.Helmet) as ItemHelmetStatic;
@@ -79,31 +79,31 @@ public class VSSleighManager : MonoBehaviour {
 
         // The first rider gets the selected game mode plus one as its outfit variant, while the
         // second bobsleigh rider is always given variant 1.
-        obj.GetComponent<CharOutfit>().UpdateOutfit((int)GameData.selectedGameMode + 1, uniformStaticData, helmetStaticData, countryCode);
+        rider1.GetComponent<CharOutfit>().UpdateOutfit((int)GameData.selectedGameMode + 1, uniformStaticData, helmetStaticData, countryCode);
 
      
         // Reset after reparenting puts the rider exactly on the seat anchor instead of keeping its
         // spawn pose.
-        obj.transform.SetParent(playerPosition[0]);
-        obj.transform.Reset();
+        rider1.transform.SetParent(playerPosition[0]);
+        rider1.transform.Reset();
 
-        charAnim1 = obj.GetComponent<Animator>();
+        charAnim1 = rider1.GetComponent<Animator>();
        
         // Bobsleigh needs two riders and a playerPosition array of at least two entries; luge and
         // skeleton use only the first.
         switch (itemType)
         {
             case DCItemType.Bobsleigh:
-                GameObject obj2 = Instantiate(staticData.playablePrefab);
-                charScr2 = obj2.GetComponent<HideMeshModel>();
+                GameObject rider2 = Instantiate(staticData.playablePrefab);
+                charScr2 = rider2.GetComponent<HideMeshModel>();
 
-                obj2.GetComponent<CharOutfit>().UpdateOutfit(1, uniformStaticData, helmetStaticData, countryCode);
+                rider2.GetComponent<CharOutfit>().UpdateOutfit(1, uniformStaticData, helmetStaticData, countryCode);
 
           
-                obj2.transform.SetParent(playerPosition[1]);
-                obj2.transform.Reset();
+                rider2.transform.SetParent(playerPosition[1]);
+                rider2.transform.Reset();
 
-                charAnim2 = obj2.GetComponent<Animator>();
+                charAnim2 = rider2.GetComponent<Animator>();
 
                 charAnim1.Play("bob-onFix-1");
                 charAnim2.Play("bob-onFix-2");
