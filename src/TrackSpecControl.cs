@@ -259,10 +259,10 @@ public class TrackSpecControl : MonoBehaviour
     }
 
     // 시상대 핸들
-    public void PodiumTurn(bool flag)
+    public void PodiumTurn(bool show)
     {
         // podiumObj is optional. When it is unset, the call does nothing.
         if(podiumObj != null)
-            podiumObj.SetActive(flag);
+            podiumObj.SetActive(show);
     }
 }
