@@ -75,17 +75,17 @@ public class SpriteProvider : MonoBehaviour
 
     public Sprite GetSpriteIgnorePath(string spriteName)
     {
-        string compare = null;
+        string compare;
         // Matches only the part after the last slash, so ui/icons/coin looks up coin.
-        int orgBlank = spriteName.LastIndexOf("/");
+        int lastSlashIndex = spriteName.LastIndexOf("/");
 
-        if (orgBlank < 0)
+        if (lastSlashIndex < 0)
         {
             compare = spriteName;
         }
         else
         {
-            compare = spriteName.Substring(orgBlank + 1);
+            compare = spriteName.Substring(lastSlashIndex + 1);
         }
 
         if (spriteStock != null && spriteStock.ContainsKey(compare))
