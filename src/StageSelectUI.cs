@@ -302,11 +302,11 @@ public class StageSelectUI : MonoBehaviour
     {
         GameObject slotObj = Instantiate(slotTypeList[serial] == 0 ? seasonSlotPrafab : stageSlotPrefab,
                                 contentsAnchor,
-                                false) as GameObject;
+                                false);
         slotObj.transform.localPosition = slotPosList[serial];
         slotObj.transform.localScale = Vector3.one;
         
-        int stageNum = 0;
+        int stageNum;
         int seasonNum = GetSeasonStageNumFromSerial(serial, out stageNum);
         slotObj.GetComponent<StageSlotUI>().Init(seasonNum, stageNum, serial, gameObject);
     }
