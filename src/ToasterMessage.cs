@@ -45,7 +45,7 @@ public class ToasterMessage : MonoBehaviour {
 	}
 
 	public void SetSimpleMessage(string msg, string soundName = ""){
-		MsgSimpleText msg_temp  = (GameObject.Instantiate(simpleMsgObj, storeAnchor.position, Quaternion.identity) as GameObject).GetComponent<MsgSimpleText>();
+		MsgSimpleText msg_temp  = GameObject.Instantiate(simpleMsgObj, storeAnchor.position, Quaternion.identity).GetComponent<MsgSimpleText>();
 
 		msg_temp.Init(msg, soundName);
 
@@ -64,7 +64,7 @@ public class ToasterMessage : MonoBehaviour {
 
 
 	public void SetPrefabMessage(GameObject prefab, string arg, string soundName = ""){
-		GameObject obj = GameObject.Instantiate(prefab, storeAnchor.position, Quaternion.identity) as GameObject;
+		GameObject obj = GameObject.Instantiate(prefab, storeAnchor.position, Quaternion.identity);
 
 		// 사운드를전달한다..
 		obj.SendMessage ("SetSound", soundName, SendMessageOptions.DontRequireReceiver);
@@ -84,7 +84,7 @@ public class ToasterMessage : MonoBehaviour {
 	}
 
 	public void SetImageMessage(Sprite spr, string msg, string soundName = ""){
-		ImgMsgText msg_temp = (GameObject.Instantiate(imgMsgObj, storeAnchor.position, Quaternion.identity) as GameObject).GetComponent<ImgMsgText>();
+		ImgMsgText msg_temp = GameObject.Instantiate(imgMsgObj, storeAnchor.position, Quaternion.identity).GetComponent<ImgMsgText>();
 
 		msg_temp.Init(spr, msg, soundName);
 
