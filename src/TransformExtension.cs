@@ -93,12 +93,12 @@ public static class TransformExtension
     public static Transform FillObjectFromResource(this Transform trans, string resourcePath, bool dontTouchSameObj = false)
     {
 
-        GameObject testPrefab = Resources.Load<GameObject>(resourcePath);
+        GameObject prefab = Resources.Load<GameObject>(resourcePath);
 
         if (dontTouchSameObj == false)
         {
             ClearChild(trans);
-            GameObject obj = GameObject.Instantiate(testPrefab);
+            GameObject obj = GameObject.Instantiate(prefab);
             obj.transform.SetParent(trans);
             obj.transform.ResetPos();
             return obj.transform;
@@ -109,7 +109,7 @@ public static class TransformExtension
 
             for (int i = trans.childCount - 1; i >= 0; i--)
             {
-                if (trans.GetChild(i).name.Replace("(Clone)", string.Empty) == testPrefab.name)
+                if (trans.GetChild(i).name.Replace("(Clone)", string.Empty) == prefab.name)
                 {
                     ob = trans.GetChild(i).gameObject;
                     ob.gameObject.SetActive(true);
@@ -123,7 +123,7 @@ public static class TransformExtension
 
             if (ob == null)
             {
-                GameObject obj = GameObject.Instantiate(testPrefab);
+                GameObject obj = GameObject.Instantiate(prefab);
                 obj.transform.SetParent(trans);
                 obj.transform.ResetPos();
                 return obj.transform;
@@ -159,20 +159,20 @@ public static class TransformExtension
     {
         Vector3 relative = target.position - t.position;
 
-        float val = Vector3.Angle(Vector3.left, relative);
+        float angleFromLeft = Vector3.Angle(Vector3.left, relative);
 
-        float temp = 0;
+        float angle;
 
-        if (val < 90)
+        if (angleFromLeft < 90)
         {
-            temp = Vector3.Angle(Vector3.up, relative);
+            angle = Vector3.Angle(Vector3.up, relative);
         }
         else
         {
-            temp = Vector3.Angle(Vector3.up, relative) * -1;
+            angle = Vector3.Angle(Vector3.up, relative) * -1;
         }
 
-        return temp;
+        return angle;
     }
 
     /// <summary>
@@ -182,20 +182,20 @@ public static class TransformExtension
     {
         Vector3 relative = targetPos - t.position;
 
-        float val = Vector3.Angle(Vector3.left, relative);
+        float angleFromLeft = Vector3.Angle(Vector3.left, relative);
 
-        float temp = 0;
+        float angle;
 
-        if (val < 90)
+        if (angleFromLeft < 90)
         {
-            temp = Vector3.Angle(Vector3.up, relative);
+            angle = Vector3.Angle(Vector3.up, relative);
         }
         else
         {
-            temp = Vector3.Angle(Vector3.up, relative) * -1;
+            angle = Vector3.Angle(Vector3.up, relative) * -1;
         }
 
-        return temp;
+        return angle;
     }
 
     /// <summary>
