@@ -13,11 +13,11 @@ public class TestFullExpRequire : MonoBehaviour
     {
         Debug.Log("exp = " + initExp * 100f / arg * (Mathf.Pow(1 + arg / 100, maxLevel - 1) - 1));
 
-        // b - a is one step's own need, initExp*(1+arg/100)^checkStep: with 200 and 11, step 0
+        // expToNextStep - expToStep is one step's own need, initExp*(1+arg/100)^checkStep: with 200 and 11, step 0
         // gives 200 and step 1 gives 222.
-        float a = initExp * 100f / arg * (Mathf.Pow(1 + arg / 100, checkStep) - 1);
-        float b = initExp * 100f / arg * (Mathf.Pow(1 + arg / 100, checkStep + 1) - 1);
+        float expToStep = initExp * 100f / arg * (Mathf.Pow(1 + arg / 100, checkStep) - 1);
+        float expToNextStep = initExp * 100f / arg * (Mathf.Pow(1 + arg / 100, checkStep + 1) - 1);
 
-        Debug.Log("reqExp = " + (b - a));
+        Debug.Log("reqExp = " + (expToNextStep - expToStep));
     }
 }
