@@ -327,7 +327,7 @@ public class UserData
         List<SeasonData> seasonData = playData.seasonData;
         if(seasonData.Count < seasonStatic.Count)
         {
-            int prevCupMaxStageNum = seasonData.Count - 1;
+            int lastSavedCupNum = seasonData.Count - 1;
 
             // 버전 업으로 컵이 추가되는 경우 코드
             int addCupCount = seasonStatic.Count - seasonData.Count;
@@ -336,11 +336,11 @@ public class UserData
                 seasonData.Add(new SeasonData(false));
             }
 
-            int prevCupReachedStage = seasonData[prevCupMaxStageNum].playableStageMaxNum;
-            if(prevCupReachedStage >= seasonStatic[prevCupMaxStageNum].maxStage - 1)
+            int prevCupReachedStage = seasonData[lastSavedCupNum].playableStageMaxNum;
+            if(prevCupReachedStage >= seasonStatic[lastSavedCupNum].maxStage - 1)
             {
-                seasonData[prevCupMaxStageNum + 1].playableStageMaxNum = 0;
-                playData.RaisePlayableSeasonMaxNum(prevCupMaxStageNum + 1);
+                seasonData[lastSavedCupNum + 1].playableStageMaxNum = 0;
+                playData.RaisePlayableSeasonMaxNum(lastSavedCupNum + 1);
             }
         }
     }
@@ -402,11 +402,11 @@ public class UserData
     // 챔위대회 모드 플레이 가능 컵
     public int GetAvailableTrackInChampMode()
     {
-        int bobsleighVSAvailableSeason = playDataBobsleigh.playableSeasonMaxNum;
-        int lugeVSAvailableSeason = playDataLuge.playableSeasonMaxNum;
-        int skeletonVSAvailableSeason = playDataSkeleton.playableSeasonMaxNum;
+        int bobsleighChampAvailableSeason = playDataBobsleigh.playableSeasonMaxNum;
+        int lugeChampAvailableSeason = playDataLuge.playableSeasonMaxNum;
+        int skeletonChampAvailableSeason = playDataSkeleton.playableSeasonMaxNum;
 
-        return Mathf.Max(Mathf.Max(bobsleighVSAvailableSeason, lugeVSAvailableSeason), skeletonVSAvailableSeason);
+        return Mathf.Max(Mathf.Max(bobsleighChampAvailableSeason, lugeChampAvailableSeason), skeletonChampAvailableSeason);
     }
 
     // 플래그
