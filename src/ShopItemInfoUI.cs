@@ -49,7 +49,7 @@ public class ShopItemInfoUI : MonoBehaviour
     /// </summary>
     bool IsMaxUpgrade()
     {
-        DCCost[] maxBumperLevel = itemStatic.upgradeBumperCost;
+        DCCost[] bumperUpgradeCost = itemStatic.upgradeBumperCost;
 
         UserData userData = DataClass.Instance.userData;
         if(!userData.upgradeDict.ContainsKey(itemStatic.itemId))
@@ -59,7 +59,7 @@ public class ShopItemInfoUI : MonoBehaviour
 
         ItemUpgradeInfo upgradeInfo = userData.upgradeDict[itemStatic.itemId];
         // Max once bump reaches the number of bumper upgrade cost steps.
-        if(upgradeInfo.bump >= maxBumperLevel.Length)//Max
+        if(upgradeInfo.bump >= bumperUpgradeCost.Length)//Max
         {
             return true;
         }
