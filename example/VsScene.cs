@@ -19,7 +19,7 @@ public static class VsScene
 			{
 				{ "userName", "Rival" + i },
 				{ "avatarURL", "https://avatars.example/rival" + i + ".png" },
-				{ "level", (long)(3 + i) },
+				{ "level", 3 + i },
 				{ "equippedItemList", "b-Item02,l-Item01,s-Item01,p-Item01,u-Item01,h-Item02" },
 				{ "flagCode", "kr" },
 			};
