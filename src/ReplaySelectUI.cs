@@ -62,7 +62,7 @@ public class ReplaySelectUI : MonoBehaviour
 
         // Iterates over the larger of data count and child count, so each existing child and each
         // record is visited.
-        int remainder = Mathf.Max(DataClass.Instance.replayMetaData.Count, gridAnchor.childCount);
+        int slotCount = Mathf.Max(DataClass.Instance.replayMetaData.Count, gridAnchor.childCount);
         
         if(DataClass.Instance.replayMetaData.Count < gridAnchor.childCount)
         {
@@ -75,13 +75,13 @@ public class ReplaySelectUI : MonoBehaviour
             }
         }
 
-        for(int i = 0; i < remainder; i++)
+        for(int i = 0; i < slotCount; i++)
         {
             // New slots are created only for indices without a child; existing children are
             // re-initialised below.
             if(gridAnchor.childCount <= i)
             {
-                var obj = Instantiate(replaySlotPrefab) as GameObject;
+                var obj = Instantiate(replaySlotPrefab);
                 obj.transform.SetParent(gridAnchor);
                 obj.transform.localScale = Vector3.one;
                 obj.GetComponent<ReplaySlotUI>().Init(i, DataClass.Instance.replayMetaData[i]);
