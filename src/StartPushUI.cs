@@ -58,16 +58,16 @@ public class StartPushUI : MonoBehaviour {
 	}
 
 	private void GenFootStep() {
-		GameObject obj = null;
+		GameObject obj;
 
 		if (isLeftFootstep) {
-			obj = GameObject.Instantiate (footstepL[iconSelect]) as GameObject;
+			obj = GameObject.Instantiate (footstepL[iconSelect]);
 
 			obj.transform.SetParent (footstepAnchor);
 			obj.transform.localPosition = spawnLeftPoint.localPosition;
 			obj.transform.localScale = Vector3.one;
 		} else {
-			obj = GameObject.Instantiate (footstepR[iconSelect]) as GameObject;
+			obj = GameObject.Instantiate (footstepR[iconSelect]);
 
 			obj.transform.SetParent (footstepAnchor);
 			obj.transform.localPosition = spawnRightPoint.localPosition;
@@ -164,23 +164,23 @@ public class StartPushUI : MonoBehaviour {
 	/// </summary>
 	private void CheckFootstepByDistance() {
 		// dist-mode
-		float maxDistNum = 10000.0f;
-		Transform maxDistObj = null;
+		float minDistNum = 10000.0f;
+		Transform minDistObj = null;
 
 		for(int i=0; i<footstepAnchor.childCount; i++){
-			if(Vector3.Distance(Vector3.zero, footstepAnchor.GetChild(i).localPosition) < maxDistNum){
-				maxDistNum = Vector3.Distance(Vector3.zero, footstepAnchor.GetChild(i).localPosition);
-				maxDistObj = footstepAnchor.GetChild(i);
+			if(Vector3.Distance(Vector3.zero, footstepAnchor.GetChild(i).localPosition) < minDistNum){
+				minDistNum = Vector3.Distance(Vector3.zero, footstepAnchor.GetChild(i).localPosition);
+				minDistObj = footstepAnchor.GetChild(i);
 			}
 		}
 
-		if (maxDistObj == null)
+		if (minDistObj == null)
 			return;
 
 		int force = -1;
 
 		for(int i=0; i<AppData.Instance.footstepCorrectDist.Length; i++){
-			if(maxDistNum < AppData.Instance.footstepCorrectDist[i]){
+			if(minDistNum < AppData.Instance.footstepCorrectDist[i]){
 				force = i;
 			}
 		}
@@ -202,9 +202,9 @@ public class StartPushUI : MonoBehaviour {
 			fxStep[force],
 			"UIAnchor"
 		);
-		ptc.position = maxDistObj.position;
+		ptc.position = minDistObj.position;
 
-		GameObject.Destroy (maxDistObj.gameObject);
+		GameObject.Destroy (minDistObj.gameObject);
 	}
 
 	public void ButtonAct_TapScreen(){
