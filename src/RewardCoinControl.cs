@@ -178,7 +178,7 @@ public class RewardCoinControl : MonoBehaviour {
         int[] fromGroup = (coinNum > sum ? outNumberTable : inNumberTable);
         int[] toGruop = (coinNum > sum ? inNumberTable : outNumberTable);
 
-        int random = 0;
+        int random;
         for (int i = 0; i < Mathf.Abs(coinNum - sum); i++)
         {
             random = GetRandomGroup(fromGroup);
@@ -245,7 +245,7 @@ public class RewardCoinControl : MonoBehaviour {
                         if (coinObj.activeSelf == false)
                         {
                             coin.localPosition =
-                                coinSources.Length == 0 ? (initPos[i][j] + new Vector3(0, 500, 0)) : (Vector3)coin.parent.InverseTransformPoint(coinSources[rndCoinIdx]) +
+                                coinSources.Length == 0 ? (initPos[i][j] + new Vector3(0, 500, 0)) : coin.parent.InverseTransformPoint(coinSources[rndCoinIdx]) +
                                 GetRansomOffset();
 
                             // Cycles round the source points so several coins spread across them.
@@ -271,7 +271,7 @@ public class RewardCoinControl : MonoBehaviour {
                         anim.targetRot = new Vector3(0, 0, Random.Range(-180f, 180f));
                         anim.targetScaleFactor = 0;
 
-                        Vector3 orgPos = coinSources.Length == 0 ? (initPos[i][j] + new Vector3(0, 500, 0)) : (Vector3)coin.parent.InverseTransformPoint(coinSources[rndCoinIdx]) +
+                        Vector3 orgPos = coinSources.Length == 0 ? (initPos[i][j] + new Vector3(0, 500, 0)) : coin.parent.InverseTransformPoint(coinSources[rndCoinIdx]) +
                             GetRansomOffset();
                         TweenCoin(coinObj, orgPos, outEaseType, "Deactive");
 
@@ -312,7 +312,7 @@ public class RewardCoinControl : MonoBehaviour {
             {
                 ExtraCoinAnimStack stack = extraCoinAnimStack[0];
 
-                GameObject extraCoin = ((Component)PoolManagerUtility.Spawn(string.Empty, extraCoinPrefab, stack.fromPos, Quaternion.identity)).gameObject;
+                GameObject extraCoin = PoolManagerUtility.Spawn(string.Empty, extraCoinPrefab, stack.fromPos, Quaternion.identity).gameObject;
 
                 // The three-point path bends through a slightly jittered midpoint in world space.
                 iTween.MoveTo(extraCoin, iTween.Hash(
