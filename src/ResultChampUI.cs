@@ -128,9 +128,9 @@ public class ResultChampUI : MonoBehaviour
 		// Splits seconds into whole and hundredths, rounded as a whole: 61.237 gives 61 and 24,
 		// 12.996 gives 13 and 00.
 		int hundredths = Mathf.RoundToInt(GameData.GetGameRecord() * 100f);
-		int m = hundredths / 100;
-		int s = hundredths % 100;
-		currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", m, s);
+		int sec = hundredths / 100;
+		int frac = hundredths % 100;
+		currentRecordText.text = string.Format("<color=white>{0}</color><size=56>.{1:00} sec</size>", sec, frac);
         
         currentLevelText.text = (userData.Level + 1).ToString();
         // Level 29 (shown as 30) is treated as the cap: green gauge, filled.
@@ -148,7 +148,7 @@ public class ResultChampUI : MonoBehaviour
         {
 			int reward = GameData.GetCurrentSeasonStatic().GetChampionCupRewardExp(rank);
 			currentExpText.text = string.Format("{3} : {0}<size=26>/{1}<color=yellow>(+{2})</color></size>", userData.Exp, AppData.Instance.GetRequireExpForLevel(userData.Level), reward, Localization.Get("exp"));
-			expGaugeImage.fillAmount = (float)userData.Exp / (float)AppData.Instance.GetRequireExpForLevel(userData.Level);
+			expGaugeImage.fillAmount = (float)userData.Exp / AppData.Instance.GetRequireExpForLevel(userData.Level);
         }
         
         rewardCoinText.text = AppData.Instance.GetChampionCupNomalHeatReward(rank).amount.ToString("+0");

@@ -186,16 +186,16 @@ public class ResultUI : MonoBehaviour
             int rewardExp = (medalNum == 0 ? 0 : DataClass.Instance.GetSelectedSeasonStatic().expPerMedal[medalNum-1]);
             if(DataClass.Instance.IsTrackAllClear())
             {
-                rewardExp += 500;
+                rewardExp += DCConst.trackAllClearExpReward;
             }
 
             if(DataClass.Instance.IsTrackAllGold())
             {
-                rewardExp += 1000;
+                rewardExp += DCConst.trackAllGoldExpReward;
             }
 
             currentExpText.text = string.Format("{3} : {0}<size=26>/{1}<color=yellow>(+{2})</color></size>", userData.Exp, AppData.Instance.GetRequireExpForLevel(userData.Level), rewardExp, Localization.Get("exp"));
-            expGaugeImage.fillAmount = (float)userData.Exp / (float)AppData.Instance.GetRequireExpForLevel(userData.Level);
+            expGaugeImage.fillAmount = (float)userData.Exp / AppData.Instance.GetRequireExpForLevel(userData.Level);
         }
 
         // coinPerMedal, unlike expPerMedal and scorePerMedal, is indexed by medalNum directly, so
@@ -206,12 +206,12 @@ public class ResultUI : MonoBehaviour
         {
             if(DataClass.Instance.IsTrackAllClear())
             {
-                rewardCoin += 500;
+                rewardCoin += DCConst.trackAllClearCoinReward;
             }
 
             if(DataClass.Instance.IsNewLevel())
             {
-                rewardCoin += 100;
+                rewardCoin += DCConst.levelUpCoinReward;
             }
         }
 
