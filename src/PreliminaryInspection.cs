@@ -16,8 +16,8 @@ public class PreliminaryInspection : MonoBehaviour
 
     public float percent;
 
-    private float index1;
-    private float index2;
+    private float distFromStart;
+    private float distToDestination;
 
     private float gatherStartDist = -1f;
 
@@ -45,13 +45,13 @@ public class PreliminaryInspection : MonoBehaviour
 
         if (inspection)
         {
-            index1 = Vector3.Distance(target.position, myTf.position);
-            index2 = Vector3.Distance(target.position, destinationPoint.position);
+            distFromStart = Vector3.Distance(target.position, myTf.position);
+            distToDestination = Vector3.Distance(target.position, destinationPoint.position);
 
-            percent = index1 / (index1 + index2);
+            percent = distFromStart / (distFromStart + distToDestination);
             // The value is 1 minus the remaining distance over the start distance, so it is 0 when
             // measuring starts and 1 at the point. It can go below 0 if the sled moves away.
-            percent = 1f - (index2 / gatherStartDist);
+            percent = 1f - (distToDestination / gatherStartDist);
 			GameData.destinationPoint = percent;
         }
     }
