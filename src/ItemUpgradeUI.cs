@@ -71,7 +71,7 @@ public class ItemUpgradeUI : MonoBehaviour {
 
             // Gauge fill is level over max, e.g. 2 of 4 gives 0.5, placing the number label at x =
             // 55 + 155 * 0.5 = 132.5.
-            upgradeGauge[i].fillAmount = (float)upgradeNum / (float)costArr.Length;
+            upgradeGauge[i].fillAmount = (float)upgradeNum / costArr.Length;
             this.upgradeNum[i].text = upgradeNum.ToString();
             this.upgradeNum[i].transform.localPosition = new Vector3(55 + 155 * upgradeGauge[i].fillAmount, 75, 0);
         }
