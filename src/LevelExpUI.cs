@@ -35,7 +35,7 @@ public class LevelExpUI : MonoBehaviour
         UpdateUI();
     }
 
-    void UpdateLevel(int num, int dist)
+    void UpdateLevel(int level, int levelGap)
     {
         UpdateUI();
     }
@@ -70,7 +70,7 @@ public class LevelExpUI : MonoBehaviour
             // From Level 29 on, the gauge is drawn full and green instead of as a ratio.
             expGauge.color = (_userData.Level >= 29) ? new Color(0, 1, 0, 1) : new Color(1,0.9f,0,1);
             // Example: Exp 50 with a requirement of 200 gives fillAmount 0.25.
-            expGauge.fillAmount = (_userData.Level >= 29) ? 1 : (float)_userData.Exp / (float)AppData.Instance.GetRequireExpForLevel(_userData.Level);
+            expGauge.fillAmount = (_userData.Level >= 29) ? 1 : (float)_userData.Exp / AppData.Instance.GetRequireExpForLevel(_userData.Level);
         }
     }
 }
