@@ -19,7 +19,7 @@ public class NewLevelDlg : DCAnimateClose
 
         levelNumText.text = (levelNum + 1).ToString();
         bonusText.text = string.Format("( {0} + {1:0.00}% )", Localization.Get("speed").ToUpper(), AppData.Instance.GetSpeedBonus(levelNum));
-        coinText.text = string.Format("+{0}", 100);
+        coinText.text = string.Format("+{0}", DCConst.levelUpCoinReward);
     }
 
 
