@@ -114,16 +114,16 @@ public class AppData : MonoBehaviour
     /// </summary>
     public float GetSpeed(int level)
     {
-        return 22.5f + 0.75f * (float)level;
+        return 22.5f + 0.75f * level;
     }
 
     public float GetAcceleration(int level)
     {
-        return (0.125f) + ((0.125f) * (float)level);
+        return (0.125f) + ((0.125f) * level);
     }
 
     public float GetStartSpeed(int level)
     {
-        return 7f + 0.5f * (float)level;
+        return 7f + 0.5f * level;
     }
 }

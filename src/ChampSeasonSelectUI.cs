@@ -267,7 +267,7 @@ public class ChampSeasonSelectUI : MonoBehaviour {
 												"delay", i*0.03f, 
 												"islocal", true, 
 												"time", 0.3f, 
-												"position", seasonSlotInitPos[i] + new Vector3((float)(i*10), 600f, 0f),
+												"position", seasonSlotInitPos[i] + new Vector3(i*10, 600f, 0f),
 												"easetype", outEaseType,
 												"oncomplete", "DeactiveSlot"
 										));
@@ -283,7 +283,7 @@ public class ChampSeasonSelectUI : MonoBehaviour {
 										seasonSlot[i].gameObject.SetActive(true);
 								}
 								else {
-										seasonSlot[i].transform.localPosition = seasonSlotInitPos[i] + new Vector3((float)(i*10), 600f, 0f);
+										seasonSlot[i].transform.localPosition = seasonSlotInitPos[i] + new Vector3(i*10, 600f, 0f);
 										seasonSlot[i].gameObject.SetActive(false);
 								}
 						}
