@@ -27,7 +27,6 @@ public class BonusGameStartUI : MonoBehaviour
 	void UpdateUI()
 	{
 		var userData = DataClass.Instance.userData;
-		var seasonStatic = DataClass.Instance.GetSelectedSeasonStatic();
 
 		// The stage number is zero-based internally; stage 0 shows as "1".
 		stageNumText.text = (GameData.selectedStageNum + 1).ToString();

@@ -28,8 +28,6 @@ public class ChampTrackSelect : MonoBehaviour {
 						return;
 				}
 
-				UserData userData = DataClass.Instance.userData;
-
 				GameData.selectedVSTrack = slot.seasonNum;
 
 				GameData.selectedSeasonNum = slot.seasonNum;

@@ -46,7 +46,6 @@ public class CreditSampleUI : MonoBehaviour {
 
     public void ButtonAct_GetCoins(int num)
     {
-        var ud = DataClass.Instance.userData;
         DCUtility.soundPopAtOrigin("buy",false); 
         switch (num)
         {
