@@ -16,7 +16,7 @@ public static class DCResourceManager
             {
                 // Every hit resets the count to 2, so an asset survives the first unloadAll after
                 // its last use and is dropped on the second.
-                lifeCount[path] = 2;
+                lifeCount[path] = DCConst.resourceLifeCount;
 
                 return resourceCache[path];
             }
@@ -24,7 +24,7 @@ public static class DCResourceManager
             {
                 GameObject obj = (GameObject)Resources.Load(path, typeof(GameObject));
                 resourceCache[path] = obj;
-                lifeCount[path] = 2;
+                lifeCount[path] = DCConst.resourceLifeCount;
 
                 return obj;
             }
