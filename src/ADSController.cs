@@ -65,7 +65,7 @@ public class ADSController {
                 }
                 DataClass.Instance.SaveUserData();
             });
-        } else if (playCount >= 4) {
+        } else if (playCount >= DCConst.interstitialInterval) {
             AdmobHandler.Instance.ShowInterstitial((success) => {
                 if (success) playCount = 0;
             });
