@@ -53,7 +53,7 @@ public class ChampionCupSimpleRankListUI : MonoBehaviour {
     playerRankText.text = DCUtility.getNumberSeqString(trackHeatData.GetPlayerRecord().rankNum);
 
     if(retryButton != null) {
-      retryButton.SetActive(heatNum == trackHeatData.heatCount-1 && trackHeatData.retryLastHeatCount < 1);
+      retryButton.SetActive(heatNum == trackHeatData.heatCount-1 && trackHeatData.retryLastHeatCount < DCConst.maxRetryHeatCount);
     }
 
     if(retryCost != null) {
@@ -65,7 +65,7 @@ public class ChampionCupSimpleRankListUI : MonoBehaviour {
   public void ButtonAct_Retry() {
 
     // Same guard as the button's visibility: only the latest heat, and only one retry per cup.
-    if(heatNum != trackHeatData.heatCount-1 || trackHeatData.retryLastHeatCount >= 1) {
+    if(heatNum != trackHeatData.heatCount-1 || trackHeatData.retryLastHeatCount >= DCConst.maxRetryHeatCount) {
       return;
     }
 
