@@ -20,14 +20,14 @@ public class DCRangeValue
 
     }
 
-    public DCRangeValue(int b, int f, int t, int a, int s, int e)
+    public DCRangeValue(int beforeValue, int startValue, int endValue, int afterValue, int rangeStart, int rangeEnd)
     {
-        this.beforeValue = b;
-        this.startValue = f;
-        this.endValue = t;
-        this.afterValue = a;
-        this.rangeStart = s;
-        this.rangeEnd = e;
+        this.beforeValue = beforeValue;
+        this.startValue = startValue;
+        this.endValue = endValue;
+        this.afterValue = afterValue;
+        this.rangeStart = rangeStart;
+        this.rangeEnd = rangeEnd;
     }
 
     public int getCurrentValue(float rangeVal)
@@ -62,7 +62,7 @@ public class DCRangeValue
         }
         else if (rangeVal >= this.rangeStart && rangeVal < this.rangeEnd)
         {
-            return (float)Mathf.Lerp(this.startValue, this.endValue,
+            return Mathf.Lerp(this.startValue, this.endValue,
                         this.rangeEnd == this.rangeStart ? 0 :
                         (rangeVal - this.rangeStart)
                         / (this.rangeEnd - this.rangeStart)
