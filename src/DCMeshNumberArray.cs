@@ -11,11 +11,11 @@ public class DCMeshNumberArray : MonoBehaviour
     /// </summary>
     public void DisplayNumber(int num)
     {
-        string pointName = num.ToString();
+        string numText = num.ToString();
 
         for (int i = 0; i < numberObject.Length; i++)
         {
-            if (i >= pointName.Length)
+            if (i >= numText.Length)
             {
                 numberObject[i].gameObject.SetActive(false);
                 continue;
@@ -27,9 +27,9 @@ public class DCMeshNumberArray : MonoBehaviour
 
             // numberMeshs is indexed by digit value, so it needs entries 0 to 9. num is expected
             // to be zero or more, since a minus sign would not parse.
-            int msgNum = int.Parse(pointName.Substring(i, 1));
+            int digit = int.Parse(numText.Substring(i, 1));
 
-            numberObject[i].mesh = numberMeshs[msgNum];
+            numberObject[i].mesh = numberMeshs[digit];
         }
     }
 
