@@ -35,15 +35,15 @@ public class DCLocalizeOnAppStart : MonoBehaviour {
         // exist, the TextMesh text wins.
         if(string.IsNullOrEmpty(key))
         {
-            UnityEngine.UI.Text comp = this.GetComponent<UnityEngine.UI.Text>();
-            if(comp != null)
-                this.key = comp.text;
+            UnityEngine.UI.Text uiText = this.GetComponent<UnityEngine.UI.Text>();
+            if(uiText != null)
+                this.key = uiText.text;
 
 
 
-            TextMesh comp2 =this.GetComponent<TextMesh>();
-            if (comp2 != null)
-                this.key = comp2.text;
+            TextMesh textMesh =this.GetComponent<TextMesh>();
+            if (textMesh != null)
+                this.key = textMesh.text;
 
         }
 
@@ -61,14 +61,14 @@ public class DCLocalizeOnAppStart : MonoBehaviour {
             // An empty lookup result leaves the current text as it is.
             if (!string.IsNullOrEmpty(value))
             {
-                UnityEngine.UI.Text comp = this.GetComponent<UnityEngine.UI.Text>();
-                TextMesh comp2 = this.GetComponent<TextMesh>();
+                UnityEngine.UI.Text uiText = this.GetComponent<UnityEngine.UI.Text>();
+                TextMesh textMesh = this.GetComponent<TextMesh>();
 
-                if (comp != null)
-                    comp.text = value;
+                if (uiText != null)
+                    uiText.text = value;
 
-                if (comp2 != null)
-                    comp2.text = value;
+                if (textMesh != null)
+                    textMesh.text = value;
             }
         }
 
