@@ -162,12 +162,12 @@ public class CaulyHandler : MonoBehaviour
             var obj = parser.Parse(data);
             var jsonObj = (JsonObjectCollection)obj;
             var jsonArr = (JsonArrayCollection)jsonObj["ads"];
-            var jsonObj2 = (JsonObjectCollection)jsonArr[0];
+            var jsonAd = (JsonObjectCollection)jsonArr[0];
             nativeItem = new NativeItem();
-            nativeItem.title = (string)jsonObj2["title"].GetValue();
-            nativeItem.subtitle = (string)jsonObj2["subtitle"].GetValue();
-            nativeItem.icon = (string)jsonObj2["icon"].GetValue();
-            nativeItem.image = (string)jsonObj2["image"].GetValue();
+            nativeItem.title = (string)jsonAd["title"].GetValue();
+            nativeItem.subtitle = (string)jsonAd["subtitle"].GetValue();
+            nativeItem.icon = (string)jsonAd["icon"].GetValue();
+            nativeItem.image = (string)jsonAd["image"].GetValue();
         }
         catch
         {
