@@ -49,7 +49,7 @@ public class BestPosSlot : MonoBehaviour
 
         // Maps the world point one unit lower through the game camera's viewport into the UI
         // camera's space, then into the parent's local space.
-        anchor.anchoredPosition = (Vector2)(Vector3)(Vector2)parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
+        anchor.anchoredPosition = parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
         // Example: with farDist 10, a distance of 5 gives alpha 0.5. Past farDist, Lerp clamps
         // alpha to 0.
         canvasGroup.alpha = (isFront == false) ? 0 : Mathf.Lerp(1, 0, (dist / farDist));

@@ -50,7 +50,7 @@ public class LastPosSlot : MonoBehaviour
 
         bool isFront = (camOrbit.InverseTransformPoint(cpos).z > 0);
 
-        anchor.anchoredPosition = (Vector2)(Vector3)(Vector2)parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
+        anchor.anchoredPosition = parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
         // Distance fade and the facing test are computed as in the other slots, then scaled by
         // alphaMulti.
         canvasGroup.alpha = ((isFront == false) ? 0 : Mathf.Lerp(1, 0, (dist / farDist))) * alphaMulti;

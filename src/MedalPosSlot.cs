@@ -54,7 +54,7 @@ public class MedalPosSlot : MonoBehaviour
 
         // Same projection as the other position slots: world point, to viewport, to UI camera, to
         // parent local space.
-        anchor.anchoredPosition = (Vector2)(Vector3)(Vector2)parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
+        anchor.anchoredPosition = parentTrans.InverseTransformPoint(uiCam.ViewportToWorldPoint(CamControl.Instance.cam.WorldToViewportPoint(cpos + new Vector3(0, -1, 0))));
         canvasGroup.alpha = (isFront == false) ? 0 : Mathf.Lerp(1, 0, (dist / farDist));
         lineAnchor.sizeDelta = new Vector2(lineAnchor.sizeDelta.x, lineLengthCurve.Evaluate(dist));
     }
