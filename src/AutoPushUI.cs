@@ -64,7 +64,7 @@ public class AutoPushUI : MonoBehaviour
         }
         else
         {
-            ToasterMessage.Instance.SetSimpleMessage(Localization.Get(AppData.Instance.autoPushCost.type == 0 ? "notEnoughBucks" : "notEnoughCoin"), "failed");
+            ToasterMessage.Instance.SetSimpleMessage(Localization.Get(AppData.Instance.autoPushCost.type == DCCostType.bucks ? "notEnoughBucks" : "notEnoughCoin"), "failed");
         }
     }
 
