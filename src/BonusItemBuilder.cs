@@ -72,23 +72,23 @@ public class BonusItemBuilder : MonoBehaviour {
         // Lane positions are spread evenly from -roadWidth to +roadWidth; with roadCapacity 5 and
         // roadWidth 2 they are -2, -1, 0, 1, 2. roadCapacity must be at least 2 or the step
         // divides by zero.
-        float tempXpos = -roadWidth;
+        float laneX = -roadWidth;
 
         for (int i = 0; i < roadCapacity; i++)
         {
-            xPos.Add(tempXpos);
+            xPos.Add(laneX);
 
             // Lanes alternate into two sets so consecutive obstacle rows can use different lanes.
             if ((i + 1) % 2 == 0)
             {
-                xPosShuffleEven.Add(tempXpos);
+                xPosShuffleEven.Add(laneX);
             }
             else
             {
-                xPosShuffleOdd.Add(tempXpos);
+                xPosShuffleOdd.Add(laneX);
             }
 
-            tempXpos += roadWidth * 2 / (roadCapacity - 1);
+            laneX += roadWidth * 2 / (roadCapacity - 1);
 
          }
     }
@@ -173,8 +173,6 @@ public class BonusItemBuilder : MonoBehaviour {
 
         if (percent > itemEndPercent || percent < itemStartPercent)
             return;
-
-        int count = 0;
 
         if (percent > nextSpawnPoint)
         {
