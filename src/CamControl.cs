@@ -129,8 +129,6 @@ public class CamControl : MonoBehaviour
         camMoveAnchor.localEulerAngles = Vector3.zero;
         camRotAnchor.rotation = targetRot;
         iTween.MoveTo(camMoveAnchor.gameObject, iTween.Hash("position", Vector3.zero, "time", dur, "easetype", easeType, "isLocal", true));
-        Vector3 distRot = camPos[num].eulerAngles - camMoveAnchor.eulerAngles;
-        distRot = new Vector3(distRot.x % 360, distRot.y % 360, distRot.z % 360);
         iTween.RotateTo(camRotAnchor.gameObject, iTween.Hash("rotation", Vector3.zero, "time", dur, "easetype", iTween.EaseType.linear, "isLocal", true));
 		OnCameraNumChancge.doAction(Mathf.Clamp(num - 2, 1, 5));
     }
