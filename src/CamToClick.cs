@@ -46,7 +46,7 @@ public class CamToClick : MonoBehaviour {
         Vector3 forward = camTrans.TransformDirection(Vector3.forward);
        
 
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
         
             if (Physics.Raycast(myTrans.position, forward, out hit, 100000.0f, targetLayerMask))
             {
