@@ -45,7 +45,6 @@ public class ChampRankerPos : MonoBehaviour
 
     void OnEnable()
     {
-        TrackHeatData trackHeatData = GameData.currentTrackHeatData;
         timePerCurve = GameData.GetCurrentSeasonStatic().GetIdleRunCurve();
         
         for (int i = 0; i < 3; i++)
