@@ -65,27 +65,27 @@ public class CharOutfit : MonoBehaviour {
                 ItemUniformStatic unif = GameData.selectedUniform as ItemUniformStatic;
                 uniformRenderer.sharedMaterial = unif.uniformMat;
                 
-                Transform aFlag = null;
+                Transform helmetTransform;
                 // A helmet being browsed takes priority; otherwise the equipped helmet is shown.
                 if(GameData.selectedItem != null && GameData.selectedItem.itemType == DCItemType.Helmet )
                 {
-                    aFlag = headAttachTab.GetTabObject(1).transform.FillObject(((GameData.selectedItem as ItemHelmetStatic)).showcasePrefabToAttach).transform;
+                    helmetTransform = headAttachTab.GetTabObject(1).transform.FillObject(((GameData.selectedItem as ItemHelmetStatic)).showcasePrefabToAttach).transform;
                 }
                 else
-                    aFlag = headAttachTab.GetTabObject(1).transform.FillObject(((DataClass.Instance.userData.GetEquippedItemStaticOf(DCItemType.Helmet) as ItemHelmetStatic)).showcasePrefabToAttach).transform;
+                    helmetTransform = headAttachTab.GetTabObject(1).transform.FillObject(((DataClass.Instance.userData.GetEquippedItemStaticOf(DCItemType.Helmet) as ItemHelmetStatic)).showcasePrefabToAttach).transform;
                          
 
                 // The flag material is loaded by the path "mat/mat-<code>", so each flag code
                 // needs a matching material under Resources/mat. The helmet prefab must have a
                 // child named "flag".
-                aFlag.Find("flag").GetComponent<Renderer>().sharedMaterial = Resources.Load<Material>(string.Format("mat/mat-{0}", SettingData.Instance.nationFlagCode));
+                helmetTransform.Find("flag").GetComponent<Renderer>().sharedMaterial = Resources.Load<Material>(string.Format("mat/mat-{0}", SettingData.Instance.nationFlagCode));
                 break;
         }        
     }
 
     ItemUniformStatic MyUniform() 
     {
-        ItemUniformStatic result = null;
+        ItemUniformStatic result;
         // In replay mode the outfit comes from the stored slot 4 rather than from the local user's
         // data.
         if (GameData.isReplayMode == true) {
@@ -98,7 +98,7 @@ public class CharOutfit : MonoBehaviour {
 
     ItemHelmetStatic MyHelmet()
     {
-        ItemHelmetStatic result = null;
+        ItemHelmetStatic result;
         if (GameData.isReplayMode == true)
         {
             result = GameData.GetEquippedItemStaticOf(4, DCItemType.Helmet) as ItemHelmetStatic;
@@ -118,7 +118,7 @@ public class CharOutfit : MonoBehaviour {
 
     string MyFlagCode() 
     {
-        string result = "undefined";
+        string result;
 
         if (GameData.isReplayMode == true) {
             result = GameData.GetFlagCode(4);
