@@ -27,7 +27,7 @@ public class DCSourceToPointExec : MonoBehaviour
         // indices, so the lower ones stay valid.
         for(int i = pointAnchor.childCount - 1; i >=0; i--)
         {
-            Transform obj = null;
+            Transform obj;
             if (instanceSource)
             {
                 // In copy mode, each point gets its own clone of the whole sourceAnchor object, once:

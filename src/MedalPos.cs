@@ -62,7 +62,7 @@ public class MedalPos : MonoBehaviour
             thisIndex = Mathf.Clamp(thisIndex + 1, 0, resultList.Count);
         }
 
-        float percent = 0;
+        float percent;
         if (thisIndex >= resultList.Count)
         {
             // After the final phase the marker holds at the last phase percent.
