@@ -76,15 +76,15 @@ public class HideMeshModel : MonoBehaviour {
         // The helmet is restored only if HideObj saved something. The tab object and its children
         // must still be the same ones.
         if (charOutfit != null && helmetMatList != null && helmetMatList.Count > 0) {
-            int num = 0;
+            int matIndex = 0;
             GameObject tempHelmet = charOutfit.headAttachTab.GetTabObject((int)GameData.selectedGameMode + 1);
             if(tempHelmet != null) { 
                 if(tempHelmet.transform.childCount > 0) { 
                     Renderer helmet = tempHelmet.transform.GetChild(0).GetComponent<Renderer>();
-                    helmet.sharedMaterial = helmetMatList[num++];
+                    helmet.sharedMaterial = helmetMatList[matIndex++];
                     for(int i = 0; i < tempHelmet.transform.GetChild(0).childCount; i++) {
                         Renderer helmetItemRenderer = tempHelmet.transform.GetChild(0).GetChild(i).GetComponent<Renderer>();
-                        helmetItemRenderer.sharedMaterial = helmetMatList[num++];
+                        helmetItemRenderer.sharedMaterial = helmetMatList[matIndex++];
                     }
                 }
             }
