@@ -11,12 +11,12 @@ public class LookForward : MonoBehaviour
 
     private bool isStart;
     private float startTime;
-    private Vector3 lerpd;
+    private Vector3 heading;
 
     void Awake()
     {
         myTrans = transform;
-        lerpd = transform.forward;
+        heading = transform.forward;
         oldPos = -transform.forward;
     }
 
@@ -39,30 +39,30 @@ public class LookForward : MonoBehaviour
     void Update()
     {
         // The frame's displacement is the travel direction and is also published to GameData.dir.
-        var newPos = myTrans.position - oldPos;
-        GameData.dir = newPos;
+        var moveDelta = myTrans.position - oldPos;
+        GameData.dir = moveDelta;
 
         // A sled that has not moved keeps its heading and oldPos.
-        if (newPos == Vector3.zero) return;
+        if (moveDelta == Vector3.zero) return;
         if (!isStart)
         {
             oldPos = myTrans.position;
-            lerpd = newPos;
+            heading = moveDelta;
             return;
         }
 
         // For the first half second after enable the heading is not steered.
         if (Time.time > startTime + 0.5f)
         {
-            lerpd = Vector3.Lerp(lerpd, newPos, Time.deltaTime * 10);
-            myTrans.LookAt(lerpd + myTrans.position);
+            heading = Vector3.Lerp(heading, moveDelta, Time.deltaTime * 10);
+            myTrans.LookAt(heading + myTrans.position);
 
-            if (lerpd.magnitude > 0)
+            if (heading.magnitude > 0)
             {
                 float forceMul = GameData.horAxis * 100;
                 // Rotating the heading 90° about the body's up gives a sideways push; horAxis sets
                 // its side and size.
-                var newForce = Quaternion.AngleAxis(90f, targetRigid.transform.up) * lerpd;
+                var newForce = Quaternion.AngleAxis(90f, targetRigid.transform.up) * heading;
                 targetRigid.AddForce(newForce * Time.deltaTime * forceMul * turnSpeed);
             }
         }
