@@ -1,5 +1,5 @@
 /// <summary>
-/// bucks must stay 0: AutoPushUI compares a cost type with 0 to pick "notEnoughBucks".
+/// What a cost is paid in: bucks or coins, or that it is free or cannot be bought.
 /// </summary>
 public enum DCCostType
 {
