@@ -199,15 +199,12 @@ public class FirebaseDBManager : MonoBehaviour {
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
 
         // Unity는 Comma(,)로 나누어진 문자열로서 저장하기로 한다.
-        List<string> tmpEquippedlist = new List<string>();
-
         VSInfo uData = null;
 
         if (DataClass.Instance != null)
         {
             UserData user = DataClass.Instance.userData;
-            tmpEquippedlist = user.equippedItemList;
-            string equippedItemNames = GetEquipListToString(tmpEquippedlist);
+            string equippedItemNames = GetEquipListToString(user.equippedItemList);
             uData = new VSInfo(GameServiceManager.Instance.playerInfo.name, GameServiceManager.Instance.playerInfo.avatarURL,
                                 user.Level, equippedItemNames, SettingData.Instance.nationFlagCode);
         }
@@ -228,9 +225,9 @@ public class FirebaseDBManager : MonoBehaviour {
 
         Dictionary<string, object> childUpdates = new Dictionary<string, object>();
         // A multi-path update at /server/<serverID>/<userID> replaces only that user's node.
-        childUpdates["/server/" + serverID + "/" + userID] = (object)vData;
+        childUpdates["/server/" + serverID + "/" + userID] = vData;
 
-        database.UpdateChildrenAsync((IDictionary<string, object>)childUpdates).ContinueWith(
+        database.UpdateChildrenAsync(childUpdates).ContinueWith(
             (Task updateTask) => {
                 // Once this save's watchdog has reported, the reply is dropped, so the callback
                 // fires exactly once.
@@ -267,8 +264,6 @@ public class FirebaseDBManager : MonoBehaviour {
             UnityEngine.Random.Range(1, 8), UnityEngine.Random.Range(1, 8), UnityEngine.Random.Range(1, 8), UnityEngine.Random.Range(1, 8),
             UnityEngine.Random.Range(1, 8), UnityEngine.Random.Range(1, 5));
 
-        List<string> tmpEquippedlist = new List<string>();
-
         string userName = firstName[UnityEngine.Random.Range(0, firstName.Length)] + lastName[UnityEngine.Random.Range(0, lastName.Length)];
 
         VSInfo uData = new VSInfo(userName + UnityEngine.Random.Range(10, 99), iconURL[UnityEngine.Random.Range(0, iconURL.Length)],
@@ -276,9 +271,9 @@ public class FirebaseDBManager : MonoBehaviour {
         Dictionary<string, object> vData = uData.ToDictionary();
 
         Dictionary<string, object> childUpdates = new Dictionary<string, object>();
-        childUpdates["/server/" + 1 + "/" + "guest"+UnityEngine.Random.Range(100000, 999999) ] = (object)vData;
+        childUpdates["/server/" + 1 + "/" + "guest"+UnityEngine.Random.Range(100000, 999999) ] = vData;
 
-        database.UpdateChildrenAsync((IDictionary<string, object>)childUpdates).ContinueWith(
+        database.UpdateChildrenAsync(childUpdates).ContinueWith(
 
             (Task updateTask) => 
             {   });
@@ -348,9 +343,9 @@ public class FirebaseDBManager : MonoBehaviour {
         DatabaseReference database = FirebaseDatabase.DefaultInstance.RootReference;
         Dictionary<string, object> childUpdates = new Dictionary<string, object>();
         // Overwrites only the "number" field, the highest server in use.
-        childUpdates["/serverInfo/number"] = (object)num;
+        childUpdates["/serverInfo/number"] = num;
 
-        database.UpdateChildrenAsync((IDictionary<string, object>)childUpdates).ContinueWith(
+        database.UpdateChildrenAsync(childUpdates).ContinueWith(
             (Task task) =>
             {   });
     }
