@@ -39,7 +39,7 @@ public class GameControl : MonoBehaviour {
 		Instance = this;
 
         // Keeps the screen on during play, including long stretches without touch input.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		// Screen size is read once here, so later resolution or orientation changes are not
 		// reflected.
@@ -65,7 +65,7 @@ public class GameControl : MonoBehaviour {
         if (SettingData.Instance.CheckLastAttendanceDate())
         {
             PrefabProvider.Instance.InstancePrefab("attendanceRewardDlg", null, "UIAnchor");
-            DataClass.Instance.userData.AddCost(DCCostType.bucks, 5);
+            DataClass.Instance.userData.AddCost(DCCostType.bucks, DCConst.attendanceBuckReward);
             SettingData.Instance.UpdateLastAttendanceDate();
             DataClass.Instance.SaveUserData();
         }
@@ -142,14 +142,14 @@ public class GameControl : MonoBehaviour {
             if (o.tag == "UIOverlap" && o.gameObject.activeSelf)
             {
                 // Sends choice 1 to the window before it is removed.
-                o.SendMessage("ButtonActSelect", (int)1, SendMessageOptions.DontRequireReceiver);
+                o.SendMessage("ButtonActSelect", 1, SendMessageOptions.DontRequireReceiver);
                 GameObjectProvider.Instance.QuitObject(o.gameObject);
                 return true;
             }
 
             if (o.tag == "UIInstance" && o.gameObject.activeSelf)
             {
-                o.SendMessage("ButtonActSelect", (int)1, SendMessageOptions.DontRequireReceiver);
+                o.SendMessage("ButtonActSelect", 1, SendMessageOptions.DontRequireReceiver);
                 GameObjectProvider.Instance.KillObject(o.gameObject);
                 return true;
             }
