@@ -45,8 +45,8 @@ public class DataClass : MonoBehaviour
 				// firstLogin
 				if (userData.GetFlag("firstLogin") == -1) {
 						BucksRewardDlg bd = PrefabProvider.Instance.InstancePrefab("bucksRewardDlg", null, "UIAnchor").GetComponent<BucksRewardDlg>();
-						bd.Init(Localization.Get("firstLogin"), 50, 0);
-						userData.Bucks += 50;
+						bd.Init(Localization.Get("firstLogin"), DCConst.firstLoginReward, 0);
+						userData.Bucks += DCConst.firstLoginReward;
 
 						userData.SetFlag("firstLogin", 1);
 						SaveUserData();
@@ -419,7 +419,6 @@ public class DataClass : MonoBehaviour
 		public void GameBonusGoal()
 		{
 				UserData ud = Instance.userData;
-				PlayData playData = ud.GetPlayData(GameData.selectedGameMode);
 
 				StageData stageData = GameData.GetCurrentStageData();
 				stageData.lastTime = GameData.BonusCoin;
@@ -494,18 +493,18 @@ public class DataClass : MonoBehaviour
 						}
 						// 시즌 클리어 보상
 						if (IsTrackAllClear()) {
-								userData.Coin += 500;
-								userData.Exp += 500;
+								userData.Coin += DCConst.trackAllClearCoinReward;
+								userData.Exp += DCConst.trackAllClearExpReward;
 								GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_TRACK_CLEAR_ID", null);
 						}
 						if (IsTrackAllGold()) {
-								userData.Bucks += 50;
-								userData.Exp += 1000;
+								userData.Bucks += DCConst.trackAllGoldBuckReward;
+								userData.Exp += DCConst.trackAllGoldExpReward;
 								GameServiceManager.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_TRACK_ALL_GOLD_ID", null);
 						}
 						// 레벨업 보상
 						if (IsNewLevel()) {
-								userData.Coin += 100;
+								userData.Coin += DCConst.levelUpCoinReward;
 						}
 				}
 
@@ -820,8 +819,6 @@ public class DataClass : MonoBehaviour
 
 		public bool IsChampionCupTrackClear()
 		{
-				SeasonStatic season = GameData.GetCurrentSeasonStatic();
-				TrackHeatData trackHeat = GameData.currentTrackHeatData;
 				return false;
 		}
 
@@ -871,9 +868,8 @@ public class DataClass : MonoBehaviour
 
 		public bool IsChampResultEndTime()
 		{
-				bool value = true;
 				return (Time.time > GameData.endTime + 2.5f &&
-						ChampRecordDisplayByStartOrder.isListEnd == value) ? true : false;
+						ChampRecordDisplayByStartOrder.isListEnd) ? true : false;
 		}
 
 		public bool GetChampionRank1AtRaceOver()
