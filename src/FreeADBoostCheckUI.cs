@@ -24,6 +24,6 @@ public class FreeADBoostCheckUI : MonoBehaviour
 
     private void UpdateUI(int num)
     {
-        autoBoostAnchor.SetActive( num <= 5 );
+        autoBoostAnchor.SetActive( num <= DCConst.adAutoPushMaximumForAppearInMain );
     }
 }

@@ -37,9 +37,9 @@ public class FreeADBoostUI : MonoBehaviour
 
     private void Action_BoostUP()
     {
-        DataClass.Instance.userData.AutoPushUseCount += 5;
+        DataClass.Instance.userData.AutoPushUseCount += DCConst.autoPushRechargeCount;
 
-        ToasterMessage.Instance.SetPrefabMessage( PrefabProvider.Instance.GetPrefabObject("autoPlusMsgText") , string.Format( "+{0}" , 5 ) , 0.3f , true , "pop" );
+        ToasterMessage.Instance.SetPrefabMessage( PrefabProvider.Instance.GetPrefabObject("autoPlusMsgText") , string.Format( "+{0}" , DCConst.autoPushRechargeCount ) , 0.3f , true , "pop" );
 
         DataClass.Instance.SaveUserData();
     }

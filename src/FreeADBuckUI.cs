@@ -48,9 +48,7 @@ public class FreeADBuckUI : MonoBehaviour
     {
         isAcitved = false;
 
-        var ud = DataClass.Instance.userData;
-
-        nextFreeBucksTime = Mathf.Max(0, (float)(10 - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes) * 60) + Time.realtimeSinceStartup;
+        nextFreeBucksTime = Mathf.Max(0, (float)(DCConst.freeAdBucksIntervalMin - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes) * 60) + Time.realtimeSinceStartup;
         if (nextFreeBucksTime <= Time.realtimeSinceStartup)
         {
             isAcitved = true;
@@ -133,8 +131,8 @@ public class FreeADBuckUI : MonoBehaviour
 
     private void ActionGetReward()
     {
-        ToasterMessage.Instance.SetSimpleMessage(string.Format("{0} + {1}", Localization.Get("gold"), 4), 0.5f, false, "pop");
-        DataClass.Instance.userData.AddCost(DCCostType.bucks, 4);
+        ToasterMessage.Instance.SetSimpleMessage(string.Format("{0} + {1}", Localization.Get("gold"), DCConst.freeAdBucksReward), 0.5f, false, "pop");
+        DataClass.Instance.userData.AddCost(DCCostType.bucks, DCConst.freeAdBucksReward);
         GameData.LastFreeBucksGetTime = DateTime.Now.ToOADate();
         DataClass.Instance.SaveUserData();            
 
