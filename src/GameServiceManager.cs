@@ -560,7 +560,6 @@ public class GameServiceManager : MonoBehaviour
 			}
 
 			www.Dispose();
-			www = null;
 
 		}
 
