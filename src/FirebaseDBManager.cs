@@ -101,41 +101,41 @@ public class FirebaseDBManager : MonoBehaviour {
             }
             return;
         }
-        LoadServerInfo((int num) =>
+        LoadServerInfo((int serverNum) =>
         {
-            if (num > 0)
+            if (serverNum > 0)
             {
-                CountUserData(num, (int number) =>
+                CountUserData(serverNum, (int userCount) =>
                 {
-                    if (number > 900)
+                    if (userCount > 900)
                     {
-                        this.SaveUserData(num + 1, userID, (bool success) =>
+                        this.SaveUserData(serverNum + 1, userID, (bool success) =>
                         {
                             if (success)
                             {
-                                this.SaveServerInfo(num + 1);
+                                this.SaveServerInfo(serverNum + 1);
                                 // The server ID is stored locally only after a successful write.
-                                DataClass.Instance.userData.serverID = num + 1;
+                                DataClass.Instance.userData.serverID = serverNum + 1;
                                 DataClass.Instance.SaveUserData();
                             }
                             if (callback != null)
                             {
-                                callback(num+1, success);
+                                callback(serverNum+1, success);
                             }
                         });
                     }
-                    else if (number > 0)
+                    else if (userCount > 0)
                     {
-                        this.SaveUserData(num, userID, (bool success) =>
+                        this.SaveUserData(serverNum, userID, (bool success) =>
                         {
                             if (success)
                             {
-                                DataClass.Instance.userData.serverID = num;
+                                DataClass.Instance.userData.serverID = serverNum;
                                 DataClass.Instance.SaveUserData();
                             }
                             if (callback != null)
                             {
-                                callback(num, success);
+                                callback(serverNum, success);
                             }
                         });
                     }
